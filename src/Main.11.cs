@@ -1,0 +1,432 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.Controls;
+
+namespace FreeVideoToApp
+{
+    public sealed partial class Main: DvsMain
+    {
+		/// <summary>
+		/// These helpers cast their arguments directly, so a value of the wrong type throws
+		/// InvalidCastException instead of being ignored.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddDragDropHandler(object e, object o)
+		{
+			((Control)e).DragDrop += (DragEventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddDragEnterHandler(object e, object o)
+		{
+			((Control)e).DragEnter += (DragEventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddMouseUpHandler(object e, object o)
+		{
+			((Control)e).MouseUp += (MouseEventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static Color GetControlColor()
+		{
+			return SystemColors.Control;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static Color GetWindowColor()
+		{
+			return SystemColors.Window;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddKeyUpHandler(object e, object o)
+		{
+			((Control)e).KeyUp += (KeyEventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddLeaveHandler(object e, object o)
+		{
+			((Control)e).Leave += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void SetAutoScaleMode(object e, AutoScaleMode o)
+		{
+			((ContainerControl)e).AutoScaleMode = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object GetControls(object e)
+		{
+			return ((Control)e).Controls;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddControl(object e, object o)
+		{
+			((Control.ControlCollection)e).Add((Control)o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void SetFormBorderStyle(object e, FormBorderStyle o)
+		{
+			((Form)e).FormBorderStyle = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void SetMaximizeBox(object e, bool o)
+		{
+			((Form)e).MaximizeBox = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void SetControlName(object e, object o)
+		{
+			((Control)e).Name = (string)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddActivatedHandler(object e, object o)
+		{
+			((Form)e).Activated += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddLoadHandler(object e, object o)
+		{
+			((Form)e).Load += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AddShownHandler(object e, object o)
+		{
+			((Form)e).Shown += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void ResumeControlLayout(object e, bool o)
+		{
+			((Control)e).ResumeLayout(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void ResumeFormLayout(object e, bool o)
+		{
+			((Control)e).ResumeLayout(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void PerformControlLayout(object e)
+		{
+			((Control)e).PerformLayout();
+		}
+
+		/// <summary>
+		/// Repositions controls of the owning Main form from baselines captured in Init, so
+		/// repeated adjustments compute from the originals instead of piling up offsets.
+		/// </summary>
+		private class LayoutAdjuster : LayoutAdjusterBase
+		{
+			private object owner;
+			/// <summary>
+			/// Zero means the preset selector's starting left edge has not been captured yet.
+			/// </summary>
+			private int comboInitialLeft;
+			/// <summary>
+			/// Starts false, so the first theme change to material does not redraw the list
+			/// background.
+			/// </summary>
+			private bool lastMaterial;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public LayoutAdjuster()
+			{
+				InitializeRuntime();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetName(object e)
+			{
+				return ((Control)e).Name;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetWidth(object e)
+			{
+				return ((Control)e).Width;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetColumns(object e)
+			{
+				return ((ListView)e).Columns;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetColumn(object e, int o)
+			{
+				return ((ListView.ColumnHeaderCollection)e)[o];
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetColumnWidth(object e)
+			{
+				return ((ColumnHeader)e).Width;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static Point GetLocation(object e)
+			{
+				return ((Control)e).Location;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetLocation(object e, Point o)
+			{
+				((Control)e).Location = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetWidth(object e, int o)
+			{
+				((Control)e).Width = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetBackgroundImage(object e)
+			{
+				return ((Control)e).BackgroundImage;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetHeight(object e)
+			{
+				return ((Control)e).Height;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void RefreshControl(object e)
+			{
+				((Control)e).Refresh();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetTop(object e)
+			{
+				return ((Control)e).Top;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetHeight(object e, int o)
+			{
+				((Control)e).Height = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetItems(object e)
+			{
+				return ((ListView)e).Items;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static int GetItemCount(object e)
+			{
+				return ((ListView.ListViewItemCollection)e).Count;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static object GetItem(object e, int o)
+			{
+				return ((ListView.ListViewItemCollection)e)[o];
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static Rectangle GetItemBounds(object e)
+			{
+				return ((ListViewItem)e).Bounds;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetColumnWidth(object e, int o)
+			{
+				((ColumnHeader)e).Width = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static Size GetSize(object e)
+			{
+				return ((Control)e).Size;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetSize(object e, Size o)
+			{
+				((Control)e).Size = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void SetVisible(object e, bool o)
+			{
+				((Control)e).Visible = o;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal static void InitializeRuntime()
+			{
+				qarGcIDevvvbm9pohu.yUjLw21ittjPRxTl5l.bCGXqpEzYhm7m();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public override void Init(Form form)
+			{
+				// The base Init must run first, as the baseline dictionaries below come from the
+				// base class.
+				base.Init(form);
+				owner = form as Main;
+				// Baselines are keyed by control name, and the column by its ToString text, so
+				// these keys must stay unique and unchanged.
+				initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] = GetWidth(((Main)owner).oRZrS9bffy);
+				initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()] = GetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0));
+				initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)] = GetLocation(((Main)owner).oRZrS9bffy);
+				initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] = GetWidth(((Main)owner).WKtgfGJhLh);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void AdjustBoxLayout(bool material)
+			{
+				if (material)
+				{
+					// Material moves the box 5 right and narrows it by 5, keeping its right edge:
+					// X=10 W=200 becomes X=15 W=195.
+					SetLocation(((Main)owner).oRZrS9bffy, new Point(initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].X + 5, initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].Y));
+					SetWidth(((Main)owner).oRZrS9bffy, initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] - 5);
+				}
+				else
+				{
+					// The other theme moves it 4 up and widens it by 4, with the left edge
+					// unchanged.
+					SetLocation(((Main)owner).oRZrS9bffy, new Point(initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].X, initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].Y - 4));
+					SetWidth(((Main)owner).oRZrS9bffy, initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] + 4);
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			protected override void AdjustOnThemeChange(bool material)
+			{
+				// The list background is only re-clipped when the theme matches the previous call,
+				// and lastMaterial is updated either way.
+				if (material == lastMaterial)
+				{
+					if (material)
+					{
+						((Main)owner).NafrKYLxxV.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).NafrKYLxxV).X, GetLocation(((Main)owner).NafrKYLxxV).Y, GetWidth(((Main)owner).NafrKYLxxV), GetHeight(((Main)owner).NafrKYLxxV)));
+					}
+					else
+					{
+						((Main)owner).NafrKYLxxV.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).NafrKYLxxV).X - 2, GetLocation(((Main)owner).NafrKYLxxV).Y, GetWidth(((Main)owner).NafrKYLxxV), GetHeight(((Main)owner).NafrKYLxxV)));
+						// With no form background image there is nothing to clip, so the list is
+						// repainted directly.
+						if (GetBackgroundImage(owner) == null)
+						{
+							RefreshControl(((Main)owner).NafrKYLxxV);
+						}
+					}
+				}
+				lastMaterial = material;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public override void AdjustOnDpiChange()
+			{
+				// Only applies above 96 DPI, the 100% scale.
+				if (((LocalizableForm)owner).dpiX > 96f)
+				{
+					// Stretches D5wgq3fcnA to one pixel past the bottom of LFfg5fnxZV: with that
+					// combo at top 100 and height 24, and D5wgq3fcnA at top 90, the height becomes
+					// 35.
+					SetHeight(((Main)owner).D5wgq3fcnA, GetTop(((Main)owner).LFfg5fnxZV) + GetHeight(((Main)owner).LFfg5fnxZV) - GetTop(((Main)owner).D5wgq3fcnA) + 1);
+					((Main)owner).WKtgfGJhLh.PreciseHeight = 34;
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public override void Adjust(bool material, bool themeChanged)
+			{
+				// The theme work runs before the box and DPI adjustments, which then build on the
+				// updated selector.
+				if (themeChanged)
+				{
+					((Main)owner).WKtgfGJhLh.OnSystemThemeChanged(((DvsMain)owner).visualStylesEnabled);
+					AdjustOnThemeChange(material);
+				}
+				AdjustBoxLayout(material);
+				AdjustOnDpiChange();
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void UpdateColumnWidth()
+			{
+				Rectangle bounds = default(Rectangle);
+				// An empty list keeps the full baseline width and shows the background.
+				if (GetItemCount(GetItems(((Main)owner).NafrKYLxxV)) > 0)
+				{
+					bounds = GetItemBounds(GetItem(GetItems(((Main)owner).NafrKYLxxV), 0));
+					// Row height times item count above the list height means the list scrolls: 20
+					// px rows × 10 = 200 > 180.
+					if (bounds.Height * GetItemCount(GetItems(((Main)owner).NafrKYLxxV)) > GetHeight(((Main)owner).NafrKYLxxV))
+					{
+						((Main)owner).NafrKYLxxV.DrawBackgroundImage = false;
+						// Takes 22 px off the first column to make room for the scrollbar and
+						// turns the background off.
+						SetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()] - 22);
+						return;
+					}
+				}
+				((Main)owner).NafrKYLxxV.DrawBackgroundImage = true;
+				SetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()]);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void ArrangeCombos(bool material)
+			{
+				// A selector really placed at X=0 would be captured again on every call.
+				if (comboInitialLeft == 0)
+				{
+					comboInitialLeft = GetLocation(((Main)owner).WKtgfGJhLh).X;
+				}
+				// How far the selector has moved left of its baseline. Moving it back and
+				// shrinking it by this amount keeps its right edge: baseline 300, now at 250 with
+				// width 250, gives editWidth 50, so it ends at X=300 with width 200.
+				int editWidth = comboInitialLeft - GetLocation(((Main)owner).WKtgfGJhLh).X;
+				SetLocation(((Main)owner).WKtgfGJhLh, new Point(comboInitialLeft, GetLocation(((Main)owner).WKtgfGJhLh).Y));
+				DoubleCombo doubleCombo = ((Main)owner).WKtgfGJhLh;
+				Size size = GetSize(((Main)owner).WKtgfGJhLh);
+				SetSize(doubleCombo, new Size(size.Width - editWidth, GetSize(((Main)owner).WKtgfGJhLh).Height));
+				// Fills in the width baseline if Init recorded zero.
+				if (initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] == 0)
+				{
+					initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] = GetWidth(((Main)owner).WKtgfGJhLh);
+				}
+				// Material hides aXHgWjbSnk and LFfg5fnxZV, and extends WKtgfGJhLh left to the
+				// hidden combo's X, widening it by the gap. The other theme does not show them
+				// again here.
+				if (material)
+				{
+					ComboBox comboBox = ((Main)owner).LFfg5fnxZV;
+					bool visible;
+					SetVisible(((Main)owner).aXHgWjbSnk, visible = false);
+					SetVisible(comboBox, visible);
+					SetWidth(((Main)owner).WKtgfGJhLh, initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] + (GetLocation(((Main)owner).WKtgfGJhLh).X - GetLocation(((Main)owner).LFfg5fnxZV).X));
+					SetLocation(((Main)owner).WKtgfGJhLh, new Point(GetLocation(((Main)owner).LFfg5fnxZV).X, GetLocation(((Main)owner).WKtgfGJhLh).Y));
+				}
+			}
+		}
+    }
+}

@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+using System.Runtime.CompilerServices;
+using DVDVideoSoft.Controls;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.AppFxApi;
+using DVDVideoSoft.DialogForms;
+
+namespace FreeVideoToApp
+{
+    /// <summary>
+    /// Класс Main представляет основное окно приложения.
+    /// </summary>
+    public sealed partial class Main : DvsMain
+    {
+        #region Events
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ConvertClicked(Object S, EventArgs o)
+        {
+            if (Log.IsTraceEnabled)
+            {
+                Log.Trace("Convert button clicked");
+            }
+
+            #region [ Invoke "OnMainAction" handler if set ]
+            if (Log.IsTraceEnabled)
+            {
+                Log.Trace("Invoking OnMainAction handler");
+            }
+            // The extender gets first chance at the conversion. A true result means it handled
+            // everything and nothing else runs here. Null or false falls through to the built-in
+            // conversion.
+            object act_result = xY6rnowg28.DoAction(Defs.ACT.OnMainAction, this, GetConfigObj(), null);
+            if (act_result != null && (bool)act_result == true)
+            {
+                if (Log.IsInfoEnabled)
+                {
+                    Log.Info("Conversion was handled by the extender");
+                }
+                return; // Nothing to do converter exited
+            }
+            #endregion
+
+            GetOwnerForm().Activate();
+
+            GetProgressForm().DisplayMode = (NafrKYLxxV.SelectedItems.Count > 1) ?
+                ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
+
+            aycrk6dSRv = CreateListOfFiles(false);
+
+            StringBuilder sb = new StringBuilder();
+
+            if (Log.IsDebugEnabled)
+            {
+                Log.Debug("Conversion items:");
+            }
+
+            foreach (ConversionItem c_item in aycrk6dSRv)
+            {
+                // A single builder is reused for every item, so it is emptied before each line.
+                sb.Remove(0, sb.Length);
+                sb.AppendFormat("Output File:  {0}", c_item.OutFileName);
+
+                TrackSet set = c_item.TrackSet as TrackSet;
+                if (set != null)
+                {
+                    // The stream count is logged only when it is not exactly one, including zero.
+                    if (set.Tracks.Count > 1 || set.Tracks.Count == 0)
+                    {
+                        sb.AppendFormat("  {0} Audio streams", set.Tracks.Count);
+                    }
+                }
+
+                if (Log.IsDebugEnabled)
+                {
+                    Log.Debug(sb.ToString());
+                }
+            }
+
+            if (Log.IsTraceEnabled)
+            {
+                Log.Trace("Conversion will be started right now");
+            }
+
+            #region [ Invoke "OnCreateConversionItems" handler if set ]
+            xY6rnowg28.DoAction(Defs.ACT.OnCreateConversionItems, this, aycrk6dSRv, null);
+            #endregion
+
+            // The display mode is set again from the built item list rather than the selection,
+            // because the OnCreateConversionItems handler receives that list and its count is what
+            // actually runs. With 1 item the mode is simple; with 2 or more it is detailed.
+            GetProgressForm().DisplayMode = (aycrk6dSRv.Count > 1) ?
+                ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
+
+            StartConversion(aycrk6dSRv);
+
+            GetProgressForm().ShowProgressForm(GetOwnerForm());
+
+            // The field holds the list only while the conversion is being started.
+            aycrk6dSRv = null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AddFilesClicked(Object S, EventArgs o)
+        {
+            uWKrs8IpWX.CheckFileExists = true;
+            uWKrs8IpWX.Multiselect = true;
+            uWKrs8IpWX.Filter = GetSuitableFileFilters();
+            uWKrs8IpWX.FilterIndex = 1;
+            uWKrs8IpWX.Title = this.StrResources.GetString("strOFDSelectFiles");
+
+            StringBuilder errBuf = new StringBuilder();
+
+            if (uWKrs8IpWX.ShowDialog() == DialogResult.OK)
+            {
+                this.UseWaitCursor = true;
+                this.Refresh();
+                Cursor.Current = Cursors.WaitCursor;
+
+                // When the list would hold more than 10 items, it is disabled during the
+                // additions. Line 163 enables it again whether or not the dialog was confirmed.
+                if (uWKrs8IpWX.FileNames.Length > 10 ||
+                    uWKrs8IpWX.FileNames.Length + NafrKYLxxV.Items.Count > 10)
+                {
+                    NafrKYLxxV.Enabled = false;
+                }
+
+                foreach (string fileName in uWKrs8IpWX.FileNames)
+                {
+                    try
+                    {
+                        AddItemToList(fileName);
+                    }
+                    catch (FileAdditionException exc)
+                    {
+                        // One failing file does not stop the loop. Its error text is collected and
+                        // all errors are shown together in one message after the wait cursor is
+                        // reset.
+                        errBuf.Append(this.StrResources.GetString("strErrorAddingFile") + ": " +
+                                        Path.GetFileNameWithoutExtension(fileName));
+
+                        switch (exc.ErrorType)
+                        {
+                            case FileAdditionException.ErrorTypeEnum.AlreadyExist:
+                                // A duplicate file gets an explanatory suffix. Other addition
+                                // errors are only logged.
+                                errBuf.Append(" " + StrResources.GetString("strErrorFileExists"));
+                                break;
+                            default:
+                                if (Log.IsErrorEnabled)
+                                {
+                                    Log.Error("FileAdditionException.ErrorType: " + exc.ErrorType.ToString());
+                                }
+                                break;
+                        }
+                    }
+                    catch (Exception exc)
+                    {
+                        errBuf.Append(this.StrResources.GetString("strErrorAddingFile") + ": " +
+                                        Path.GetFileNameWithoutExtension(fileName));
+
+                        if (Log.IsErrorEnabled)
+                        {
+                            Log.Error("Error adding file => FileName: " + fileName + "  Message: " + exc.Message);
+                        }
+                    }
+                }
+            }
+
+            NafrKYLxxV.Enabled = true;
+
+            if (NafrKYLxxV.Items.Count > 0)
+            {
+                NafrKYLxxV.SelectedItems.Clear();
+                // The last row, normally the most recently added file, becomes the single
+                // selection and is focused and scrolled into view.
+                NafrKYLxxV.Items[NafrKYLxxV.Items.Count - 1].Selected = true;
+                NafrKYLxxV.Focus();
+                NafrKYLxxV.Items[NafrKYLxxV.Items.Count - 1].Focused = true;
+                NafrKYLxxV.EnsureVisible(NafrKYLxxV.Items.Count - 1);
+                Ov4rep36Vp.Invoke();
+            }
+
+            Cursor.Current = Cursors.Default;
+            this.UseWaitCursor = false;
+
+            //=== Show error message ===
+            if (errBuf.Length > 0)
+            {
+                ShowMessage(errBuf.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            //==========================
+
+            if (Log.IsTraceEnabled)
+            {
+                Log.Trace("Files were added to the list");
+            }
+
+            xY6rnowg28.DoAction(Defs.ACT.ItemsChanged, this, null, null);
+        }
+
+        /// <summary>
+        /// Stores the index of the single selected item, or -1.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdateSelectedIndex()
+        {
+            // The value is -1 when the list is empty or when zero or several items are selected.
+            // It holds an index only when exactly one item is selected.
+            t = -1;
+
+            if (NafrKYLxxV.Items.Count != 0 && NafrKYLxxV.SelectedItems.Count == 1)
+            {
+                t = NafrKYLxxV.SelectedItems[0].Index;
+            }
+
+            UpdateTrackMenu();
+        }
+
+        /// <summary>
+        /// The Remove clicked.
+        /// </summary>
+        /// <param name="S">
+        /// The s.
+        /// </param>
+        /// <param name="o">
+        /// The o.
+        /// </param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RemoveClicked(Object S, EventArgs o)
+        {
+            // Pause listView repainting
+            NafrKYLxxV.BeginUpdate();
+
+            int selectedCount = NafrKYLxxV.SelectedItems.Count;
+            if (selectedCount < 1)
+            {
+                return;
+            }
+
+            // The first selected index is kept so that a neighbouring row can be reselected after
+            // the removal.
+            int indx = NafrKYLxxV.SelectedItems[0].Index;
+
+            for (int i = 0; i < selectedCount; i++)
+            {
+                // Each pass reads SelectedItems[0] because removing an item drops it from the
+                // selected collection and shifts the rest forward. If the item about to go is the
+                // one open in the preview player, playback is stopped first.
+                if (jLgrag3Pr1.FileName == NafrKYLxxV.SelectedItems[0].Name)
+                {
+                    StopMenuItemClicked(CtjgcK2Wb9, new EventArgs());
+                }
+
+                NafrKYLxxV.SelectedItems[0].Remove();
+            }
+
+            // If the list has focus, the item Windows Forms moved focus to after the removal is
+            // reselected. Otherwise the row at the saved position is used.
+            if (NafrKYLxxV.Focused && NafrKYLxxV.FocusedItem != null)
+            {
+                NafrKYLxxV.FocusedItem.Selected = true;
+                NafrKYLxxV.FocusedItem.EnsureVisible();
+            }
+            else if (NafrKYLxxV.Items.Count != 0)
+            {
+                // If the removed rows were at the end, the saved index is past the last row. For
+                // example, with 5 rows, removing rows 3 and 4 leaves 3 rows, so index 3 becomes 2.
+                if (indx >= NafrKYLxxV.Items.Count)
+                {
+                    indx = NafrKYLxxV.Items.Count - 1;
+                }
+
+                NafrKYLxxV.Items[indx].Focused = true;
+                NafrKYLxxV.Items[indx].Selected = true;
+            }
+
+            NafrKYLxxV.Focus();
+
+            // Resume listView repainting
+            NafrKYLxxV.EndUpdate();
+
+            Ov4rep36Vp.Invoke();
+            // This runs after the removals, so the stored index and the track menu reflect the
+            // remaining selection.
+            UpdateSelectedIndex();
+
+            if (Log.IsTraceEnabled)
+            {
+                Log.Trace("Selected files were removed from the list");
+            }
+
+            xY6rnowg28.DoAction(Defs.ACT.ItemsChanged, this, null, null);
+        }
+
+        /// <summary>
+        /// The refresh timer tick.
+        /// </summary>
+        /// <param name="Sender">
+        /// The sender.
+        /// </param>
+        /// <param name="e">
+        /// The e.
+        /// </param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RefreshTimerTick(Object Sender, EventArgs e)
+        {
+            // Stopping and starting the timer restarts its interval from this tick.
+            fwHgEWoNtI.Stop();
+            fwHgEWoNtI.Start();
+
+            NafrKYLxxV.Refresh(false);
+
+            // An open preview is closed on every tick, and the play/stop button is reset to the
+            // play image.
+            if (jLgrag3Pr1.IsOpen)
+            {
+                jLgrag3Pr1.Close();
+                CtjgcK2Wb9.Image = GetPlayImage();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TrackMenu_Click(object sender, EventArgs e)
+        {
+            ConversionItem conversionItem = GetSelectedConversionItem();
+            // With no usable selected item, there is no audio track to change.
+            if (conversionItem == null)
+            {
+                return;
+            }
+
+            int trackNumber = 0;
+
+            (conversionItem.Info as ConversionInfo).SelectedAudioTrackIds[0] = trackNumber;
+
+            ToolStripMenuItem menuEntry = sender as ToolStripMenuItem;
+            menuEntry.Checked = true;
+        }
+
+        /// <summary>
+        /// The File->Remove all menu item was clicked by user
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RemoveAllMenuItemClicked(Object S, EventArgs o)
+        {
+            // Clearing the items also clears the selection, so the selected index recalculated
+            // below becomes -1.
+            NafrKYLxxV.Items.Clear();
+
+            Ov4rep36Vp.Invoke();
+
+            UpdateSelectedIndex();
+        }
+        #endregion
+    }
+}

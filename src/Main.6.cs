@@ -1,0 +1,311 @@
+using System;
+using System.Text;
+using System.IO;
+using System.Windows.Forms;
+
+using DVDVideoSoft;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.DialogForms;
+using DVDVideoSoft.AppFxApi;
+
+using DVDVideoSoft.Controls;
+
+using DVDVideoSoft.AVConverter;
+
+namespace FreeVideoToApp
+{
+	public sealed partial class Main : DvsMain
+	{
+// ReSharper disable InconsistentNaming
+
+		private void saveModelButton_Click(object sender, System.EventArgs e)
+		{
+			// Each item's Tag is written on its own line, the same one-path-per-line layout the
+			// load handler reads back. WriteLine adds one more line break after the last entry.
+			if (PXbgTO3gs9.ShowDialog(this) == DialogResult.OK)
+			{
+				StringBuilder data;
+				StreamWriter sw;
+				int count = NafrKYLxxV.Items.Count;
+
+				data = new StringBuilder();
+
+				for (int i = 0; i < count; i++)
+				{
+					data.AppendFormat("{0}\r\n", NafrKYLxxV.Items[i].Tag);
+				}
+
+				sw = new StreamWriter(PXbgTO3gs9.FileName);
+
+				sw.WriteLine(data.ToString());
+
+				sw.Close();
+			}
+		}
+
+		private void loadModelButton_Click(object s, System.EventArgs e)
+		{
+			StringBuilder errlog;
+
+			StreamReader sr;
+			string buf;
+
+			if (z.ShowDialog(this) == DialogResult.OK)
+			{
+				HEKulZmal(s, e);
+
+				errlog = new StringBuilder();
+
+				sr = new StreamReader(z.FileName);
+
+				// Reads until ReadLine returns null at end of file. Each line is added on its own,
+				// so one bad entry does not stop the rest.
+				do
+				{
+					buf = sr.ReadLine();
+
+					if (buf == null)
+					{
+						break;
+					}
+					try
+					{
+						AddItemToList(buf);
+					}
+					catch(FileAdditionException ex)
+					{
+						errlog.Append(" * [");
+						errlog.Append(buf);
+						errlog.Append("]");
+
+						// Only duplicates are listed for the user. Other addition failures go to
+						// the error log alone and are left out of the dialog.
+						switch (ex.ErrorType)
+						{
+							case FileAdditionException.ErrorTypeEnum.AlreadyExist:
+								errlog.Append(" - этот файл находится в списке уже.");
+								break;
+							default:
+								if (Log.IsErrorEnabled)
+									Log.Error("Failed to add file " + ex.Message);
+								break;
+						}
+					}
+				} while (true);
+
+				sr.Close();
+
+				// The dialog appears only if at least one line was rejected as a duplicate.
+				if (errlog.Length > 0)
+				{
+					ShowMessageDialog("Следующие файлы не удалось добавить в список преобразования", errlog.ToString());
+				}
+			}
+		}
+
+		private void textBox1_KeyDown(object sender, KeyEventArgs e)
+		{
+			// Any key except Tab marks the folder text as edited, so the Leave handler only saves
+			// folders the user actually typed.
+			if (e.KeyCode != Keys.Tab)
+				oRZrS9bffy.Tag = true;
+		}
+
+		private void folderTextField_Leave(object sender, System.EventArgs e)
+		{
+			string sPrev;
+
+			sPrev = GetProvider().GetString(Defs.PN.LastOutputFolder);
+
+			try
+			{
+				// The result is discarded. The call is here only to throw ArgumentException for a
+				// path with invalid characters.
+				Path.IsPathRooted(oRZrS9bffy.Text);
+			}
+			catch (ArgumentException ex)
+			{
+				if (Log.IsErrorEnabled)
+					Log.Error("Invalid destination folder " + ex.Message + "\n\tSetting previous value: ");
+
+				oRZrS9bffy.Text = sPrev;
+
+				oRZrS9bffy.Tag = false;
+				return;
+			}
+
+			// Empty or relative paths are replaced by the last saved folder and marked as
+			// unedited.
+			if (oRZrS9bffy.Text.Equals("") || !Path.IsPathRooted(oRZrS9bffy.Text))
+			{
+				oRZrS9bffy.Text = sPrev;
+
+				oRZrS9bffy.Tag = false;
+			}
+
+			if (oRZrS9bffy.Tag == null || !(bool) oRZrS9bffy.Tag)
+				return;
+
+			// The trailing separator makes file names appended later land inside the folder.
+			if (!oRZrS9bffy.Text.EndsWith("\\"))
+			{
+				oRZrS9bffy.Text = oRZrS9bffy.Text + "\\";
+			}
+
+			// On success the edit flag is cleared and the folder is saved both to the registry and
+			// to the provider.
+			if (FileUtils.CreateDirectoryWithAlternate(oRZrS9bffy.Text, appPersonalProfileDir))
+			{
+				oRZrS9bffy.Tag = false;
+
+				registry.SetValueSafe(Defs.PN.LastOutputFolder.ToString(), oRZrS9bffy.Text);
+
+				GetProvider().Set(Defs.PN.LastOutputFolder, oRZrS9bffy.Text);
+				return;
+			}
+
+			// If the folder could not be created, the profile directory is used when it exists,
+			// and focus stays on the field.
+			if (Directory.Exists(appPersonalProfileDir))
+			{
+				GetProvider().Set(Defs.PN.LastOutputFolder, appPersonalProfileDir);
+
+				oRZrS9bffy.Text = appPersonalProfileDir;
+			}
+
+			oRZrS9bffy.Focus();
+		}
+
+		private void profileBox_SelectedIndexChanged(object s, System.EventArgs e)
+		{
+			ComboBox box = s as ComboBox;
+
+			onOutputIndexChanged(box.SelectedIndex);
+
+			GetProvider().Set(Defs.PN.LastCategoryIndex, box.SelectedIndex);
+		}
+
+
+		private void onSelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if (Log.IsTraceEnabled)
+				Log.Trace("onSelectedIndexChanged");
+
+			xY6rnowg28.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
+		}
+
+		private void qualityBox_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+		}
+
+		private void InputItemsListView_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			string[] arFileNames;
+			int i;
+
+			// GetData gives null when the drop holds no file list.
+			arFileNames = (string[]) e.Data.GetData(DataFormats.FileDrop);
+
+			if (arFileNames == null)
+			{
+				return;
+			}
+
+			for (i = 0; i < arFileNames.Length; ++i)
+			{
+				// Extensions are lowercased before the filter lookup. Dropped files of other types
+				// are skipped without notice.
+				if (!uWKrs8IpWX.Filter.Contains(Path.GetExtension(arFileNames[i]).ToLower()))
+				{
+					continue;
+				}
+
+				AddItemToList(arFileNames[i]);
+			}
+
+			if (NafrKYLxxV.Items.Count > 0)
+			{
+				NafrKYLxxV.EnsureVisible(NafrKYLxxV.Items.Count - 1);
+			}
+
+			XF1FiPQn0();
+		}
+
+		private void InputItemsListView_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			e.Effect = DragDropEffects.Copy;
+		}
+
+// ReSharper restore InconsistentNaming
+		private void upButton_Click(object s, System.EventArgs e)
+		{
+			ListViewItem lvi;
+
+			NafrKYLxxV.BeginUpdate();
+
+			// If the first selected item is already at the top, nothing moves.
+			if (NafrKYLxxV.SelectedIndices.Count != 0 && NafrKYLxxV.SelectedIndices[0] < 1)
+			{
+				NafrKYLxxV.Focus();
+				return;
+			}
+
+			foreach (int i in NafrKYLxxV.SelectedIndices)
+			{
+				lvi = NafrKYLxxV.Items[i].Clone() as ListViewItem;
+				NafrKYLxxV.Items[i] = NafrKYLxxV.Items[i - 1].Clone() as ListViewItem;
+				NafrKYLxxV.Items[i - 1] = lvi;
+
+				NafrKYLxxV.Focus();
+
+				NafrKYLxxV.Items[i].Selected = false;
+				NafrKYLxxV.Items[i - 1].Focused = true;
+				NafrKYLxxV.Items[i - 1].Selected = true;
+				NafrKYLxxV.Items[i - 1].EnsureVisible();
+			}
+
+			NafrKYLxxV.EndUpdate();
+		}
+
+		private void downButton_Click(object s, System.EventArgs e)
+		{
+			ListViewItem lvi;
+			int count;
+			int index;
+			int i;
+
+			NafrKYLxxV.BeginUpdate();
+
+			count = NafrKYLxxV.SelectedIndices.Count;
+
+			// The last selected index must be at most Count-2 so that index+1 exists. With 5
+			// items, index 3 may move but index 4 cannot.
+			if (count != 0 && NafrKYLxxV.SelectedIndices[count - 1] > NafrKYLxxV.Items.Count - 2)
+			{
+				NafrKYLxxV.Focus();
+				return;
+			}
+
+			// Goes from the bottom selection up, so a moved item does not land on a selected index
+			// that has not been handled yet.
+			for (i = count - 1; i >= 0; --i)
+			{
+				index = NafrKYLxxV.SelectedIndices[i];
+
+				lvi = NafrKYLxxV.Items[index].Clone() as ListViewItem;
+				NafrKYLxxV.Items[index] = NafrKYLxxV.Items[index + 1].Clone() as ListViewItem;
+				NafrKYLxxV.Items[index + 1] = lvi;
+
+				NafrKYLxxV.Focus();
+
+				NafrKYLxxV.Items[index].Selected = false;
+				NafrKYLxxV.Items[index + 1].Focused = true;
+				NafrKYLxxV.Items[index + 1].Selected = true;
+				NafrKYLxxV.Items[index + 1].EnsureVisible();
+			}
+
+			NafrKYLxxV.EndUpdate();
+		}
+	}
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Windows.Forms;
+
+using DVDVideoSoft.AVConverter;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.Controls;
+using DVDVideoSoft.DialogForms;
+using DVDVideoSoft.PresetEditor;
+using DVDVideoSoft.Resources;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.VideoUtils;
+
+namespace FreeVideoToApp
+{
+  #region class Main
+
+  public sealed partial class Main : DvsMain
+  {
+    // ---------------------------------------------------------------
+    #region constructor and destructor
+
+    private void OnViewMenuPopup(object sender, EventArgs e)
+    {
+      String path;
+      bool isAudio;
+
+      // Assumes at least one list item is selected; with none, SelectedIndices[0] throws. The
+      // item's Tag holds the file path.
+      path = (String)NafrKYLxxV.Items[NafrKYLxxV.SelectedIndices[0]].Tag;
+      isAudio = !VideoDefs.IsVideoFormat(path);
+      // An open player on an audio entry acts as a toggle: it stops and unchecks instead of
+      // reopening.
+      if (isAudio && jLgrag3Pr1.IsOpen)
+      {
+        jLgrag3Pr1.Close();
+        CtjgcK2Wb9.Checked = false;
+        return;
+      }
+      // Video always restarts, so any open file is closed before reopening.
+      if (jLgrag3Pr1.IsOpen)
+      {
+        jLgrag3Pr1.Close();
+      }
+      jLgrag3Pr1.Open(path);
+      // Open may fail, leaving the player closed; the check then stays cleared.
+      if (jLgrag3Pr1.IsOpen)
+      {
+        jLgrag3Pr1.Play(false);
+        if (isAudio)
+        {
+          CtjgcK2Wb9.Checked = true;
+        }
+      }
+      else
+      {
+        CtjgcK2Wb9.Checked = false;
+      }
+    }
+
+    private void OnPreferences(object sender, EventArgs e)
+    {
+      Restart(true);
+    }
+    
+    // OnHelpSupport
+    private void OnHelpSupport(object sender, EventArgs e)
+    {
+    }
+    
+    protected override void Dispose(bool disposing)
+    {
+      // Only managed resources are released, and only on explicit disposal.
+      if (disposing)
+      {
+        if (W0kruuBtk3 != null)
+        {
+          W0kruuBtk3.Dispose();
+        }
+      }
+      base.Dispose(disposing);
+    }
+    
+    #endregion
+  }
+  #endregion
+}
