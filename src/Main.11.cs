@@ -1,10 +1,17 @@
 using System;
+using System.Collections;
+using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using DVDVideoSoft.AppFx;
 using DVDVideoSoft.Utils;
 using DVDVideoSoft.Controls;
+using DVDVideoSoft.PresetEditor;
 
 namespace FreeVideoToApp
 {
@@ -126,6 +133,426 @@ namespace FreeVideoToApp
 		internal static void PerformControlLayout(object e)
 		{
 			((Control)e).PerformLayout();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void vPEObINf0GtFnaD5ATd(object e, Color o)
+		{
+			((Control)e).BackColor = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void FVyV5ggrtLw91x67fPu(object e, bool o)
+		{
+			((OpenFileDialog)e).Multiselect = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void jXk2CyNwqQ7fuRMi0fR(object e, object o)
+		{
+			((FileDialog)e).DefaultExt = (string)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void bx(object e, Size o)
+		{
+			((Control)e).MaximumSize = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void NIhfSYEqcYCBe13vGL(object e, object o)
+		{
+			((Control)e).Text = (string)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void UrrSwXNnXEdpmCqxMxI(object e, object o)
+		{
+			((ComboBox)e).SelectedIndexChanged += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void tmMlCONYnEdoNWuZaTm(object e, bool o)
+		{
+			((Control)e).AllowDrop = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void nuwVZRNkd6o6tUWRkAi(object e, bool o)
+		{
+			((ListView)e).FullRowSelect = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void bz(object e, bool o)
+		{
+			((ListView)e).HideSelection = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void kjC3x1N8fKjNj1bphwE(object e, bool o)
+		{
+			((ListView)e).UseCompatibleStateImageBehavior = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void E93BdiN2NYJ8u8RFGkC(object e, object o)
+		{
+			((ListView)e).SelectedIndexChanged += (EventHandler)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void ay(object e, object o)
+		{
+			((ButtonBase)e).Image = (Image)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void J2Q0sHrE2ksK6Oq5PnS(object e, bool o)
+		{
+			((Control)e).Visible = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void ax(object e)
+		{
+			((Control)e).Refresh();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void PkWOmYrc1bURmYYUguo(object e)
+		{
+			((Control)e).SuspendLayout();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void C2a6oUrnX1DN6OYJNcH(object e)
+		{
+			((Control)e).ResumeLayout();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void AsjIUvrZjIDk1LitwV0(object e, bool o)
+		{
+			((LayoutAdjuster)e).ArrangeCombos(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void THkZgDrlrDiL0fhQe3i(object e, bool o)
+		{
+			((LayoutAdjuster)e).AdjustBoxLayout(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void ydT69V8D6nCRc9dpsd(object e)
+		{
+			((LayoutAdjuster)e).UpdateColumnWidth();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void QKYyl6ta8A9bGWLF2m(object e, object o, object a, object b)
+		{
+			((StringBuilder)e).AppendFormat((string)o, a, b);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void aw(object e, object o, object a)
+		{
+			((StringBuilder)e).AppendFormat((string)o, a);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Il4bT3aCAFAoU4nYj9(object e, object o)
+		{
+			((StringBuilder)e).Append(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int fl7kMV6Wfx0KHSLRUH(object e)
+		{
+			return ((ComboBox)e).SelectedIndex;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void QuGYeyrbqNdFCs2rjr2(object e, int o)
+		{
+			((ComboBox)e).SelectedIndex = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object UMosXyrGat0fdoR2sdx(object e)
+		{
+			return ((ComboBox)e).SelectedItem;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object wrhDNkrxvJiTCEBTsBR(object e)
+		{
+			return ((ComboBox)e).Items;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void JGV3uyrrsfdw8XxJ3It(object e)
+		{
+			((ComboBox.ObjectCollection)e).Clear();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void cHa1wxrK1YgA7TgrDUf(object e, object o)
+		{
+			((ComboBox.ObjectCollection)e).Add(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int XC9T0TrW3c4AO4XPd4L(object e)
+		{
+			return ((ComboBox.ObjectCollection)e).Count;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int dwjKLqg35MkVNugIh4A(object e)
+		{
+			return ((System.Windows.Forms.Timer)e).Interval;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void q8vs2TgSKR4aLbAUInh(object e)
+		{
+			((System.Windows.Forms.Timer)e).Start();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Pk7qLqgMy458lw3yuTJ(object e)
+		{
+			((Form)e).Close();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool tD4niJrNP3pptciiakx(object e)
+		{
+			return string.IsNullOrEmpty((string)e);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool bs(object e, object o)
+		{
+			return !string.Equals((string)e, (string)o, StringComparison.OrdinalIgnoreCase);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static DialogResult bt(object e, object o)
+		{
+			return ((Form)e).ShowDialog((IWin32Window)o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void KoPb4ygtXZRCe7kFhfP(object e, bool o)
+		{
+			((ToolStripItem)e).Enabled = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool OnVuo0g96Sxa5JVCYy9(object e)
+		{
+			return ((ToolStripItem)e).Enabled;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool bb(object e)
+		{
+			return ((Control)e).Enabled;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object vs8bg6PmJCEZ7XTPkv(object e)
+		{
+			return ((ListView)e).SelectedItems;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int Yfm7narJBYWK9RhnawW(object e)
+		{
+			return ((ListView.SelectedListViewItemCollection)e).Count;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object EPGfQtrvSWNaVM0RvvH(object e, int o)
+		{
+			return ((ListView.SelectedListViewItemCollection)e)[o];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object D0UEk4r6PblB1wkRA6n(object e)
+		{
+			return ((ListViewItem)e).Name;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object XNGw4Ni5TcO8MpHDKn(object e)
+		{
+			return ((ListViewItem)e).Tag;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static ListView.ListViewItemCollection lEU3rAdyBDEcjmVoQo(object e)
+		{
+			return ((ListView)e).Items;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int BpxjOekAbThhbm1eDb(object e)
+		{
+			return ((ListView.ListViewItemCollection)e).Count;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object JUtnInrUEl56jdtKcpQ(object e)
+		{
+			return ((ListView)e).SelectedIndices;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int nMplF5r4T0puR5Nl0kO(object e)
+		{
+			return ((ListView.SelectedIndexCollection)e).Count;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void fNHwVnNAZAeRji1C6Xx(object e, int o)
+		{
+			((ListView.SelectedIndexCollection)e).Add(o);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Rxua81RbXdpNe0bp6v(object e, bool o)
+		{
+			((ListViewItem)e).Selected = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object cFexY5ga2HCFixOVg1C(object e)
+		{
+			return ((ToolStripDropDownItem)e).DropDownItems;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void TtOxGVg5jSjwfFpnEOE(object e)
+		{
+			((ToolStripItemCollection)e).Clear();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object uQBTUdgmZWLrVj23b3Y(object e, object o, object image, object handler)
+		{
+			return ((ToolStripItemCollection)e).Add((string)o, (Image)image, (EventHandler)handler);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object l3XpwANrh7JDHsZBM8W(object e, int o)
+		{
+			return ((ToolStripItemCollection)e)[o];
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void bu(object e, object o)
+		{
+			((ToolStripItem)e).Tag = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void lmCupRgfrIjowAfWWlm(object e, bool o)
+		{
+			((ToolStripMenuItem)e).Checked = o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static int RS6R3oNxQ4sinuP1yRf(object e)
+		{
+			return ((ICollection)e).Count;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object HgqBGoNg91otX6ZPks4(object e)
+		{
+			return ((Process)e).StartInfo;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Qr2PJ4NNdWjvxm9GvJS(object e, object o)
+		{
+			((ProcessStartInfo)e).FileName = (string)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object rYi7hxNKySB7vTfkPTh(object e)
+		{
+			return ((ProcessStartInfo)e).FileName;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void nAqaVsN1var8Y9rHPfZ(object e, object o)
+		{
+			((ProcessStartInfo)e).Arguments = (string)o;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool InnuYXliLKmFG5xCoT(object e)
+		{
+			return File.Exists((string)e);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static bool w4rhS6Now3luUCQg3wt(object e)
+		{
+			return ((Process)e).Start();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object ogy17ANWpiYy9xAKKkd()
+		{
+			return Thread.CurrentThread;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object BjaP7WNb0GrQbDMfM7U(object e)
+		{
+			return ((Thread)e).CurrentUICulture;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object y7QnLTNyh0G3D7l1Afn(object e)
+		{
+			return ((CultureInfo)e).Name;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void KXnxJWNeb1xdGI0kddn(object e)
+		{
+			UrlOpener.Open((string)e);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object qh26A9g0593o4Wr9RHn(object e)
+		{
+			return ((IPresetEditor)e).CapabilityEntryName;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object FrSOv3gF2wqPHlMTD8T(object e)
+		{
+			return ((IPresetEditor)e).ExtenderEntryName;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object VjLIMfgjwA72VRFObdQ(object e)
+		{
+			return ((IPresetEditor)e).Presets;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void fSmGo8gVxR2G759nshC(object e, object o)
+		{
+			((IPresetEditor)e).Presets = o;
 		}
 
 		/// <summary>

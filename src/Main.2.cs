@@ -29,7 +29,7 @@ namespace FreeVideoToApp
 			xY6rnowg28.DoAction(Defs.ACT.SaveState, null, null, null);
 
 			// Raised by hand so the file name field's pending text is applied before closing.
-			OnFileNameTextChanged(oRZrS9bffy, new EventArgs());
+			folderTextField_Leave(oRZrS9bffy, new EventArgs());
 
 			if (GetProvider() != null)
 			{
@@ -49,7 +49,7 @@ namespace FreeVideoToApp
 			WKtgfGJhLh.AdjustTheme();
 			// Controls are refreshed both before and after the theme is applied so layout matches
 			// the new style.
-			UpdateControls(true);
+			UpdateThemeLabels(true);
 
 			terrMycqZH = !this.visualStylesEnabled;
 
@@ -57,7 +57,7 @@ namespace FreeVideoToApp
 				Ov4rep36Vp.Adjust(themeLoader.IsBorderless, true);
 
 			SetTheme(false);
-			UpdateControls(true);
+			UpdateThemeLabels(true);
 		}
 
 		#endregion //Overridden methods
@@ -114,9 +114,9 @@ namespace FreeVideoToApp
 					JfQrLkiwCN.Init(TagsWriterInstance, isActivated ? sehr88ZOo4 : null, false);
 
 					JfQrLkiwCN.ProgressChanged += new EventHandler<ProgressChangedEventArgs>(UpdateProgress);
-					JfQrLkiwCN.Complete += new EventHandler<RunWorkerCompletedEventArgs>(OnCompleted);
+					JfQrLkiwCN.Complete += new EventHandler<RunWorkerCompletedEventArgs>(OnConversionCompleted);
 					JfQrLkiwCN.ItemProcessed += new EventHandler<ItemProcessedEventArgs>(OnItemProcessed);
-					JfQrLkiwCN.ProceedToNextItem += new EventHandler<EventArgs<int>>(OnProceedToNextItem);
+					JfQrLkiwCN.ProceedToNextItem += new EventHandler<EventArgs<int>>(OnConversionItemStarted);
 
 					this.AddCallbackNotifier(this.FormProgress,
 						new EventHandler(JfQrLkiwCN.ClientIsReadyToReceiveNotifications));
@@ -136,7 +136,8 @@ namespace FreeVideoToApp
 			{
 				if (Grsrcjk82h == null)
 				{
-					Grsrcjk82h = new FormProgress(new FormProgress.StopProgressHandler(OnStopProgress), this);
+					Grsrcjk82h = new FormProgress(new FormProgress.StopProgressHandler(CancelProcessing), this);
+					soWr6SPKrs = Grsrcjk82h;
 
 					Grsrcjk82h.ShowProgressInCaption = false;
 
@@ -199,10 +200,10 @@ namespace FreeVideoToApp
 
 					eSxrZb8T5a.Icon = Icon;
 
-					eSxrZb8T5a.CultureChanged += new VoidStringDelegate(SetCulture);
-					eSxrZb8T5a.AppThemeChanged += new VoidStringDelegate(OnThemeChanged);
+					eSxrZb8T5a.CultureChanged += new VoidStringDelegate(ApplyCulture);
+					eSxrZb8T5a.AppThemeChanged += new VoidStringDelegate(LoadTheme);
 					eSxrZb8T5a.CheckUpdatesClicked +=
-						new EventHandler<EventArgs>(OnCheckUpdatesClicked);
+						new EventHandler<EventArgs>(miCheckForUpdates_Click);
 
 					DvsMain.Log.Trace(APP_INF.STRINGS.FRMNOPTIONS);
 

@@ -52,7 +52,7 @@ namespace FreeVideoToApp
             // sound, log summary or post-convert action runs.
             if (e.Cancelled)
             {
-                sVpC47scg().HideAndClear();
+                FormProgress.HideAndClear();
                 showOfferScreen = false;
                 return;
             }
@@ -62,7 +62,7 @@ namespace FreeVideoToApp
             int errorCount = 0;
             // Null entries in ErrorInfos are skipped, so the count is the number of non-null error
             // records, not the list length.
-            foreach (BasicErrorInfo errorInfo in rm4yepWsa().ErrorInfos)
+            foreach (BasicErrorInfo errorInfo in AVConverterInstance.ErrorInfos)
             {
                 if (errorInfo != null)
                 {
@@ -105,7 +105,7 @@ namespace FreeVideoToApp
                 Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1270));
             }
 
-            xY6rnowg28.DoAction(Defs.ACT.PostConvert, this, chtEVnoHv(), errorCount);
+            xY6rnowg28.DoAction(Defs.ACT.PostConvert, this, GetSelectedOutputPath(), errorCount);
 
             object completed = xY6rnowg28.Get(Defs.PN.Completed);
             // Stays true only if it was already true and the post-convert action reported a boxed
@@ -117,7 +117,7 @@ namespace FreeVideoToApp
             // shown.
             if (gPgr7qNCJN.Get(Defs.PN.ShutDown, 0) == 1)
             {
-                sVpC47scg().HideAndClear();
+                FormProgress.HideAndClear();
                 if (Log.IsTraceEnabled)
                 {
                     Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1330));
@@ -132,22 +132,22 @@ namespace FreeVideoToApp
             // the error icon; fewer errors than that shows an info line.
             if (errorCount == 0)
             {
-                sVpC47scg().AddProcessString(new ProcessingString(ProcessingString.StringKind.Success));
+                FormProgress.AddProcessString(new ProcessingString(ProcessingString.StringKind.Success));
             }
             else if (errorCount >= BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(NafrKYLxxV)))
             {
-                sVpC47scg().AddProcessString((string)uRFJlumXqqsmWjQVaA(), FormProgress.CommonIcons.Error, sVpC47scg().GetColor(ProgressColorKind.Error));
+                FormProgress.AddProcessString((string)uRFJlumXqqsmWjQVaA(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
             }
             else
             {
-                sVpC47scg().AddProcessString((string)cfU0NW58cCquBVCBRo(), FormProgress.CommonIcons.Info, sVpC47scg().GetColor(ProgressColorKind.Current));
+                FormProgress.AddProcessString((string)cfU0NW58cCquBVCBRo(), FormProgress.CommonIcons.Info, FormProgress.GetColor(ProgressColorKind.Current));
             }
 
-            sVpC47scg().DisplayMode = ProgressDisplayMode.Completed;
+            FormProgress.DisplayMode = ProgressDisplayMode.Completed;
 
             if (CZCrq5M7ik)
             {
-                sVpC47scg().HideAndClear();
+                FormProgress.HideAndClear();
                 if (Log.IsTraceEnabled)
                 {
                     Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1388));

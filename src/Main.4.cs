@@ -19,7 +19,7 @@ namespace FreeVideoToApp
 
 			// The handler is detached while the items are rebuilt, so clearing and refilling the
 			// list does not raise selection changes against a half-built list.
-			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(xp2m2y9wt);
+			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
 			LFfg5fnxZV.Items.Clear();
 			foreach (string presetCategory in B44rOk62VA.Categories)
 			{
@@ -28,9 +28,9 @@ namespace FreeVideoToApp
 				// blank.
 				LFfg5fnxZV.Items.Add(String.IsNullOrEmpty(categoryText) ? presetCategory : categoryText);
 			}
-			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(xp2m2y9wt);
+			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
 
-			ae();
+			FillCategories();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -212,7 +212,7 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CancelProcessing()
 		{
-			rm4yepWsa().Cancel();
+			AVConverterInstance.Cancel();
 
 			if (Log.IsTraceEnabled)
 				Log.Trace("Send OnProcessingCancelled to extenders");
@@ -239,7 +239,7 @@ namespace FreeVideoToApp
 
 			// Controls are hidden while texts change and are shown again in AfterSetCulture, so
 			// these two calls must stay paired.
-			foreach (Control control in MivPfGL3I())
+			foreach (Control control in GetRelocatedControls())
 			{
 				control.Visible = false;
 			}
@@ -248,7 +248,7 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void AfterSetCulture()
 		{
-			foreach (Control control in MivPfGL3I())
+			foreach (Control control in GetRelocatedControls())
 			{
 				control.Visible = true;
 			}
@@ -268,11 +268,11 @@ namespace FreeVideoToApp
 				AsjIUvrZjIDk1LitwV0(Ov4rep36Vp,
 					B44rOk62VA.Categories.Count == 1 && B44rOk62VA.Categories[0] == "Default");
 
-			sVpC47scg().SetCaptionBase((string)l42a50rY32CG8ImQ2q3(), true);
+			FormProgress.SetCaptionBase((string)l42a50rY32CG8ImQ2q3(), true);
 
-			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(xp2m2y9wt);
-			ae();
-			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(xp2m2y9wt);
+			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
+			FillCategories();
+			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
 
 			if (Ov4rep36Vp.Initialized)
 			{
@@ -287,7 +287,7 @@ namespace FreeVideoToApp
 			// Rerun with an empty list this would have nothing to refresh, so it runs only when
 			// items exist.
 			if (NafrKYLxxV.Items.Count > 0)
-				lRi2N2iQx(NafrKYLxxV, new EventArgs());
+				onSelectedIndexChanged(NafrKYLxxV, new EventArgs());
 		}
 	}
 }

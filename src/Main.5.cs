@@ -48,7 +48,7 @@ namespace FreeVideoToApp
 
             GetOwnerForm().Activate();
 
-            GetProgressForm().DisplayMode = (NafrKYLxxV.SelectedItems.Count > 1) ?
+            FormProgress.DisplayMode = (NafrKYLxxV.SelectedItems.Count > 1) ?
                 ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
 
             aycrk6dSRv = CreateListOfFiles(false);
@@ -94,15 +94,14 @@ namespace FreeVideoToApp
             // The display mode is set again from the built item list rather than the selection,
             // because the OnCreateConversionItems handler receives that list and its count is what
             // actually runs. With 1 item the mode is simple; with 2 or more it is detailed.
-            GetProgressForm().DisplayMode = (aycrk6dSRv.Count > 1) ?
+            FormProgress.DisplayMode = (aycrk6dSRv.Count > 1) ?
                 ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
 
             StartConversion(aycrk6dSRv);
 
-            GetProgressForm().ShowProgressForm(GetOwnerForm());
+            FormProgress.ShowProgressForm(GetOwnerForm());
 
-            // The field holds the list only while the conversion is being started.
-            aycrk6dSRv = null;
+            // The field keeps the list while the conversion runs: the item events read it.
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -110,7 +109,7 @@ namespace FreeVideoToApp
         {
             uWKrs8IpWX.CheckFileExists = true;
             uWKrs8IpWX.Multiselect = true;
-            uWKrs8IpWX.Filter = GetSuitableFileFilters();
+            uWKrs8IpWX.Filter = GetInputFileFilter();
             uWKrs8IpWX.FilterIndex = 1;
             uWKrs8IpWX.Title = this.StrResources.GetString("strOFDSelectFiles");
 
@@ -335,7 +334,8 @@ namespace FreeVideoToApp
                 return;
             }
 
-            int trackNumber = 0;
+            // The clicked item's Tag holds the track's index.
+            int trackNumber = (int)(sender as ToolStripItem).Tag;
 
             (conversionItem.Info as ConversionInfo).SelectedAudioTrackIds[0] = trackNumber;
 

@@ -53,7 +53,7 @@ namespace FreeVideoToApp
 
 			if (z.ShowDialog(this) == DialogResult.OK)
 			{
-				HEKulZmal(s, e);
+				RemoveAllMenuItemClicked(s, e);
 
 				errlog = new StringBuilder();
 
@@ -181,7 +181,7 @@ namespace FreeVideoToApp
 		{
 			ComboBox box = s as ComboBox;
 
-			onOutputIndexChanged(box.SelectedIndex);
+			FillPresets(box.SelectedIndex);
 
 			GetProvider().Set(Defs.PN.LastCategoryIndex, box.SelectedIndex);
 		}
@@ -229,7 +229,7 @@ namespace FreeVideoToApp
 				NafrKYLxxV.EnsureVisible(NafrKYLxxV.Items.Count - 1);
 			}
 
-			XF1FiPQn0();
+			UpdateButtonsState();
 		}
 
 		private void InputItemsListView_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)

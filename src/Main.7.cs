@@ -6,14 +6,14 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-using AlnoZa.AppFx;
-using AlnoZa.AppFxApi;
-using AlnoZa.PresetEditor;
-using AlnoZa.Utils;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.AppFxApi;
+using DVDVideoSoft.PresetEditor;
+using DVDVideoSoft.Utils;
 
 namespace FreeVideoToApp
 {
-    public sealed partial class Main : AlnoZa.AppFx.DvsMain
+    public sealed partial class Main : DVDVideoSoft.AppFx.DvsMain
 	{
 		// -------- EVENT HANDLERS --------
 		/// <summary>
@@ -22,7 +22,7 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void btnPresets_Click(object sender, EventArgs e)
 		{
-			IPresetEditor editor = VjVTdTXgv();
+			IPresetEditor editor = PresetEditor;
 			if (editor == null)
 				return;
 
@@ -31,7 +31,7 @@ namespace FreeVideoToApp
 			int index = fl7kMV6Wfx0KHSLRUH(LFfg5fnxZV);
 			int presetIndex = fl7kMV6Wfx0KHSLRUH(WKtgfGJhLh);
 
-			NEUr33c9JV.Set((string)qh26A9g0593o4Wr9RHn(editor), (object)rm4yepWsa().GetCapability());
+			NEUr33c9JV.Set((string)qh26A9g0593o4Wr9RHn(editor), (object)AVConverterInstance.GetCapability());
 			// The extender is added only when it is not a DummyExtender and only when no entry
 			// under that key exists yet, so an earlier value is never overwritten.
 			if (!(xY6rnowg28 is DummyExtender) && !NEUr33c9JV.ContainsKey((string)FrSOv3gF2wqPHlMTD8T(editor)))
@@ -55,7 +55,7 @@ namespace FreeVideoToApp
 				B44rOk62VA.Save();
 
 				// prepare categories
-				af(fl7kMV6Wfx0KHSLRUH(LFfg5fnxZV));
+				FillPresets(fl7kMV6Wfx0KHSLRUH(LFfg5fnxZV));
 				JGV3uyrrsfdw8XxJ3It(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV));
 				foreach (string category in B44rOk62VA.Categories) {
 					cHa1wxrK1YgA7TgrDUf(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV), category);
@@ -66,7 +66,7 @@ namespace FreeVideoToApp
 				if (index >= XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV)))
 					index = 0;
 
-				ae();
+				FillCategories();
 				QuGYeyrbqNdFCs2rjr2(LFfg5fnxZV, index);
 
 				// Restore the old preset selection only when it still fits the rebuilt list and is
@@ -122,10 +122,10 @@ namespace FreeVideoToApp
 				gPgr7qNCJN.Set(OptionsForm.ITunesInstalled_PN, (object)false);
 			}
 
-			gPgr7qNCJN.Set(((object)AlnoZa.AppFxApi.Defs.PN.AvailableThemes).ToString(), (object)availableThemes);
-			gPgr7qNCJN.Set(((object)AlnoZa.AppFxApi.Defs.PN.CurrentTheme).ToString(), themeLoader != null ? themeLoader.Name : "");
-			gPgr7qNCJN.Set(((object)AlnoZa.AppFxApi.Defs.PN.CurrentCulture).ToString(), locMgr.CurrentCulture);
-			gPgr7qNCJN.Set(((object)AlnoZa.AppFxApi.Defs.PN.VersionStr).ToString(), versionStr);
+			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.AvailableThemes).ToString(), (object)availableThemes);
+			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme).ToString(), themeLoader != null ? themeLoader.Name : "");
+			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentCulture).ToString(), locMgr.CurrentCulture);
+			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.VersionStr).ToString(), versionStr);
 
 			kTZAAEKms();
 
@@ -135,18 +135,18 @@ namespace FreeVideoToApp
 
 			// BeforeConfigurationChanged is raised before the dialog opens and
 			// ConfigurationChanged after it, whether the user pressed OK or cancelled.
-			xY6rnowg28.DoAction(AlnoZa.AppFxApi.Defs.ACT.BeforeConfigurationChanged, this, this.GetProvider(), null);
+			xY6rnowg28.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.BeforeConfigurationChanged, this, this.GetProvider(), null);
 
 			// Settings are written to the registry only when the dialog returns OK.
 			if (kTZAAEKms().ShowModal(gPgr7qNCJN) == System.Windows.Forms.DialogResult.OK) {
-				((AlnoZa.Utils.IPropsSaveToHelper)gPgr7qNCJN).SaveTo((AlnoZa.Utils.IPropsWriter)new AlnoZa.Utils.RegistryPropsWriter(appRegKey));
+				((DVDVideoSoft.Utils.IPropsSaveToHelper)gPgr7qNCJN).SaveTo((DVDVideoSoft.Utils.IPropsWriter)new DVDVideoSoft.Utils.RegistryPropsWriter(appRegKey));
 			}
 
 			if (DvsMain.Log.IsTraceEnabled) {
 				DvsMain.Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4256));
 			}
 
-			xY6rnowg28.DoAction(AlnoZa.AppFxApi.Defs.ACT.ConfigurationChanged, this, this.GetProvider(), null);
+			xY6rnowg28.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ConfigurationChanged, this, this.GetProvider(), null);
 
 			if (DvsMain.Log.IsDebugEnabled) {
 				DvsMain.Log.Debug(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4334));
@@ -156,8 +156,8 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnBrowse_Click(object sender, EventArgs e)
 		{
-			xTj92Tu8d().Extension = NlHkuLHyY();
-			bt(xTj92Tu8d(), this);
+			NameFormatForm.Extension = NlHkuLHyY();
+			bt(NameFormatForm, this);
 		}
 
 
@@ -167,9 +167,9 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnAdd_Click(object sender, EventArgs e)
 		{
-			IList<ConversionItem> files = aj(true);
+			IList<ConversionItem> files = CreateListOfFiles(true);
 
-			if (PMLDpV3Gy().ShowModal(this, files))
+			if (TagsForm.ShowModal(this, files))
 				Do47RY19d(files);
 		}
 
@@ -202,7 +202,7 @@ namespace FreeVideoToApp
 
 			// render "select audio track" menu
 			foreach (TrackSet.BasicTrackInfo trackInfo in trackSet.Tracks) {
-				ToolStripItem menu = (ToolStripItem)uQBTUdgmZWLrVj23b3Y(cFexY5ga2HCFixOVg1C(ab), trackInfo.Name, null, new EventHandler(PyYdLo9B9));
+				ToolStripItem menu = (ToolStripItem)uQBTUdgmZWLrVj23b3Y(cFexY5ga2HCFixOVg1C(ab), trackInfo.Name, null, new EventHandler(TrackMenu_Click));
 				// The track's internal index is stored on the menu item so the click handler can
 				// tell which track was chosen.
 				bu(menu, (object)trackInfo.InternalIndex);
@@ -224,7 +224,7 @@ namespace FreeVideoToApp
 		{
 			Process process = new Process();
 
-			Qr2PJ4NNdWjvxm9GvJS(HgqBGoNg91otX6ZPks4(process), AlnoZa.Utils.Programs.GetAppPath(appAsmName));
+			Qr2PJ4NNdWjvxm9GvJS(HgqBGoNg91otX6ZPks4(process), DVDVideoSoft.Utils.Programs.GetAppPath(appAsmName));
 
 			// When the converter's path is found, it is started with the current UI culture as its
 			// argument; otherwise the program's web page opens.
@@ -234,15 +234,15 @@ namespace FreeVideoToApp
 				return;
 			}
 
-			System.Text.StringBuilder sb = new System.Text.StringBuilder(AlnoZa.Utils.Programs.CompanyRootUrl);
+			System.Text.StringBuilder sb = new System.Text.StringBuilder(DVDVideoSoft.Utils.Programs.CompanyRootUrl);
 
-			string localeID = AlnoZa.Utils.LocaleUtils.GetDvsLocaleId((string)y7QnLTNyh0G3D7l1Afn(BjaP7WNb0GrQbDMfM7U(ogy17ANWpiYy9xAKKkd())), false);
+			string localeID = DVDVideoSoft.Utils.LocaleUtils.GetDvsLocaleId((string)y7QnLTNyh0G3D7l1Afn(BjaP7WNb0GrQbDMfM7U(ogy17ANWpiYy9xAKKkd())), false);
 			// The locale part goes into the URL only when a locale id is found for the current
 			// culture.
 			if (!tD4niJrNP3pptciiakx(localeID))
 				aw(sb, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4382), localeID);
 
-			Il4bT3aCAFAoU4nYj9(sb, AlnoZa.Utils.Programs.GetProgramPageUrlSubstring(AlnoZa.Utils.Programs.ID.FreeDVDVideoConverter));
+			Il4bT3aCAFAoU4nYj9(sb, DVDVideoSoft.Utils.Programs.GetProgramPageUrlSubstring(DVDVideoSoft.Utils.Programs.ID.FreeDVDVideoConverter));
 
 			KXnxJWNeb1xdGI0kddn(sb.ToString());
 		}
@@ -257,13 +257,6 @@ namespace FreeVideoToApp
 				Rxua81RbXdpNe0bp6v(item, true);
 			}
 		}
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Main_Shown(object sender, EventArgs e)
-        {
-            q8vs2TgSKR4aLbAUInh(fwHgEWoNtI);
-            bR21fWScA();
-        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void lvFiles_MouseUp(object sender, MouseEventArgs e)

@@ -25,8 +25,8 @@ namespace FreeVideoToApp
       bool isAudio;
 
       // Assumes at least one list item is selected; with none, SelectedIndices[0] throws. The
-      // item's Tag holds the file path.
-      path = (String)NafrKYLxxV.Items[NafrKYLxxV.SelectedIndices[0]].Tag;
+      // item's Name holds the file path.
+      path = (String)NafrKYLxxV.Items[NafrKYLxxV.SelectedIndices[0]].Name;
       isAudio = !VideoDefs.IsVideoFormat(path);
       // An open player on an audio entry acts as a toggle: it stops and unchecks instead of
       // reopening.
@@ -65,6 +65,7 @@ namespace FreeVideoToApp
     // OnHelpSupport
     private void OnHelpSupport(object sender, EventArgs e)
     {
+      KXnxJWNeb1xdGI0kddn(Programs.CompanyRootUrl);
     }
     
     protected override void Dispose(bool disposing)

@@ -3,18 +3,18 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AlnoZa.AppFx;
-using AlnoZa.AppFxApi;
-using AlnoZa.Controls;
-using AlnoZa.DialogForms;
-using AlnoZa.Utils;
-using AlnoZa.VideoUtils;
-using AlnoZa.AVConverter;
-using AlnoZa.PresetEditor;
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.AppFxApi;
+using DVDVideoSoft.Controls;
+using DVDVideoSoft.DialogForms;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.VideoUtils;
+using DVDVideoSoft.AVConverter;
+using DVDVideoSoft.PresetEditor;
 
 namespace FreeVideoToApp
 {
-	public sealed partial class Main: AlnoZa.AppFx.DvsMain
+	public sealed partial class Main: DVDVideoSoft.AppFx.DvsMain
 	{
 		/// <summary>
 		/// Builds every control before setting any property; layout stays suspended until the end
@@ -55,12 +55,12 @@ namespace FreeVideoToApp
 			tu3gnNs5Oc = new Button();
 			fwHgEWoNtI = new System.Windows.Forms.Timer(W0kruuBtk3);
 			g66g00JQM6 = new Label();
-			WKtgfGJhLh = new AlnoZa.Controls.DoubleCombo();
+			WKtgfGJhLh = new DVDVideoSoft.Controls.DoubleCombo();
 			LFfg5fnxZV = new ComboBox();
 			aXHgWjbSnk = new Label();
 			rjCgxGC2oB = new Label();
 			bHnrHcD1LU = new Button();
-			NafrKYLxxV = new AlnoZa.Controls.SkinListView();
+			NafrKYLxxV = new DVDVideoSoft.Controls.SkinListView();
 			u = new ColumnHeader();
 			GJnriWUojd = new ColumnHeader();
 			v = new Button();
@@ -94,107 +94,107 @@ namespace FreeVideoToApp
 				g4tgvYjq6M});
 			kEjggYEmL3.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4392);
 			resources.ApplyResources(kEjggYEmL3, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4428));
-			kEjggYEmL3.Opening += new CancelEventHandler(URUrNGNgpn);
+			kEjggYEmL3.Opening += new CancelEventHandler(mnuFile_Opening);
 
 			tD0gNNiVIL.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4464);
 			resources.ApplyResources(tD0gNNiVIL, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4500));
-			tD0gNNiVIL.Click += new EventHandler(wILBvuxIZ);
+			tD0gNNiVIL.Click += new EventHandler(AddFilesClicked);
 
 			x.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4536);
 			resources.ApplyResources(x, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4578));
 
 			sm6g8iRPxs.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4620);
 			resources.ApplyResources(sm6g8iRPxs, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4658));
-			sm6g8iRPxs.Click += new EventHandler(PFdrVocBFI);
+			sm6g8iRPxs.Click += new EventHandler(loadModelButton_Click);
 
 			KJdglpId39.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4696);
 			resources.ApplyResources(KJdglpId39, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4728));
-			KJdglpId39.Click += new EventHandler(NNbMduG8L);
+			KJdglpId39.Click += new EventHandler(RemoveClicked);
 
 			NP2gVnV67c.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4760);
 			resources.ApplyResources(NP2gVnV67c, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4798));
-			NP2gVnV67c.Click += new EventHandler(HEKulZmal);
+			NP2gVnV67c.Click += new EventHandler(RemoveAllMenuItemClicked);
 
 			BNZgCxXmHF.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4836);
 			resources.ApplyResources(BNZgCxXmHF, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4878));
 
 			mWfgPHkxHr.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4920);
 			resources.ApplyResources(mWfgPHkxHr, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4966));
-			mWfgPHkxHr.Click += new EventHandler(iX0rgFafjQ);
+			mWfgPHkxHr.Click += new EventHandler(btnAdd_Click);
 
 			aa.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5012);
 			resources.ApplyResources(aa, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5054));
 
 			Q1LgRKrERZ.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5096);
 			resources.ApplyResources(Q1LgRKrERZ, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5132));
-			Q1LgRKrERZ.Click += new EventHandler(ak);
+			Q1LgRKrERZ.Click += new EventHandler(mnuCheckAll_Click);
 
 			y.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5168);
 			resources.ApplyResources(y, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5222));
-			y.Click += new EventHandler(RlNjbHxwq);
+			y.Click += new EventHandler(saveModelButton_Click);
 
 			lF8ghs0UUQ.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5276);
 			resources.ApplyResources(lF8ghs0UUQ, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5318));
 
 			CtjgcK2Wb9.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5360);
 			resources.ApplyResources(CtjgcK2Wb9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5406));
-			CtjgcK2Wb9.Click += new EventHandler(OMyrCTXshu);
+			CtjgcK2Wb9.Click += new EventHandler(OnViewMenuPopup);
 
 			XqIgZCokq1.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5452);
 			resources.ApplyResources(XqIgZCokq1, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5528));
 
 			ab.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5604);
 			resources.ApplyResources(ab, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5666));
-			ab.Click += new EventHandler(PyYdLo9B9);
+			ab.Click += new EventHandler(TrackMenu_Click);
 
 			tEJgGuTECY.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5728);
 			resources.ApplyResources(tEJgGuTECY, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5792));
-			tEJgGuTECY.Click += new EventHandler(PCSrRp4QUV);
+			tEJgGuTECY.Click += new EventHandler(lnkDvdVideoConverter_Click);
 
 			g4tgvYjq6M.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5856);
 			resources.ApplyResources(g4tgvYjq6M, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5920));
-			g4tgvYjq6M.Click += new EventHandler(oy1rTtDYBy);
+			g4tgvYjq6M.Click += new EventHandler(OnPreferences);
 
 			jXk2CyNwqQ7fuRMi0fR(PXbgTO3gs9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5984));
 			resources.ApplyResources(PXbgTO3gs9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5996));
 
 			resources.ApplyResources(z, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6036));
 
-			V5mg4HYDVp.Tick += new EventHandler(I3dzx2Iko);
+			V5mg4HYDVp.Tick += new EventHandler(timer_Tick);
 
 			resources.ApplyResources(D5wgq3fcnA, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6076));
 			D5wgq3fcnA.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6116);
 			e4RgF8EaGc.SetToolTip(D5wgq3fcnA, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6156)));
 			D5wgq3fcnA.UseVisualStyleBackColor = true;
-			D5wgq3fcnA.Click += new EventHandler(ph3bQNDvT);
+			D5wgq3fcnA.Click += new EventHandler(btnPresets_Click);
 
 			resources.ApplyResources(hiugOeNZQ8, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6212));
 			hiugOeNZQ8.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6240);
 			e4RgF8EaGc.SetToolTip(hiugOeNZQ8, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6268)));
 			hiugOeNZQ8.UseVisualStyleBackColor = true;
-			hiugOeNZQ8.Click += new EventHandler(b90tqBfqv);
+			hiugOeNZQ8.Click += new EventHandler(upButton_Click);
 
 			resources.ApplyResources(KfcgLqaM8s, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6312));
 			KfcgLqaM8s.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6344);
 			e4RgF8EaGc.SetToolTip(KfcgLqaM8s, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6376)));
 			KfcgLqaM8s.UseVisualStyleBackColor = true;
-			KfcgLqaM8s.Click += new EventHandler(LNvHPxLBy);
+			KfcgLqaM8s.Click += new EventHandler(downButton_Click);
 
 			resources.ApplyResources(BUcrwxRmRb, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6424));
 			BUcrwxRmRb.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6452);
 			e4RgF8EaGc.SetToolTip(BUcrwxRmRb, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6480)));
 			BUcrwxRmRb.UseVisualStyleBackColor = true;
-			BUcrwxRmRb.Click += new EventHandler(SsNoLZppM);
+			BUcrwxRmRb.Click += new EventHandler(btnBrowse_Click);
 
 			resources.ApplyResources(tu3gnNs5Oc, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6524));
 			tu3gnNs5Oc.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6552);
 			e4RgF8EaGc.SetToolTip(tu3gnNs5Oc, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6580)));
 			tu3gnNs5Oc.UseVisualStyleBackColor = true;
-			tu3gnNs5Oc.Click += new EventHandler(nSxJWEP3w);
+			tu3gnNs5Oc.Click += new EventHandler(btnOptions_Click);
 
-			fwHgEWoNtI.Tick += new EventHandler(crHrPsTHwl);
+			fwHgEWoNtI.Tick += new EventHandler(RefreshTimerTick);
 
-			vPEObINf0GtFnaD5ATd(g66g00JQM6, NKvOYlNqDS98iYkn7SQ());
+			vPEObINf0GtFnaD5ATd(g66g00JQM6, GetControlColor());
 			resources.ApplyResources(g66g00JQM6, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6624));
 			g66g00JQM6.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6654);
 
@@ -214,13 +214,13 @@ namespace FreeVideoToApp
 			LFfg5fnxZV.FormattingEnabled = true;
 			LFfg5fnxZV.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6798);
 			NIhfSYEqcYCBe13vGL(LFfg5fnxZV, "");
-			UrrSwXNnXEdpmCqxMxI(LFfg5fnxZV, new EventHandler(rsLsAUhow));
+			UrrSwXNnXEdpmCqxMxI(LFfg5fnxZV, new EventHandler(profileBox_SelectedIndexChanged));
 
 			resources.ApplyResources(aXHgWjbSnk, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6828));
-			vPEObINf0GtFnaD5ATd(aXHgWjbSnk, nZ3FjyNZa7gONnhL6ac());
+			vPEObINf0GtFnaD5ATd(aXHgWjbSnk, GetControlColor());
 			aXHgWjbSnk.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6858);
 
-			vPEObINf0GtFnaD5ATd(rjCgxGC2oB, NKvOYlNqDS98iYkn7SQ());
+			vPEObINf0GtFnaD5ATd(rjCgxGC2oB, GetControlColor());
 			resources.ApplyResources(rjCgxGC2oB, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6888));
 			rjCgxGC2oB.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6918);
 
@@ -242,47 +242,47 @@ namespace FreeVideoToApp
 			NafrKYLxxV.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7032);
 			kjC3x1N8fKjNj1bphwE(NafrKYLxxV, false);
 			NafrKYLxxV.View = View.Details;
-			E93BdiN2NYJ8u8RFGkC(NafrKYLxxV, new EventHandler(lRi2N2iQx));
-			nTQs8SN7PblAqVmEDHc(NafrKYLxxV, new DragEventHandler(KwBUhSXZy));
-			H783x7NOGc3xMHRK21E(NafrKYLxxV, new DragEventHandler(uKHihng9P));
-			EJq8JANBIA1Mhu7xR2y(NafrKYLxxV, new MouseEventHandler(iroryvm7JK));
+			E93BdiN2NYJ8u8RFGkC(NafrKYLxxV, new EventHandler(onSelectedIndexChanged));
+			AddDragDropHandler(NafrKYLxxV, new DragEventHandler(InputItemsListView_DragDrop));
+			AddDragEnterHandler(NafrKYLxxV, new DragEventHandler(InputItemsListView_DragEnter));
+			AddMouseUpHandler(NafrKYLxxV, new MouseEventHandler(lvFiles_MouseUp));
 
 			resources.ApplyResources(u, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7056));
 
 			resources.ApplyResources(v, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7086));
 			v.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7114);
 			v.UseVisualStyleBackColor = true;
-			v.Click += new EventHandler(NNbMduG8L);
+			v.Click += new EventHandler(RemoveClicked);
 
-			vPEObINf0GtFnaD5ATd(qWmrmTHUHc, ca());
+			vPEObINf0GtFnaD5ATd(qWmrmTHUHc, GetControlColor());
 			resources.ApplyResources(qWmrmTHUHc, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7142));
 			qWmrmTHUHc.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7174);
 			qWmrmTHUHc.UseVisualStyleBackColor = true;
-			qWmrmTHUHc.Click += new EventHandler(wILBvuxIZ);
+			qWmrmTHUHc.Click += new EventHandler(AddFilesClicked);
 
 			resources.ApplyResources(v0ArjKP2n2, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7206));
 			v0ArjKP2n2.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7236);
 			v0ArjKP2n2.UseVisualStyleBackColor = true;
-			v0ArjKP2n2.Click += new EventHandler(lCTpJiNV1);
+			v0ArjKP2n2.Click += new EventHandler(ConvertClicked);
 
-			vPEObINf0GtFnaD5ATd(oRZrS9bffy, sRMFWENhH88nEnojdXw());
+			vPEObINf0GtFnaD5ATd(oRZrS9bffy, GetWindowColor());
 			resources.ApplyResources(oRZrS9bffy, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7266));
 			oRZrS9bffy.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7302);
-			lLYCtQNivFwbtN62yfn(oRZrS9bffy, new KeyEventHandler(uZFwkos3V));
-			AyEgWIN0yTWUjTpP5Ed(oRZrS9bffy, new EventHandler(wBKYOwnnd));
+			AddKeyUpHandler(oRZrS9bffy, new KeyEventHandler(textBox1_KeyDown));
+			AddLeaveHandler(oRZrS9bffy, new EventHandler(folderTextField_Leave));
 
 			resources.ApplyResources(w, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7338));
 			w.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7362);
 			w.UseVisualStyleBackColor = true;
-			w.Click += new EventHandler(iX0rgFafjQ);
+			w.Click += new EventHandler(btnAdd_Click);
 
 			resources.ApplyResources(WJXrbb3Q8Z, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7386));
 			WJXrbb3Q8Z.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7422);
 			WJXrbb3Q8Z.UseVisualStyleBackColor = true;
-			WJXrbb3Q8Z.Click += new EventHandler(o5wrrVsIfj);
+			WJXrbb3Q8Z.Click += new EventHandler(OnHelpSupport);
 
 			resources.ApplyResources(TMKgrL69ft, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7458));
-			vPEObINf0GtFnaD5ATd(TMKgrL69ft, nZ3FjyNZa7gONnhL6ac());
+			vPEObINf0GtFnaD5ATd(TMKgrL69ft, GetControlColor());
 			TMKgrL69ft.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7484);
 
 			this.AutoScaleMode = AutoScaleMode.None;
@@ -307,11 +307,11 @@ namespace FreeVideoToApp
 			this.Controls.Add(WJXrbb3Q8Z);
 			this.Controls.Add(TMKgrL69ft);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			uToknKNMf4ZTq7ckdYE(this, false);
-			H84hE8NvlZK2kwPC0Ji(this, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7524));
-			QqfhqJND1nfV6EJBdaF(this, new EventHandler(kgbVtufyM));
-			hArsDINtvt3G86SBBKG(this, new EventHandler(b8UgkOFCi));
-			XR5mqPN97bjsmnFBcM0(this, new EventHandler(ac));
+			SetMaximizeBox(this, false);
+			SetControlName(this, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7524));
+			AddActivatedHandler(this, new EventHandler(OpenCommandLineFiles));
+			AddLoadHandler(this, new EventHandler(Main_Shown));
+			AddShownHandler(this, new EventHandler(OnFormShown));
 			kEjggYEmL3.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();

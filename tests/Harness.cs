@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FreeVideoToApp.Tests
+{
+    /// <summary>
+    /// Runs test bodies on one UI thread, pumps its messages, and answers modal dialogs.
+    /// </summary>
+    internal static class Ui
+    {
+        private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        private static readonly Queue<Action<Form>> ModalHandlers = new Queue<Action<Form>>();
+        private static System.Windows.Forms.Timer modalTimer;
+
+        static Ui()
+        {
+            Thread thread = new Thread(() => { foreach (Action action in Work.GetConsumingEnumerable()) action(); });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                Work.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { ModalHandlers.Clear(); done.Set(); }
+                });
+                done.WaitOne();
+            }
+            if (error != null)
+                throw new TargetInvocationException(error.Message, error);
+        }
+
+        /// <summary>The next modal form that opens is handed to the handler.</summary>
+        public static void OnModal(Action<Form> handler)
+        {
+            if (modalTimer == null)
+            {
+                modalTimer = new System.Windows.Forms.Timer { Interval = 100 };
+                modalTimer.Tick += delegate
+                {
+                    Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (modal != null && ModalHandlers.Count > 0 && modal.Tag as string != "handled")
+                    {
+                        modal.Tag = "handled";
+                        ModalHandlers.Dequeue()(modal);
+                    }
+                };
+                modalTimer.Start();
+            }
+            ModalHandlers.Enqueue(handler);
+        }
+
+        public static void WaitFor(Func<bool> condition, int seconds = 60)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static void Pump()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c as T != null && (match == null || match((T)c)) ? (T)c : Find(c, match);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public static void Click(Control parent, string text)
+        {
+            Find<Button>(parent, b => b.Text.Replace("&", "") == text).PerformClick();
+        }
+
+        /// <summary>The text of a message box that Mono shows.</summary>
+        public static string MessageText(Form box)
+        {
+            FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (string)field.GetValue(box);
+        }
+    }
+
+    /// <summary>The program as its entry point starts it, on a clean profile.</summary>
+    internal sealed class App : IDisposable
+    {
+        public static readonly string Work = Path.Combine(Path.GetTempPath(), "fvta-tests");
+        public readonly Main Main;
+
+        public App(bool configurationRequired = false, bool fresh = true)
+        {
+            if (fresh)
+                Clean();
+            Main = new Main();
+            Main.Init(configurationRequired);
+            Main.Show();
+            Ui.WaitFor(() => Main.Visible);
+            Ui.Pump();
+        }
+
+        public static string RoamingDir { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "FreeVideoToApp"); } }
+
+        public static void Clean()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree("Software\\FreeVideoToApp", false);
+            if (Directory.Exists(RoamingDir))
+                Directory.Delete(RoamingDir, true);
+            Directory.CreateDirectory(Work);
+        }
+
+        public static object RegistryValue(string name)
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\FreeVideoToApp"))
+                return key == null ? null : key.GetValue(name);
+        }
+
+        public object Call(string name, params object[] args)
+        {
+            MethodInfo method = typeof(Main).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try
+            {
+                return method.Invoke(Main, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        public void Click(string handler) { Call(handler, Main, EventArgs.Empty); }
+
+        public T Get<T>(string name)
+        {
+            MemberInfo member = typeof(Main).GetMember(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)[0];
+            return (T)(member is FieldInfo ? ((FieldInfo)member).GetValue(Main) : ((PropertyInfo)member).GetValue(Main));
+        }
+
+        public ListView List { get { return Get<ListView>("NafrKYLxxV"); } }
+
+        public string[] Rows { get { return List.Items.Cast<ListViewItem>().Select(i => i.Name).ToArray(); } }
+
+        public void Dispose()
+        {
+            Main.Close();
+            Main.Dispose();
+            Ui.Pump();
+        }
+
+        /// <summary>A short clip made by ffmpeg, with the given number of audio streams.</summary>
+        public static string Clip(string name, int seconds = 1, int audioTracks = 1)
+        {
+            string path = Path.Combine(Work, name);
+            if (!File.Exists(path))
+            {
+                string args = "-y -v error -f lavfi -i testsrc=duration=" + seconds + ":size=320x240:rate=10";
+                string maps = " -map 0:v";
+                for (int i = 0; i < audioTracks; i++)
+                {
+                    args += " -f lavfi -i sine=frequency=" + (400 + 200 * i) + ":duration=" + seconds;
+                    maps += " -map " + (i + 1) + ":a";
+                }
+                using (Process p = Process.Start(new ProcessStartInfo("ffmpeg", args + maps + " -shortest \"" + path + "\"") { UseShellExecute = false }))
+                    p.WaitForExit();
+            }
+            return path;
+        }
+    }
+}

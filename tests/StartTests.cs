@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DVDVideoSoft.Controls;
+using DVDVideoSoft.Utils;
+using Xunit;
+
+namespace FreeVideoToApp.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartShowsCategoriesPresetsAndFolderAndRemembersTheChoice()
+        {
+            Ui.Run(() =>
+            {
+                using (App app = new App())
+                {
+                    ComboBox categories = app.Get<ComboBox>("LFfg5fnxZV");
+                    DoubleCombo presets = app.Get<DoubleCombo>("WKtgfGJhLh");
+                    Assert.Equal(new[] { "Phones", "Tablets", "Web" }, categories.Items.Cast<string>());
+                    Assert.Equal("Phones", categories.SelectedItem);
+                    Assert.Equal(2, presets.Items.Count);
+                    Assert.EndsWith("FreeVideoToApp\\", app.Get<TextBox>("oRZrS9bffy").Text);
+                    Assert.True(File.Exists(Path.Combine(App.RoamingDir, "profiles.xml")));
+                    categories.SelectedIndex = 1;
+                    presets.SelectedIndex = 1;
+                }
+                using (App app = new App(fresh: false))
+                {
+                    Assert.Equal(1, app.Get<ComboBox>("LFfg5fnxZV").SelectedIndex);
+                    Assert.Equal(1, app.Get<DoubleCombo>("WKtgfGJhLh").SelectedIndex);
+                    Assert.Equal("Tablet, MKV 800x600", app.Call("ah").GetType().GetProperty("Title").GetValue(app.Call("ah")));
+                }
+            });
+        }
+    }
+}
