@@ -205,6 +205,7 @@ namespace FreeVideoToApp
 
         /// <summary>
         /// Stores the index of the single selected item, or -1.
+        /// The track menu and the buttons follow the selection.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateSelectedIndex()
@@ -219,6 +220,7 @@ namespace FreeVideoToApp
             }
 
             UpdateTrackMenu();
+            UpdateButtonsState();
         }
 
         /// <summary>
@@ -259,6 +261,10 @@ namespace FreeVideoToApp
                 NafrKYLxxV.SelectedItems[0].Remove();
             }
 
+            // Resume listView repainting
+            // before the reselection: Mono gives the rows their new positions only then.
+            NafrKYLxxV.EndUpdate();
+
             // If the list has focus, the item Windows Forms moved focus to after the removal is
             // reselected. Otherwise the row at the saved position is used.
             if (NafrKYLxxV.Focused && NafrKYLxxV.FocusedItem != null)
@@ -280,9 +286,6 @@ namespace FreeVideoToApp
             }
 
             NafrKYLxxV.Focus();
-
-            // Resume listView repainting
-            NafrKYLxxV.EndUpdate();
 
             Ov4rep36Vp.Invoke();
             // This runs after the removals, so the stored index and the track menu reflect the

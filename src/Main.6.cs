@@ -192,6 +192,8 @@ namespace FreeVideoToApp
 			if (Log.IsTraceEnabled)
 				Log.Trace("onSelectedIndexChanged");
 
+			UpdateSelectedIndex();
+
 			xY6rnowg28.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
 		}
 

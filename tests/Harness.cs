@@ -22,6 +22,7 @@ namespace FreeVideoToApp.Tests
         private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
         private static readonly Queue<Action<Form>> ModalHandlers = new Queue<Action<Form>>();
         private static System.Windows.Forms.Timer modalTimer;
+        private static Form handled;
 
         static Ui()
         {
@@ -56,16 +57,19 @@ namespace FreeVideoToApp.Tests
                 modalTimer = new System.Windows.Forms.Timer { Interval = 100 };
                 modalTimer.Tick += delegate
                 {
-                    Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                    if (modal != null && ModalHandlers.Count > 0 && modal.Tag as string != "handled")
+                    Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (modal != null && ModalHandlers.Count > 0 && modal != handled)
                     {
-                        modal.Tag = "handled";
+                        handled = modal;
                         ModalHandlers.Dequeue()(modal);
                     }
+                    else if (modal == null)
+                        handled = null;
                 };
                 modalTimer.Start();
             }
             ModalHandlers.Enqueue(handler);
+            handled = null;
         }
 
         public static void WaitFor(Func<bool> condition, int seconds = 60)
@@ -104,6 +108,17 @@ namespace FreeVideoToApp.Tests
             Find<Button>(parent, b => b.Text.Replace("&", "") == text).PerformClick();
         }
 
+        /// <summary>The next file dialog is given these paths and confirmed.</summary>
+        public static void AnswerFileDialog(params string[] paths)
+        {
+            OnModal(f =>
+            {
+                Find<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text =
+                    paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + p + "\""));
+                Click(f, f.Controls.OfType<Button>().Any(b => b.Text == "Save") ? "Save" : "Open");
+            });
+        }
+
         /// <summary>The text of a message box that Mono shows.</summary>
         public static string MessageText(Form box)
         {
@@ -124,6 +139,8 @@ namespace FreeVideoToApp.Tests
                 Clean();
             Main = new Main();
             Main.Init(configurationRequired);
+            // The test runner's own arguments are no files to convert.
+            typeof(Main).GetField("m_bMenuOpened", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Main, false);
             Main.Show();
             Ui.WaitFor(() => Main.Visible);
             Ui.Pump();
@@ -181,7 +198,7 @@ namespace FreeVideoToApp.Tests
         /// <summary>A short clip made by ffmpeg, with the given number of audio streams.</summary>
         public static string Clip(string name, int seconds = 1, int audioTracks = 1)
         {
-            string path = Path.Combine(Work, name);
+            string path = Path.Combine(Directory.CreateDirectory(Work).FullName, name);
             if (!File.Exists(path))
             {
                 string args = "-y -v error -f lavfi -i testsrc=duration=" + seconds + ":size=320x240:rate=10";

@@ -34,5 +34,41 @@ namespace FreeVideoToApp.Tests
                 }
             });
         }
+
+        [Fact]
+        public void UnreadableProfileIsMovedAsideAndSeededAgainOnlyOnce()
+        {
+            Ui.Run(() =>
+            {
+                string shipped = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "profiles.xml");
+                string copy = Path.Combine(App.RoamingDir, "profiles.xml");
+                App.Clean();
+                Directory.CreateDirectory(App.RoamingDir);
+                File.WriteAllText(copy, "not a profile");
+                using (App app = new App(fresh: false))
+                {
+                    Assert.True(File.Exists(Path.Combine(App.RoamingDir, "profiles.bak.xml")));
+                    Assert.Equal(File.ReadAllText(shipped), File.ReadAllText(copy));
+                    Assert.Equal(3, app.Get<ComboBox>("LFfg5fnxZV").Items.Count);
+                }
+
+                string good = File.ReadAllText(shipped);
+                try
+                {
+                    File.WriteAllText(shipped, "not a profile either");
+                    File.WriteAllText(copy, "not a profile");
+                    Main main = new Main();
+                    main.Init(false);
+                    Assert.False((bool)typeof(Main).GetMethod("LoadPresets", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, null));
+                    Assert.Equal(new[] { "profiles.bak (1).xml", "profiles.bak.xml", "profiles.xml" },
+                        Directory.GetFiles(App.RoamingDir).Select(Path.GetFileName).OrderBy(n => n));
+                    main.Dispose();
+                }
+                finally
+                {
+                    File.WriteAllText(shipped, good);
+                }
+            });
+        }
     }
 }
