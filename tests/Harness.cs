@@ -195,6 +195,26 @@ namespace FreeVideoToApp.Tests
             Ui.Pump();
         }
 
+        /// <summary>What ffprobe says of a file's first video stream and its tags ("key=value" lines).</summary>
+        public static string Probe(string path)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=width,height:format_tags -of default=nw=1 \"" + path + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(info))
+                return p.StandardOutput.ReadToEnd();
+        }
+
+        /// <summary>The lines of the progress window.</summary>
+        public string[] ProgressLines
+        {
+            get { return Ui.Find<ListView>(Get<Form>("Grsrcjk82h")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); }
+        }
+
+        public static string OutputDir
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "FreeVideoToApp"); }
+        }
+
         /// <summary>A short clip made by ffmpeg, with the given number of audio streams.</summary>
         public static string Clip(string name, int seconds = 1, int audioTracks = 1)
         {
