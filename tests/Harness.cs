@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -50,7 +51,7 @@ namespace FreeVideoToApp.Tests
         }
 
         /// <summary>The next modal form that opens is handed to the handler.</summary>
-        public static void OnModal(Action<Form> handler)
+        public static void OnModal(Action<Form> answer)
         {
             if (modalTimer == null)
             {
@@ -61,14 +62,15 @@ namespace FreeVideoToApp.Tests
                     if (modal != null && ModalHandlers.Count > 0 && modal != handled)
                     {
                         handled = modal;
-                        ModalHandlers.Dequeue()(modal);
+                        Action<Form> handler = ModalHandlers.Dequeue();
+                        modal.BeginInvoke((Action)(() => handler(modal)));
                     }
                     else if (modal == null)
                         handled = null;
                 };
                 modalTimer.Start();
             }
-            ModalHandlers.Enqueue(handler);
+            ModalHandlers.Enqueue(answer);
             handled = null;
         }
 
@@ -92,15 +94,21 @@ namespace FreeVideoToApp.Tests
             }
         }
 
-        public static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        public static List<T> All<T>(Control parent) where T : Control
         {
+            List<T> found = new List<T>();
             foreach (Control c in parent.Controls)
             {
-                T found = c as T != null && (match == null || match((T)c)) ? (T)c : Find(c, match);
-                if (found != null)
-                    return found;
+                if (c is T)
+                    found.Add((T)c);
+                found.AddRange(All<T>(c));
             }
-            return null;
+            return found;
+        }
+
+        public static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            return All<T>(parent).FirstOrDefault(c => match == null || match(c));
         }
 
         public static void Click(Control parent, string text)
@@ -148,8 +156,11 @@ namespace FreeVideoToApp.Tests
 
         public static string RoamingDir { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "FreeVideoToApp"); } }
 
+        private static readonly CultureInfo StartCulture = Thread.CurrentThread.CurrentUICulture;
+
         public static void Clean()
         {
+            Thread.CurrentThread.CurrentUICulture = StartCulture;
             Registry.CurrentUser.DeleteSubKeyTree("Software\\FreeVideoToApp", false);
             if (Directory.Exists(RoamingDir))
                 Directory.Delete(RoamingDir, true);
