@@ -337,7 +337,13 @@ namespace FreeVideoToApp
                 return;
             }
 
-            // The clicked item's Tag holds the track's index.
+            // The clicked item's Tag holds the track's index; the track menu itself, also wired
+            // here, holds none, and a click on it changes nothing.
+            if (!((sender as ToolStripItem).Tag is int))
+            {
+                return;
+            }
+
             int trackNumber = (int)(sender as ToolStripItem).Tag;
 
             (conversionItem.Info as ConversionInfo).SelectedAudioTrackIds[0] = trackNumber;

@@ -411,7 +411,7 @@ namespace DVDVideoSoft.AppFx
         /// <summary>Starts the program again and closes this one.</summary>
         protected void Restart(bool configurationRequired)
         {
-            string exe = GetType().Assembly.Location;
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appAsmName + ".exe");
             ProcessStartInfo info = Type.GetType("Mono.Runtime") != null
                 ? new ProcessStartInfo("mono", "\"" + exe + "\"") : new ProcessStartInfo(exe);
             info.UseShellExecute = false;

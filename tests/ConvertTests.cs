@@ -28,6 +28,7 @@ namespace FreeVideoToApp.Tests
                     app.Call("AddItemToList", A);
                     app.Call("AddItemToList", C);
                     Convert(app);
+                    Assert.False(app.Get<bool>("isActivated"));
                     Assert.Equal(new[] { A, C, "All files were converted successfully." }, app.ProgressLines);
                     foreach (string name in new[] { "a.mp4", "c.mp4" })
                         Assert.Contains("width=480\nheight=320", App.Probe(Path.Combine(App.OutputDir, name)));

@@ -69,7 +69,8 @@ namespace FreeVideoToApp.Tests
                 for (int i = 0; i < 600 && !File.Exists(output); i++)
                     Thread.Sleep(100);
                 program.Kill();
-                manager.Kill();
+                if (!manager.HasExited)
+                    manager.Kill();
             }
             Assert.True(File.Exists(output));
         }
