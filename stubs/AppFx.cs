@@ -296,6 +296,7 @@ namespace DVDVideoSoft.AppFx
         /// <summary>The options dialog before the main window, for a restart that asks for it.</summary>
         private void ShowOptions()
         {
+            LoadConfiguration();
             OptionsForm options = new OptionsForm(this);
             PropsProvider settings = new PropsProvider(new RegistryPropsReader(appRegKey));
             settings.AddStorableValue(Defs.PN.CreateITunesPlaylist, 1);
@@ -305,7 +306,12 @@ namespace DVDVideoSoft.AppFx
             settings.Set(Defs.PN.AvailableThemes, availableThemes);
             settings.Set(Defs.PN.CurrentCulture, locMgr.CurrentCulture);
             settings.Set(Defs.PN.VersionStr, versionStr);
-            options.CultureChanged += locMgr.ApplyCultureForAll;
+            // The forms take the culture when the main window is shown.
+            options.CultureChanged += delegate(string culture)
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+                locMgr.WriteCurrentCulture();
+            };
             if (options.ShowModal(settings) == DialogResult.OK)
                 settings.SaveTo(new RegistryPropsWriter(appRegKey));
         }
