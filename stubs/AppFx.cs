@@ -394,11 +394,10 @@ namespace DVDVideoSoft.AppFx
         /// </summary>
         protected void CheckForUpdates(bool silent)
         {
-            string latest;
+            Version latest;
             try
             {
-                latest = File.ReadAllText(Path.Combine(propman[Defs.PN.AppPath.ToString()], propman["UpdateUrl"])).Trim();
-                new Version(latest).ToString();
+                latest = new Version(File.ReadAllText(Path.Combine(propman[Defs.PN.AppPath.ToString()], propman["UpdateUrl"])).Trim());
             }
             catch (Exception ex)
             {
@@ -407,7 +406,7 @@ namespace DVDVideoSoft.AppFx
                     ShowMessage("Cannot check for updates.", GetAppTitleWithVersion(), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            bool newer = new Version(latest) > new Version(versionStr);
+            bool newer = latest > new Version(versionStr);
             Log.Info("Latest version " + latest + ", this one " + versionStr);
             if (newer || !silent)
                 ShowMessage(newer ? "Version " + latest + " is available." : "You have the latest version.",

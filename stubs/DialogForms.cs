@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using DVDVideoSoft.AppFx;
 using DVDVideoSoft.AppFxApi;
 using DVDVideoSoft.Utils;

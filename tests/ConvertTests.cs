@@ -11,12 +11,6 @@ namespace FreeVideoToApp.Tests
     {
         private static readonly string A = App.Clip("a.mp4"), C = App.Clip("c.avi");
 
-        private static void Convert(App app)
-        {
-            app.Click("ConvertClicked");
-            Ui.WaitFor(() => app.Get<FormProgress>("Grsrcjk82h").DisplayMode == ProgressDisplayMode.Completed);
-        }
-
         [Fact]
         public void ConvertMakesThePresetsOutputsAndShowsTheSummary()
         {
@@ -27,7 +21,7 @@ namespace FreeVideoToApp.Tests
                     File.Delete(Path.Combine(App.OutputDir, "a.mp4"));
                     app.Call("AddItemToList", A);
                     app.Call("AddItemToList", C);
-                    Convert(app);
+                    app.Convert();
                     Assert.False(app.Get<bool>("isActivated"));
                     Assert.Equal(new[] { A, C, "All files were converted successfully." }, app.ProgressLines);
                     foreach (string name in new[] { "a.mp4", "c.mp4" })
@@ -47,12 +41,12 @@ namespace FreeVideoToApp.Tests
                 {
                     app.Call("AddItemToList", bad);
                     File.WriteAllText(bad, "broken since it was added");
-                    Convert(app);
+                    app.Convert();
                     Assert.Equal(new[] { bad, "Error: No file was converted." }, app.ProgressLines);
                     Assert.Equal(Color.Red, Ui.Find<ListView>(app.Get<Form>("Grsrcjk82h")).Items[0].ForeColor);
 
                     app.Call("AddItemToList", C);
-                    Convert(app);
+                    app.Convert();
                     Assert.Equal(new[] { bad, C, "Info: Some files were not converted." }, app.ProgressLines);
                 }
             });

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DVDVideoSoft.DialogForms;
 using DVDVideoSoft.Utils;
 using Xunit;
 
@@ -121,8 +120,7 @@ namespace FreeVideoToApp.Tests
                     });
                     app.Click("btnAdd_Click");
                     Assert.Equal("Sea", ((ConversionItem)app.List.Items[0].Tag).Tags["title"]);
-                    app.Click("ConvertClicked");
-                    Ui.WaitFor(() => app.Get<FormProgress>("Grsrcjk82h").DisplayMode == ProgressDisplayMode.Completed);
+                    app.Convert();
                     string tags = App.Probe(Path.Combine(App.OutputDir, "a.mp4"));
                     Assert.Contains("TAG:title=Sea", tags);
                     Assert.Contains("TAG:artist=Crew", tags);

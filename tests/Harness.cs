@@ -189,6 +189,13 @@ namespace FreeVideoToApp.Tests
 
         public void Click(string handler) { Call(handler, Main, EventArgs.Empty); }
 
+        /// <summary>Clicks Convert and waits for the progress window's summary.</summary>
+        public void Convert()
+        {
+            Click("ConvertClicked");
+            Ui.WaitFor(() => Get<DVDVideoSoft.DialogForms.FormProgress>("Grsrcjk82h").DisplayMode == DVDVideoSoft.DialogForms.ProgressDisplayMode.Completed);
+        }
+
         public T Get<T>(string name)
         {
             MemberInfo member = typeof(Main).GetMember(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)[0];
