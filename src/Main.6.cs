@@ -75,15 +75,14 @@ namespace FreeVideoToApp
 					}
 					catch(FileAdditionException ex)
 					{
-						errlog.Append(" * [");
-						errlog.Append(buf);
-						errlog.Append("]");
-
 						// Only duplicates are listed for the user. Other addition failures go to
 						// the error log alone and are left out of the dialog.
 						switch (ex.ErrorType)
 						{
 							case FileAdditionException.ErrorTypeEnum.AlreadyExist:
+								errlog.Append(" * [");
+								errlog.Append(buf);
+								errlog.Append("]");
 								errlog.Append(" - этот файл находится в списке уже.");
 								break;
 							default:
@@ -95,6 +94,8 @@ namespace FreeVideoToApp
 				} while (true);
 
 				sr.Close();
+
+				UpdateButtonsState();
 
 				// The dialog appears only if at least one line was rejected as a duplicate.
 				if (errlog.Length > 0)
@@ -255,9 +256,11 @@ namespace FreeVideoToApp
 
 			foreach (int i in NafrKYLxxV.SelectedIndices)
 			{
-				lvi = NafrKYLxxV.Items[i].Clone() as ListViewItem;
-				NafrKYLxxV.Items[i] = NafrKYLxxV.Items[i - 1].Clone() as ListViewItem;
-				NafrKYLxxV.Items[i - 1] = lvi;
+				// The row above moves below, so each row keeps its own cells (a clone's cells
+				// under Mono stay drawn at the row it was cloned from).
+				lvi = NafrKYLxxV.Items[i - 1];
+				NafrKYLxxV.Items.Remove(lvi);
+				NafrKYLxxV.Items.Insert(i, lvi);
 
 				NafrKYLxxV.Focus();
 
@@ -268,6 +271,7 @@ namespace FreeVideoToApp
 			}
 
 			NafrKYLxxV.EndUpdate();
+			UpdateButtonsState();
 		}
 
 		private void downButton_Click(object s, System.EventArgs e)
@@ -295,9 +299,9 @@ namespace FreeVideoToApp
 			{
 				index = NafrKYLxxV.SelectedIndices[i];
 
-				lvi = NafrKYLxxV.Items[index].Clone() as ListViewItem;
-				NafrKYLxxV.Items[index] = NafrKYLxxV.Items[index + 1].Clone() as ListViewItem;
-				NafrKYLxxV.Items[index + 1] = lvi;
+				lvi = NafrKYLxxV.Items[index + 1];
+				NafrKYLxxV.Items.Remove(lvi);
+				NafrKYLxxV.Items.Insert(index, lvi);
 
 				NafrKYLxxV.Focus();
 
@@ -308,6 +312,7 @@ namespace FreeVideoToApp
 			}
 
 			NafrKYLxxV.EndUpdate();
+			UpdateButtonsState();
 		}
 	}
 }

@@ -312,6 +312,7 @@ namespace DVDVideoSoft.AppFx
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
                 locMgr.WriteCurrentCulture();
             };
+            options.CheckUpdatesClicked += delegate { CheckForUpdates(false); };
             if (options.ShowModal(settings) == DialogResult.OK)
                 settings.SaveTo(new RegistryPropsWriter(appRegKey));
         }

@@ -38,9 +38,17 @@ namespace FreeVideoToApp.Tests
                 App.Clean();
                 Main first = new Main();
                 Form shown = null;
-                Ui.OnModal(f => { shown = f; Ui.Click(f, "Cancel"); });
+                string updates = null;
+                Ui.OnModal(f =>
+                {
+                    shown = f;
+                    Ui.OnModal(box => { updates = Ui.MessageText(box); box.Close(); });
+                    Ui.Click(f, "Check for updates");
+                    Ui.Click(f, "Cancel");
+                });
                 first.Init(true);
                 Assert.IsType<OptionsForm>(shown);
+                Assert.Equal("You have the latest version.", updates);
                 first.Dispose();
 
                 using (App app = new App(fresh: false))

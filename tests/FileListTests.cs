@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DVDVideoSoft.Utils;
+using NLog;
+using NLog.Targets;
 using Xunit;
 
 namespace FreeVideoToApp.Tests
@@ -112,23 +114,32 @@ namespace FreeVideoToApp.Tests
             {
                 using (App app = new App())
                 {
+                    Button down = app.Get<Button>("KfcgLqaM8s"), up = app.Get<Button>("hiugOeNZQ8");
                     foreach (string file in new[] { A, B, C })
                         app.Call("AddItemToList", file);
                     app.List.SelectedItems.Clear();
-                    app.List.Items[2].Selected = true;
-                    app.Click("downButton_Click");
-                    Assert.Equal(new[] { A, B, C }, app.Rows);
-                    Assert.False(app.Get<Button>("KfcgLqaM8s").Enabled);
-                    app.Click("upButton_Click");
-                    Assert.Equal(new[] { A, C, B }, app.Rows);
-
                     app.List.Items[0].Selected = true;
-                    app.Click("upButton_Click");
-                    Assert.Equal(new[] { A, C, B }, app.Rows);
                     app.Click("downButton_Click");
                     Assert.Equal(new[] { B, A, C }, app.Rows);
+                    Assert.True(up.Enabled && down.Enabled);
+                    app.Click("downButton_Click");
+                    Assert.Equal(new[] { B, C, A }, app.Rows);
+                    Assert.True(up.Enabled && !down.Enabled);
+                    app.Click("upButton_Click");
+                    Assert.Equal(new[] { B, A, C }, app.Rows);
+                    Assert.True(up.Enabled && down.Enabled);
+                    app.Click("upButton_Click");
+                    Assert.Equal(new[] { A, B, C }, app.Rows);
+                    Assert.False(up.Enabled);
+                    // Each row's duration is drawn on its own row.
+                    Assert.All(app.List.Items.Cast<ListViewItem>(), row => Assert.Equal(row.Bounds.Y, row.SubItems[1].Bounds.Y));
+
+                    app.List.Items[1].Selected = true;
+                    app.Click("downButton_Click");
+                    Assert.Equal(new[] { C, A, B }, app.Rows);
                     Assert.Equal(new[] { 1, 2 }, app.List.SelectedIndices.Cast<int>());
                     Assert.Equal(A, ((ConversionItem)app.List.Items[1].Tag).FileName);
+                    Assert.True(up.Enabled && !down.Enabled);
                 }
             });
         }
@@ -136,6 +147,10 @@ namespace FreeVideoToApp.Tests
         [Fact]
         public void SavedListLoadsBackTheSameRowsAndReportsOnesListed()
         {
+            MemoryTarget log = new MemoryTarget { Layout = "${message}" };
+            LogManager.Configuration.AddRuleForAllLevels(log);
+            LogManager.ReconfigExistingLoggers();
+            string missing = Path.Combine(App.Work, "missing.mp4");
             Ui.Run(() =>
             {
                 string list = Path.Combine(App.Work, "list.txt");
@@ -146,7 +161,7 @@ namespace FreeVideoToApp.Tests
                     app.Call("AddItemToList", A);
                     Ui.AnswerFileDialog(list);
                     app.Click("saveModelButton_Click");
-                    File.AppendAllText(list, A + "\n");
+                    File.AppendAllText(list, A + "\n" + missing + "\n");
 
                     app.Click("RemoveAllMenuItemClicked");
                     string text = null;
@@ -154,9 +169,23 @@ namespace FreeVideoToApp.Tests
                     Ui.OnModal(box => { text = Ui.MessageText(box); box.Close(); });
                     app.Click("loadModelButton_Click");
                     Assert.Equal(new[] { B, A }, app.Rows);
-                    Assert.Contains("[" + A + "]", text);
+                    Assert.Equal(" * [" + A + "] - этот файл находится в списке уже.", text);
+                    Assert.True(app.Get<Button>("v0ArjKP2n2").Enabled);
+
+                    // A list just saved loads back with no message.
+                    File.Delete(list);
+                    Ui.AnswerFileDialog(list);
+                    app.Click("saveModelButton_Click");
+                    app.Click("RemoveAllMenuItemClicked");
+                    text = null;
+                    Ui.AnswerFileDialog(list);
+                    Ui.OnModal(box => { text = Ui.MessageText(box); box.Close(); });
+                    app.Click("loadModelButton_Click");
+                    Assert.Equal(new[] { B, A }, app.Rows);
+                    Assert.Null(text);
                 }
             });
+            Assert.Contains(log.Logs, line => line.Contains(missing));
         }
 
         [Fact]
