@@ -170,8 +170,10 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				// Fetched anew on each access, and each fetch subscribes the editor to theme
-				// changes again.
+				// Fetched on the first access only, so the editor is subscribed to theme changes
+				// once and the provider keeps its entries.
+				if (n0grvFsfJo != null)
+					return n0grvFsfJo;
 				n0grvFsfJo = propman.GetCodeObject(Main.PresetEditor_PN) as IPresetEditor;
 
 				if (n0grvFsfJo != null)

@@ -241,6 +241,7 @@ namespace FreeVideoToApp
             int selectedCount = NafrKYLxxV.SelectedItems.Count;
             if (selectedCount < 1)
             {
+                NafrKYLxxV.EndUpdate();
                 return;
             }
 

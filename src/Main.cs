@@ -247,7 +247,8 @@ namespace FreeVideoToApp
 
             // Sizes the duration column to 1.3 times the width of "00:00:00" in the list font, so
             // a 50 px measurement gives 65 px. The name column gets the rest, less 4 px.
-            this.GJnriWUojd.Width = (int)(this.NafrKYLxxV.CreateGraphics().MeasureString("00:00:00", this.NafrKYLxxV.Font).Width * 1.3);
+            using (Graphics listGraphics = this.NafrKYLxxV.CreateGraphics())
+                this.GJnriWUojd.Width = (int)(listGraphics.MeasureString("00:00:00", this.NafrKYLxxV.Font).Width * 1.3);
             this.u.Width = this.NafrKYLxxV.Width - GJnriWUojd.Width - 4;          
 
             // Adjust runs only if the frame was initialized, either earlier or by the Init call

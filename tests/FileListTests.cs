@@ -99,6 +99,11 @@ namespace FreeVideoToApp.Tests
                     app.List.SelectedItems.Clear();
                     Ui.Pump();
                     Assert.False(remove.Enabled);
+                    // Remove with nothing selected leaves the list laying out (and drawing) the rows
+                    // added next.
+                    app.Click("RemoveClicked");
+                    app.Call("AddItemToList", B);
+                    Assert.Equal(app.List.Items[1].Bounds.Size, app.List.Items[2].Bounds.Size);
 
                     app.Click("RemoveAllMenuItemClicked");
                     Assert.Empty(app.Rows);
