@@ -30,10 +30,10 @@ namespace FreeVideoToApp
 
             // Drops the trailing in-progress marker of the previous item so only one is shown; the
             // file name for the new item is then added with the in-progress marker after it.
-            soWr6SPKrs.RemoveLastProcessString();
-            soWr6SPKrs.SetProgress(1);
-            soWr6SPKrs.AddProcessString(new ProcessingString(aycrk6dSRv[e.Value].FileName, soWr6SPKrs.GetColor(ProgressColorKind.Current)));
-            soWr6SPKrs.AddProcessString(new ProcessingString(ProcessingString.StringKind.InProgress));
+            progressDialog.RemoveLastProcessString();
+            progressDialog.SetProgress(1);
+            progressDialog.AddProcessString(new ProcessingString(conversionItems[e.Value].FileName, progressDialog.GetColor(ProgressColorKind.Current)));
+            progressDialog.AddProcessString(new ProcessingString(ProcessingString.StringKind.InProgress));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -44,7 +44,7 @@ namespace FreeVideoToApp
                 Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1058));
             }
 
-            soWr6SPKrs.RemoveLastProcessString();
+            progressDialog.RemoveLastProcessString();
             Text = GetAppTitleWithVersion();
             ChangeProgressState(UIProgressState.NoProgress);
 
@@ -98,24 +98,24 @@ namespace FreeVideoToApp
                 Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1196));
             }
 
-            xY6rnowg28.DoAction(Defs.ACT.OnAllItemsComplete, null, new Point(ah().VideoWidth, ah().VideoHeight), null);
+            appExtender.DoAction(Defs.ACT.OnAllItemsComplete, null, new Point(ah().VideoWidth, ah().VideoHeight), null);
 
             if (Log.IsTraceEnabled)
             {
                 Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1270));
             }
 
-            xY6rnowg28.DoAction(Defs.ACT.PostConvert, this, GetSelectedOutputPath(), errorCount);
+            appExtender.DoAction(Defs.ACT.PostConvert, this, GetSelectedOutputPath(), errorCount);
 
-            object completed = xY6rnowg28.Get(Defs.PN.Completed);
+            object completed = appExtender.Get(Defs.PN.Completed);
             // Stays true only if it was already true and the post-convert action reported a boxed
             // true under Completed; a null or missing value turns it off.
-            CZCrq5M7ik = CZCrq5M7ik && completed != null && (bool)completed;
+            closeWhenDone = closeWhenDone && completed != null && (bool)completed;
 
             // A ShutDown setting of 1 ends here: the progress form is cleared, a shutdown is
             // requested and the animation restarts at 50, so no result string or completed mode is
             // shown.
-            if (gPgr7qNCJN.Get(Defs.PN.ShutDown, 0) == 1)
+            if (optionsProvider.Get(Defs.PN.ShutDown, 0) == 1)
             {
                 FormProgress.HideAndClear();
                 if (Log.IsTraceEnabled)
@@ -134,7 +134,7 @@ namespace FreeVideoToApp
             {
                 FormProgress.AddProcessString(new ProcessingString(ProcessingString.StringKind.Success));
             }
-            else if (errorCount >= BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(NafrKYLxxV)))
+            else if (errorCount >= BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(fileListView)))
             {
                 FormProgress.AddProcessString((string)uRFJlumXqqsmWjQVaA(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
             }
@@ -145,7 +145,7 @@ namespace FreeVideoToApp
 
             FormProgress.DisplayMode = ProgressDisplayMode.Completed;
 
-            if (CZCrq5M7ik)
+            if (closeWhenDone)
             {
                 FormProgress.HideAndClear();
                 if (Log.IsTraceEnabled)
@@ -174,39 +174,39 @@ namespace FreeVideoToApp
 
             // Resets the animation step counter and stores the target before enabling the timer,
             // so each start runs from the beginning.
-            gMYrB0ZT4S = 0;
-            r = value;
-            V5mg4HYDVp.Enabled = true;
+            animationElapsed = 0;
+            animationTarget = value;
+            animationTimer.Enabled = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FillCategories()
         {
-            int index = LFfg5fnxZV.SelectedIndex;
-            LFfg5fnxZV.Items.Clear();
+            int index = categoryCombo.SelectedIndex;
+            categoryCombo.Items.Clear();
 
-            foreach (string category in B44rOk62VA.Categories)
+            foreach (string category in presetCollection.Categories)
             {
-                string localized = (string)UQnrEP3cnv.GetObject(category);
-                LFfg5fnxZV.Items.Add(string.IsNullOrEmpty(localized) ? category : localized);
+                string localized = (string)stringResources.GetObject(category);
+                categoryCombo.Items.Add(string.IsNullOrEmpty(localized) ? category : localized);
             }
 
             // With nothing selected before refilling, fall back to the saved category index,
             // defaulting to -1 when none is stored.
             if (index == -1)
             {
-                index = GetProvider().Get(Defs.PN.LastCategoryIndex, LFfg5fnxZV.SelectedIndex);
+                index = GetProvider().Get(Defs.PN.LastCategoryIndex, categoryCombo.SelectedIndex);
             }
 
             // An out-of-range or missing index selects the default category, looked up through its
             // localized name.
-            if (index >= LFfg5fnxZV.Items.Count || index == -1)
+            if (index >= categoryCombo.Items.Count || index == -1)
             {
-                LFfg5fnxZV.SelectedIndex = GetCategoryIndex(B44rOk62VA.DefaultCategory);
+                categoryCombo.SelectedIndex = GetCategoryIndex(presetCollection.DefaultCategory);
                 return;
             }
 
-            LFfg5fnxZV.SelectedIndex = index;
+            categoryCombo.SelectedIndex = index;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -214,7 +214,7 @@ namespace FreeVideoToApp
         {
             // An index past the end wraps to the first category; -1 means no category and leaves
             // the preset list untouched.
-            if (categoryIndex >= B44rOk62VA.Categories.Count)
+            if (categoryIndex >= presetCollection.Categories.Count)
             {
                 categoryIndex = 0;
             }
@@ -224,10 +224,10 @@ namespace FreeVideoToApp
                 return;
             }
 
-            int selectedIndex = WKtgfGJhLh.SelectedIndex;
-            IList<Preset> presets = B44rOk62VA.Presets;
+            int selectedIndex = presetCombo.SelectedIndex;
+            IList<Preset> presets = presetCollection.Presets;
             IList<Preset> categoryPresets = new List<Preset>();
-            string category = B44rOk62VA.Categories[categoryIndex];
+            string category = presetCollection.Categories[categoryIndex];
 
             foreach (Preset preset in presets)
             {
@@ -237,32 +237,32 @@ namespace FreeVideoToApp
                 }
             }
 
-            WKtgfGJhLh.SetItems(GuiLib.CreateCustomItemsList(categoryPresets));
+            presetCombo.SetItems(GuiLib.CreateCustomItemsList(categoryPresets));
 
             // Keep the previous preset selection if it still fits the new list; otherwise use the
             // saved preset index, or 0 when that is -1 or too large. An empty list gets no
             // selection.
-            if (selectedIndex >= WKtgfGJhLh.Items.Count || selectedIndex == -1)
+            if (selectedIndex >= presetCombo.Items.Count || selectedIndex == -1)
             {
-                if (WKtgfGJhLh.Items.Count > 0)
+                if (presetCombo.Items.Count > 0)
                 {
                     int lastPresetIndex = GetProvider().Get(Defs.PN.LastPresetIndex, 0);
-                    if (lastPresetIndex == -1 || WKtgfGJhLh.Items.Count <= lastPresetIndex)
+                    if (lastPresetIndex == -1 || presetCombo.Items.Count <= lastPresetIndex)
                     {
-                        WKtgfGJhLh.SelectedIndex = 0;
+                        presetCombo.SelectedIndex = 0;
                     }
                     else
                     {
-                        WKtgfGJhLh.SelectedIndex = lastPresetIndex;
+                        presetCombo.SelectedIndex = lastPresetIndex;
                     }
                 }
             }
             else
             {
-                WKtgfGJhLh.SelectedIndex = selectedIndex;
+                presetCombo.SelectedIndex = selectedIndex;
             }
 
-            ax(WKtgfGJhLh);
+            ax(presetCombo);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -270,13 +270,13 @@ namespace FreeVideoToApp
         {
             // Items are stored by localized name when one exists, so the lookup must translate
             // first; returns -1 if the category is absent.
-            string localized = (string)UQnrEP3cnv.GetObject(category);
+            string localized = (string)stringResources.GetObject(category);
             if (!string.IsNullOrEmpty(localized))
             {
                 category = localized;
             }
 
-            return LFfg5fnxZV.Items.IndexOf(category);
+            return categoryCombo.Items.IndexOf(category);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -286,10 +286,10 @@ namespace FreeVideoToApp
             // images.
             try
             {
-                ay(hiugOeNZQ8, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1486))));
-                ay(KfcgLqaM8s, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1552))));
-                ay(D5wgq3fcnA, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1622))));
-                ay(tu3gnNs5Oc, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1720))));
+                ay(moveUpButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1486))));
+                ay(moveDownButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1552))));
+                ay(presetsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1622))));
+                ay(optionsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1720))));
             }
             catch
             {
@@ -297,14 +297,14 @@ namespace FreeVideoToApp
 
             if (!FormattingFunctions.IsTrueValue(propman[DvsMain.App_TagsEditingEnabled_EN]))
             {
-                J2Q0sHrE2ksK6Oq5PnS(w, false);
+                J2Q0sHrE2ksK6Oq5PnS(tagsButton, false);
             }
 
-            uWKrs8IpWX.Filter = GetInputFileFilter();
+            addFilesDialog.Filter = GetInputFileFilter();
             // Falls back to the all-video-formats filter when no input filter is configured.
-            if (string.IsNullOrEmpty(uWKrs8IpWX.Filter))
+            if (string.IsNullOrEmpty(addFilesDialog.Filter))
             {
-                uWKrs8IpWX.Filter = VideoDefs.AllVideoFormatsFileDialogFilter;
+                addFilesDialog.Filter = VideoDefs.AllVideoFormatsFileDialogFilter;
             }
         }
     }

@@ -35,7 +35,7 @@ namespace FreeVideoToApp
             // The extender gets first chance at the conversion. A true result means it handled
             // everything and nothing else runs here. Null or false falls through to the built-in
             // conversion.
-            object act_result = xY6rnowg28.DoAction(Defs.ACT.OnMainAction, this, GetConfigObj(), null);
+            object act_result = appExtender.DoAction(Defs.ACT.OnMainAction, this, GetConfigObj(), null);
             if (act_result != null && (bool)act_result == true)
             {
                 if (Log.IsInfoEnabled)
@@ -48,10 +48,10 @@ namespace FreeVideoToApp
 
             GetOwnerForm().Activate();
 
-            FormProgress.DisplayMode = (NafrKYLxxV.SelectedItems.Count > 1) ?
+            FormProgress.DisplayMode = (fileListView.SelectedItems.Count > 1) ?
                 ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
 
-            aycrk6dSRv = CreateListOfFiles(false);
+            conversionItems = CreateListOfFiles(false);
 
             StringBuilder sb = new StringBuilder();
 
@@ -60,7 +60,7 @@ namespace FreeVideoToApp
                 Log.Debug("Conversion items:");
             }
 
-            foreach (ConversionItem c_item in aycrk6dSRv)
+            foreach (ConversionItem c_item in conversionItems)
             {
                 // A single builder is reused for every item, so it is emptied before each line.
                 sb.Remove(0, sb.Length);
@@ -88,16 +88,16 @@ namespace FreeVideoToApp
             }
 
             #region [ Invoke "OnCreateConversionItems" handler if set ]
-            xY6rnowg28.DoAction(Defs.ACT.OnCreateConversionItems, this, aycrk6dSRv, null);
+            appExtender.DoAction(Defs.ACT.OnCreateConversionItems, this, conversionItems, null);
             #endregion
 
             // The display mode is set again from the built item list rather than the selection,
             // because the OnCreateConversionItems handler receives that list and its count is what
             // actually runs. With 1 item the mode is simple; with 2 or more it is detailed.
-            FormProgress.DisplayMode = (aycrk6dSRv.Count > 1) ?
+            FormProgress.DisplayMode = (conversionItems.Count > 1) ?
                 ProgressDisplayMode.ProgressDetailed : ProgressDisplayMode.ProgressSimple;
 
-            StartConversion(aycrk6dSRv);
+            StartConversion(conversionItems);
 
             FormProgress.ShowProgressForm(GetOwnerForm());
 
@@ -107,15 +107,15 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddFilesClicked(Object S, EventArgs o)
         {
-            uWKrs8IpWX.CheckFileExists = true;
-            uWKrs8IpWX.Multiselect = true;
-            uWKrs8IpWX.Filter = GetInputFileFilter();
-            uWKrs8IpWX.FilterIndex = 1;
-            uWKrs8IpWX.Title = this.StrResources.GetString("strOFDSelectFiles");
+            addFilesDialog.CheckFileExists = true;
+            addFilesDialog.Multiselect = true;
+            addFilesDialog.Filter = GetInputFileFilter();
+            addFilesDialog.FilterIndex = 1;
+            addFilesDialog.Title = this.StrResources.GetString("strOFDSelectFiles");
 
             StringBuilder errBuf = new StringBuilder();
 
-            if (uWKrs8IpWX.ShowDialog() == DialogResult.OK)
+            if (addFilesDialog.ShowDialog() == DialogResult.OK)
             {
                 this.UseWaitCursor = true;
                 this.Refresh();
@@ -123,13 +123,13 @@ namespace FreeVideoToApp
 
                 // When the list would hold more than 10 items, it is disabled during the
                 // additions. Line 163 enables it again whether or not the dialog was confirmed.
-                if (uWKrs8IpWX.FileNames.Length > 10 ||
-                    uWKrs8IpWX.FileNames.Length + NafrKYLxxV.Items.Count > 10)
+                if (addFilesDialog.FileNames.Length > 10 ||
+                    addFilesDialog.FileNames.Length + fileListView.Items.Count > 10)
                 {
-                    NafrKYLxxV.Enabled = false;
+                    fileListView.Enabled = false;
                 }
 
-                foreach (string fileName in uWKrs8IpWX.FileNames)
+                foreach (string fileName in addFilesDialog.FileNames)
                 {
                     try
                     {
@@ -171,18 +171,18 @@ namespace FreeVideoToApp
                 }
             }
 
-            NafrKYLxxV.Enabled = true;
+            fileListView.Enabled = true;
 
-            if (NafrKYLxxV.Items.Count > 0)
+            if (fileListView.Items.Count > 0)
             {
-                NafrKYLxxV.SelectedItems.Clear();
+                fileListView.SelectedItems.Clear();
                 // The last row, normally the most recently added file, becomes the single
                 // selection and is focused and scrolled into view.
-                NafrKYLxxV.Items[NafrKYLxxV.Items.Count - 1].Selected = true;
-                NafrKYLxxV.Focus();
-                NafrKYLxxV.Items[NafrKYLxxV.Items.Count - 1].Focused = true;
-                NafrKYLxxV.EnsureVisible(NafrKYLxxV.Items.Count - 1);
-                Ov4rep36Vp.Invoke();
+                fileListView.Items[fileListView.Items.Count - 1].Selected = true;
+                fileListView.Focus();
+                fileListView.Items[fileListView.Items.Count - 1].Focused = true;
+                fileListView.EnsureVisible(fileListView.Items.Count - 1);
+                formFrame.Invoke();
             }
 
             Cursor.Current = Cursors.Default;
@@ -200,7 +200,7 @@ namespace FreeVideoToApp
                 Log.Trace("Files were added to the list");
             }
 
-            xY6rnowg28.DoAction(Defs.ACT.ItemsChanged, this, null, null);
+            appExtender.DoAction(Defs.ACT.ItemsChanged, this, null, null);
         }
 
         /// <summary>
@@ -212,11 +212,11 @@ namespace FreeVideoToApp
         {
             // The value is -1 when the list is empty or when zero or several items are selected.
             // It holds an index only when exactly one item is selected.
-            t = -1;
+            singleSelectedIndex = -1;
 
-            if (NafrKYLxxV.Items.Count != 0 && NafrKYLxxV.SelectedItems.Count == 1)
+            if (fileListView.Items.Count != 0 && fileListView.SelectedItems.Count == 1)
             {
-                t = NafrKYLxxV.SelectedItems[0].Index;
+                singleSelectedIndex = fileListView.SelectedItems[0].Index;
             }
 
             UpdateTrackMenu();
@@ -236,59 +236,59 @@ namespace FreeVideoToApp
         private void RemoveClicked(Object S, EventArgs o)
         {
             // Pause listView repainting
-            NafrKYLxxV.BeginUpdate();
+            fileListView.BeginUpdate();
 
-            int selectedCount = NafrKYLxxV.SelectedItems.Count;
+            int selectedCount = fileListView.SelectedItems.Count;
             if (selectedCount < 1)
             {
-                NafrKYLxxV.EndUpdate();
+                fileListView.EndUpdate();
                 return;
             }
 
             // The first selected index is kept so that a neighbouring row can be reselected after
             // the removal.
-            int indx = NafrKYLxxV.SelectedItems[0].Index;
+            int indx = fileListView.SelectedItems[0].Index;
 
             for (int i = 0; i < selectedCount; i++)
             {
                 // Each pass reads SelectedItems[0] because removing an item drops it from the
                 // selected collection and shifts the rest forward. If the item about to go is the
                 // one open in the preview player, playback is stopped first.
-                if (jLgrag3Pr1.FileName == NafrKYLxxV.SelectedItems[0].Name)
+                if (filePlayer.FileName == fileListView.SelectedItems[0].Name)
                 {
-                    StopMenuItemClicked(CtjgcK2Wb9, new EventArgs());
+                    StopMenuItemClicked(playMenuItem, new EventArgs());
                 }
 
-                NafrKYLxxV.SelectedItems[0].Remove();
+                fileListView.SelectedItems[0].Remove();
             }
 
             // Resume listView repainting
             // before the reselection: Mono gives the rows their new positions only then.
-            NafrKYLxxV.EndUpdate();
+            fileListView.EndUpdate();
 
             // If the list has focus, the item Windows Forms moved focus to after the removal is
             // reselected. Otherwise the row at the saved position is used.
-            if (NafrKYLxxV.Focused && NafrKYLxxV.FocusedItem != null)
+            if (fileListView.Focused && fileListView.FocusedItem != null)
             {
-                NafrKYLxxV.FocusedItem.Selected = true;
-                NafrKYLxxV.FocusedItem.EnsureVisible();
+                fileListView.FocusedItem.Selected = true;
+                fileListView.FocusedItem.EnsureVisible();
             }
-            else if (NafrKYLxxV.Items.Count != 0)
+            else if (fileListView.Items.Count != 0)
             {
                 // If the removed rows were at the end, the saved index is past the last row. For
                 // example, with 5 rows, removing rows 3 and 4 leaves 3 rows, so index 3 becomes 2.
-                if (indx >= NafrKYLxxV.Items.Count)
+                if (indx >= fileListView.Items.Count)
                 {
-                    indx = NafrKYLxxV.Items.Count - 1;
+                    indx = fileListView.Items.Count - 1;
                 }
 
-                NafrKYLxxV.Items[indx].Focused = true;
-                NafrKYLxxV.Items[indx].Selected = true;
+                fileListView.Items[indx].Focused = true;
+                fileListView.Items[indx].Selected = true;
             }
 
-            NafrKYLxxV.Focus();
+            fileListView.Focus();
 
-            Ov4rep36Vp.Invoke();
+            formFrame.Invoke();
             // This runs after the removals, so the stored index and the track menu reflect the
             // remaining selection.
             UpdateSelectedIndex();
@@ -298,7 +298,7 @@ namespace FreeVideoToApp
                 Log.Trace("Selected files were removed from the list");
             }
 
-            xY6rnowg28.DoAction(Defs.ACT.ItemsChanged, this, null, null);
+            appExtender.DoAction(Defs.ACT.ItemsChanged, this, null, null);
         }
 
         /// <summary>
@@ -314,17 +314,17 @@ namespace FreeVideoToApp
         private void RefreshTimerTick(Object Sender, EventArgs e)
         {
             // Stopping and starting the timer restarts its interval from this tick.
-            fwHgEWoNtI.Stop();
-            fwHgEWoNtI.Start();
+            refreshTimer.Stop();
+            refreshTimer.Start();
 
-            NafrKYLxxV.Refresh(false);
+            fileListView.Refresh(false);
 
             // An open preview is closed on every tick, and the play/stop button is reset to the
             // play image.
-            if (jLgrag3Pr1.IsOpen)
+            if (filePlayer.IsOpen)
             {
-                jLgrag3Pr1.Close();
-                CtjgcK2Wb9.Image = GetPlayImage();
+                filePlayer.Close();
+                playMenuItem.Image = GetPlayImage();
             }
         }
 
@@ -361,9 +361,9 @@ namespace FreeVideoToApp
         {
             // Clearing the items also clears the selection, so the selected index recalculated
             // below becomes -1.
-            NafrKYLxxV.Items.Clear();
+            fileListView.Items.Clear();
 
-            Ov4rep36Vp.Invoke();
+            formFrame.Invoke();
 
             UpdateSelectedIndex();
         }

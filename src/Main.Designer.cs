@@ -23,296 +23,296 @@ namespace FreeVideoToApp
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
-			W0kruuBtk3 = new System.ComponentModel.Container();
+			components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Main));
-			plDrYMjrmH = new FolderBrowserDialog();
-			uWKrs8IpWX = new OpenFileDialog();
-			kEjggYEmL3 = new ContextMenuStrip(W0kruuBtk3);
-			tD0gNNiVIL = new ToolStripMenuItem();
-			x = new ToolStripSeparator();
-			sm6g8iRPxs = new ToolStripMenuItem();
-			KJdglpId39 = new ToolStripMenuItem();
-			NP2gVnV67c = new ToolStripMenuItem();
-			BNZgCxXmHF = new ToolStripSeparator();
-			mWfgPHkxHr = new ToolStripMenuItem();
-			aa = new ToolStripSeparator();
-			Q1LgRKrERZ = new ToolStripMenuItem();
-			y = new ToolStripMenuItem();
-			lF8ghs0UUQ = new ToolStripSeparator();
-			CtjgcK2Wb9 = new ToolStripMenuItem();
-			XqIgZCokq1 = new ToolStripSeparator();
-			ab = new ToolStripMenuItem();
-			tEJgGuTECY = new ToolStripMenuItem();
-			g4tgvYjq6M = new ToolStripMenuItem();
-			PXbgTO3gs9 = new SaveFileDialog();
-			z = new OpenFileDialog();
-			V5mg4HYDVp = new System.Windows.Forms.Timer(W0kruuBtk3);
-			e4RgF8EaGc = new ToolTip(W0kruuBtk3);
-			D5wgq3fcnA = new Button();
-			hiugOeNZQ8 = new Button();
-			KfcgLqaM8s = new Button();
-			BUcrwxRmRb = new Button();
-			tu3gnNs5Oc = new Button();
-			fwHgEWoNtI = new System.Windows.Forms.Timer(W0kruuBtk3);
-			g66g00JQM6 = new Label();
-			WKtgfGJhLh = new DVDVideoSoft.Controls.DoubleCombo();
-			LFfg5fnxZV = new ComboBox();
-			aXHgWjbSnk = new Label();
-			rjCgxGC2oB = new Label();
-			bHnrHcD1LU = new Button();
-			NafrKYLxxV = new DVDVideoSoft.Controls.SkinListView();
-			u = new ColumnHeader();
-			GJnriWUojd = new ColumnHeader();
-			v = new Button();
-			qWmrmTHUHc = new Button();
-			v0ArjKP2n2 = new Button();
-			oRZrS9bffy = new TextBox();
-			w = new Button();
-			WJXrbb3Q8Z = new Button();
-			TMKgrL69ft = new Label();
-			kEjggYEmL3.SuspendLayout();
+			outputFolderDialog = new FolderBrowserDialog();
+			addFilesDialog = new OpenFileDialog();
+			fileListMenu = new ContextMenuStrip(components);
+			addFilesMenuItem = new ToolStripMenuItem();
+			addFilesSeparator = new ToolStripSeparator();
+			loadListMenuItem = new ToolStripMenuItem();
+			removeSelectedMenuItem = new ToolStripMenuItem();
+			clearAllMenuItem = new ToolStripMenuItem();
+			tagsSeparator = new ToolStripSeparator();
+			tagsMenuItem = new ToolStripMenuItem();
+			selectAllSeparator = new ToolStripSeparator();
+			selectAllMenuItem = new ToolStripMenuItem();
+			saveListMenuItem = new ToolStripMenuItem();
+			playSeparator = new ToolStripSeparator();
+			playMenuItem = new ToolStripMenuItem();
+			audioTrackSeparator = new ToolStripSeparator();
+			audioTrackMenuItem = new ToolStripMenuItem();
+			otherProgramMenuItem = new ToolStripMenuItem();
+			preferencesMenuItem = new ToolStripMenuItem();
+			saveListDialog = new SaveFileDialog();
+			loadListDialog = new OpenFileDialog();
+			animationTimer = new System.Windows.Forms.Timer(components);
+			buttonToolTip = new ToolTip(components);
+			presetsButton = new Button();
+			moveUpButton = new Button();
+			moveDownButton = new Button();
+			nameFormatButton = new Button();
+			optionsButton = new Button();
+			refreshTimer = new System.Windows.Forms.Timer(components);
+			presetLabel = new Label();
+			presetCombo = new DVDVideoSoft.Controls.DoubleCombo();
+			categoryCombo = new ComboBox();
+			categoryLabel = new Label();
+			sourceFilesLabel = new Label();
+			browseOutputButton = new Button();
+			fileListView = new DVDVideoSoft.Controls.SkinListView();
+			nameColumn = new ColumnHeader();
+			durationColumn = new ColumnHeader();
+			removeButton = new Button();
+			addFilesButton = new Button();
+			convertButton = new Button();
+			outputFolderBox = new TextBox();
+			tagsButton = new Button();
+			helpButton = new Button();
+			outputFolderLabel = new Label();
+			fileListMenu.SuspendLayout();
 			this.SuspendLayout();
 
-			FVyV5ggrtLw91x67fPu(uWKrs8IpWX, true);
+			FVyV5ggrtLw91x67fPu(addFilesDialog, true);
 
-			kEjggYEmL3.Items.AddRange(new ToolStripItem[] {
-				tD0gNNiVIL,
-				x,
-				sm6g8iRPxs,
-				KJdglpId39,
-				NP2gVnV67c,
-				BNZgCxXmHF,
-				mWfgPHkxHr,
-				aa,
-				Q1LgRKrERZ,
-				y,
-				lF8ghs0UUQ,
-				CtjgcK2Wb9,
-				XqIgZCokq1,
-				ab,
-				tEJgGuTECY,
-				g4tgvYjq6M});
-			kEjggYEmL3.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4392);
-			resources.ApplyResources(kEjggYEmL3, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4428));
-			kEjggYEmL3.Opening += new CancelEventHandler(mnuFile_Opening);
+			fileListMenu.Items.AddRange(new ToolStripItem[] {
+				addFilesMenuItem,
+				addFilesSeparator,
+				loadListMenuItem,
+				removeSelectedMenuItem,
+				clearAllMenuItem,
+				tagsSeparator,
+				tagsMenuItem,
+				selectAllSeparator,
+				selectAllMenuItem,
+				saveListMenuItem,
+				playSeparator,
+				playMenuItem,
+				audioTrackSeparator,
+				audioTrackMenuItem,
+				otherProgramMenuItem,
+				preferencesMenuItem});
+			fileListMenu.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4392);
+			resources.ApplyResources(fileListMenu, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4428));
+			fileListMenu.Opening += new CancelEventHandler(mnuFile_Opening);
 
-			tD0gNNiVIL.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4464);
-			resources.ApplyResources(tD0gNNiVIL, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4500));
-			tD0gNNiVIL.Click += new EventHandler(AddFilesClicked);
+			addFilesMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4464);
+			resources.ApplyResources(addFilesMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4500));
+			addFilesMenuItem.Click += new EventHandler(AddFilesClicked);
 
-			x.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4536);
-			resources.ApplyResources(x, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4578));
+			addFilesSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4536);
+			resources.ApplyResources(addFilesSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4578));
 
-			sm6g8iRPxs.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4620);
-			resources.ApplyResources(sm6g8iRPxs, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4658));
-			sm6g8iRPxs.Click += new EventHandler(loadModelButton_Click);
+			loadListMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4620);
+			resources.ApplyResources(loadListMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4658));
+			loadListMenuItem.Click += new EventHandler(loadModelButton_Click);
 
-			KJdglpId39.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4696);
-			resources.ApplyResources(KJdglpId39, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4728));
-			KJdglpId39.Click += new EventHandler(RemoveClicked);
+			removeSelectedMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4696);
+			resources.ApplyResources(removeSelectedMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4728));
+			removeSelectedMenuItem.Click += new EventHandler(RemoveClicked);
 
-			NP2gVnV67c.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4760);
-			resources.ApplyResources(NP2gVnV67c, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4798));
-			NP2gVnV67c.Click += new EventHandler(RemoveAllMenuItemClicked);
+			clearAllMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4760);
+			resources.ApplyResources(clearAllMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4798));
+			clearAllMenuItem.Click += new EventHandler(RemoveAllMenuItemClicked);
 
-			BNZgCxXmHF.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4836);
-			resources.ApplyResources(BNZgCxXmHF, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4878));
+			tagsSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4836);
+			resources.ApplyResources(tagsSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4878));
 
-			mWfgPHkxHr.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4920);
-			resources.ApplyResources(mWfgPHkxHr, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4966));
-			mWfgPHkxHr.Click += new EventHandler(btnAdd_Click);
+			tagsMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4920);
+			resources.ApplyResources(tagsMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4966));
+			tagsMenuItem.Click += new EventHandler(btnAdd_Click);
 
-			aa.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5012);
-			resources.ApplyResources(aa, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5054));
+			selectAllSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5012);
+			resources.ApplyResources(selectAllSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5054));
 
-			Q1LgRKrERZ.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5096);
-			resources.ApplyResources(Q1LgRKrERZ, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5132));
-			Q1LgRKrERZ.Click += new EventHandler(mnuCheckAll_Click);
+			selectAllMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5096);
+			resources.ApplyResources(selectAllMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5132));
+			selectAllMenuItem.Click += new EventHandler(mnuCheckAll_Click);
 
-			y.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5168);
-			resources.ApplyResources(y, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5222));
-			y.Click += new EventHandler(saveModelButton_Click);
+			saveListMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5168);
+			resources.ApplyResources(saveListMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5222));
+			saveListMenuItem.Click += new EventHandler(saveModelButton_Click);
 
-			lF8ghs0UUQ.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5276);
-			resources.ApplyResources(lF8ghs0UUQ, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5318));
+			playSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5276);
+			resources.ApplyResources(playSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5318));
 
-			CtjgcK2Wb9.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5360);
-			resources.ApplyResources(CtjgcK2Wb9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5406));
-			CtjgcK2Wb9.Click += new EventHandler(OnViewMenuPopup);
+			playMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5360);
+			resources.ApplyResources(playMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5406));
+			playMenuItem.Click += new EventHandler(OnViewMenuPopup);
 
-			XqIgZCokq1.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5452);
-			resources.ApplyResources(XqIgZCokq1, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5528));
+			audioTrackSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5452);
+			resources.ApplyResources(audioTrackSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5528));
 
-			ab.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5604);
-			resources.ApplyResources(ab, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5666));
-			ab.Click += new EventHandler(TrackMenu_Click);
+			audioTrackMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5604);
+			resources.ApplyResources(audioTrackMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5666));
+			audioTrackMenuItem.Click += new EventHandler(TrackMenu_Click);
 
-			tEJgGuTECY.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5728);
-			resources.ApplyResources(tEJgGuTECY, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5792));
-			tEJgGuTECY.Click += new EventHandler(lnkDvdVideoConverter_Click);
+			otherProgramMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5728);
+			resources.ApplyResources(otherProgramMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5792));
+			otherProgramMenuItem.Click += new EventHandler(lnkDvdVideoConverter_Click);
 
-			g4tgvYjq6M.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5856);
-			resources.ApplyResources(g4tgvYjq6M, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5920));
-			g4tgvYjq6M.Click += new EventHandler(OnPreferences);
+			preferencesMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5856);
+			resources.ApplyResources(preferencesMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5920));
+			preferencesMenuItem.Click += new EventHandler(OnPreferences);
 
-			jXk2CyNwqQ7fuRMi0fR(PXbgTO3gs9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5984));
-			resources.ApplyResources(PXbgTO3gs9, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5996));
+			jXk2CyNwqQ7fuRMi0fR(saveListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5984));
+			resources.ApplyResources(saveListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5996));
 
-			resources.ApplyResources(z, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6036));
+			resources.ApplyResources(loadListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6036));
 
-			V5mg4HYDVp.Tick += new EventHandler(timer_Tick);
+			animationTimer.Tick += new EventHandler(timer_Tick);
 
-			resources.ApplyResources(D5wgq3fcnA, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6076));
-			D5wgq3fcnA.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6116);
-			e4RgF8EaGc.SetToolTip(D5wgq3fcnA, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6156)));
-			D5wgq3fcnA.UseVisualStyleBackColor = true;
-			D5wgq3fcnA.Click += new EventHandler(btnPresets_Click);
+			resources.ApplyResources(presetsButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6076));
+			presetsButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6116);
+			buttonToolTip.SetToolTip(presetsButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6156)));
+			presetsButton.UseVisualStyleBackColor = true;
+			presetsButton.Click += new EventHandler(btnPresets_Click);
 
-			resources.ApplyResources(hiugOeNZQ8, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6212));
-			hiugOeNZQ8.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6240);
-			e4RgF8EaGc.SetToolTip(hiugOeNZQ8, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6268)));
-			hiugOeNZQ8.UseVisualStyleBackColor = true;
-			hiugOeNZQ8.Click += new EventHandler(upButton_Click);
+			resources.ApplyResources(moveUpButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6212));
+			moveUpButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6240);
+			buttonToolTip.SetToolTip(moveUpButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6268)));
+			moveUpButton.UseVisualStyleBackColor = true;
+			moveUpButton.Click += new EventHandler(upButton_Click);
 
-			resources.ApplyResources(KfcgLqaM8s, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6312));
-			KfcgLqaM8s.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6344);
-			e4RgF8EaGc.SetToolTip(KfcgLqaM8s, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6376)));
-			KfcgLqaM8s.UseVisualStyleBackColor = true;
-			KfcgLqaM8s.Click += new EventHandler(downButton_Click);
+			resources.ApplyResources(moveDownButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6312));
+			moveDownButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6344);
+			buttonToolTip.SetToolTip(moveDownButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6376)));
+			moveDownButton.UseVisualStyleBackColor = true;
+			moveDownButton.Click += new EventHandler(downButton_Click);
 
-			resources.ApplyResources(BUcrwxRmRb, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6424));
-			BUcrwxRmRb.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6452);
-			e4RgF8EaGc.SetToolTip(BUcrwxRmRb, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6480)));
-			BUcrwxRmRb.UseVisualStyleBackColor = true;
-			BUcrwxRmRb.Click += new EventHandler(btnBrowse_Click);
+			resources.ApplyResources(nameFormatButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6424));
+			nameFormatButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6452);
+			buttonToolTip.SetToolTip(nameFormatButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6480)));
+			nameFormatButton.UseVisualStyleBackColor = true;
+			nameFormatButton.Click += new EventHandler(btnBrowse_Click);
 
-			resources.ApplyResources(tu3gnNs5Oc, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6524));
-			tu3gnNs5Oc.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6552);
-			e4RgF8EaGc.SetToolTip(tu3gnNs5Oc, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6580)));
-			tu3gnNs5Oc.UseVisualStyleBackColor = true;
-			tu3gnNs5Oc.Click += new EventHandler(btnOptions_Click);
+			resources.ApplyResources(optionsButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6524));
+			optionsButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6552);
+			buttonToolTip.SetToolTip(optionsButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6580)));
+			optionsButton.UseVisualStyleBackColor = true;
+			optionsButton.Click += new EventHandler(btnOptions_Click);
 
-			fwHgEWoNtI.Tick += new EventHandler(RefreshTimerTick);
+			refreshTimer.Tick += new EventHandler(RefreshTimerTick);
 
-			vPEObINf0GtFnaD5ATd(g66g00JQM6, GetControlColor());
-			resources.ApplyResources(g66g00JQM6, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6624));
-			g66g00JQM6.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6654);
+			vPEObINf0GtFnaD5ATd(presetLabel, GetControlColor());
+			resources.ApplyResources(presetLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6624));
+			presetLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6654);
 
-			WKtgfGJhLh.DrawMode = DrawMode.OwnerDrawVariable;
-			WKtgfGJhLh.DropDownStyle = ComboBoxStyle.DropDownList;
-			WKtgfGJhLh.DynamicItemHeight = true;
-			resources.ApplyResources(WKtgfGJhLh, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6684));
-			WKtgfGJhLh.FormattingEnabled = true;
-			WKtgfGJhLh.Line1Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6710), 8.1f);
-			WKtgfGJhLh.Line2Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6726), 7.9f);
-			bx(WKtgfGJhLh, new Size(560, 0));
-			WKtgfGJhLh.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6742);
-			WKtgfGJhLh.PreciseHeight = 30;
+			presetCombo.DrawMode = DrawMode.OwnerDrawVariable;
+			presetCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+			presetCombo.DynamicItemHeight = true;
+			resources.ApplyResources(presetCombo, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6684));
+			presetCombo.FormattingEnabled = true;
+			presetCombo.Line1Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6710), 8.1f);
+			presetCombo.Line2Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6726), 7.9f);
+			bx(presetCombo, new Size(560, 0));
+			presetCombo.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6742);
+			presetCombo.PreciseHeight = 30;
 
-			LFfg5fnxZV.DropDownStyle = ComboBoxStyle.DropDownList;
-			resources.ApplyResources(LFfg5fnxZV, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6768));
-			LFfg5fnxZV.FormattingEnabled = true;
-			LFfg5fnxZV.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6798);
-			NIhfSYEqcYCBe13vGL(LFfg5fnxZV, "");
-			UrrSwXNnXEdpmCqxMxI(LFfg5fnxZV, new EventHandler(profileBox_SelectedIndexChanged));
+			categoryCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+			resources.ApplyResources(categoryCombo, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6768));
+			categoryCombo.FormattingEnabled = true;
+			categoryCombo.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6798);
+			NIhfSYEqcYCBe13vGL(categoryCombo, "");
+			UrrSwXNnXEdpmCqxMxI(categoryCombo, new EventHandler(profileBox_SelectedIndexChanged));
 
-			resources.ApplyResources(aXHgWjbSnk, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6828));
-			vPEObINf0GtFnaD5ATd(aXHgWjbSnk, GetControlColor());
-			aXHgWjbSnk.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6858);
+			resources.ApplyResources(categoryLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6828));
+			vPEObINf0GtFnaD5ATd(categoryLabel, GetControlColor());
+			categoryLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6858);
 
-			vPEObINf0GtFnaD5ATd(rjCgxGC2oB, GetControlColor());
-			resources.ApplyResources(rjCgxGC2oB, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6888));
-			rjCgxGC2oB.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6918);
+			vPEObINf0GtFnaD5ATd(sourceFilesLabel, GetControlColor());
+			resources.ApplyResources(sourceFilesLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6888));
+			sourceFilesLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6918);
 
-			resources.ApplyResources(bHnrHcD1LU, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6948));
-			bHnrHcD1LU.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6978);
-			bHnrHcD1LU.UseVisualStyleBackColor = true;
-			bHnrHcD1LU.Click += new EventHandler(rO1rxmm5jb);
+			resources.ApplyResources(browseOutputButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6948));
+			browseOutputButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6978);
+			browseOutputButton.UseVisualStyleBackColor = true;
+			browseOutputButton.Click += new EventHandler(rO1rxmm5jb);
 
-			tmMlCONYnEdoNWuZaTm(NafrKYLxxV, true);
-			NafrKYLxxV.Columns.AddRange(new ColumnHeader[] {
-				u,
-				GJnriWUojd});
-			NafrKYLxxV.ContextMenuStrip = kEjggYEmL3;
-			NafrKYLxxV.DrawBackgroundImage = true;
-			nuwVZRNkd6o6tUWRkAi(NafrKYLxxV, true);
-			NafrKYLxxV.HeaderStyle = ColumnHeaderStyle.None;
-			bz(NafrKYLxxV, false);
-			resources.ApplyResources(NafrKYLxxV, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7008));
-			NafrKYLxxV.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7032);
-			kjC3x1N8fKjNj1bphwE(NafrKYLxxV, false);
-			NafrKYLxxV.View = View.Details;
-			E93BdiN2NYJ8u8RFGkC(NafrKYLxxV, new EventHandler(onSelectedIndexChanged));
-			AddDragDropHandler(NafrKYLxxV, new DragEventHandler(InputItemsListView_DragDrop));
-			AddDragEnterHandler(NafrKYLxxV, new DragEventHandler(InputItemsListView_DragEnter));
-			AddMouseUpHandler(NafrKYLxxV, new MouseEventHandler(lvFiles_MouseUp));
+			tmMlCONYnEdoNWuZaTm(fileListView, true);
+			fileListView.Columns.AddRange(new ColumnHeader[] {
+				nameColumn,
+				durationColumn});
+			fileListView.ContextMenuStrip = fileListMenu;
+			fileListView.DrawBackgroundImage = true;
+			nuwVZRNkd6o6tUWRkAi(fileListView, true);
+			fileListView.HeaderStyle = ColumnHeaderStyle.None;
+			bz(fileListView, false);
+			resources.ApplyResources(fileListView, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7008));
+			fileListView.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7032);
+			kjC3x1N8fKjNj1bphwE(fileListView, false);
+			fileListView.View = View.Details;
+			E93BdiN2NYJ8u8RFGkC(fileListView, new EventHandler(onSelectedIndexChanged));
+			AddDragDropHandler(fileListView, new DragEventHandler(InputItemsListView_DragDrop));
+			AddDragEnterHandler(fileListView, new DragEventHandler(InputItemsListView_DragEnter));
+			AddMouseUpHandler(fileListView, new MouseEventHandler(lvFiles_MouseUp));
 
-			resources.ApplyResources(u, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7056));
+			resources.ApplyResources(nameColumn, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7056));
 
-			resources.ApplyResources(v, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7086));
-			v.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7114);
-			v.UseVisualStyleBackColor = true;
-			v.Click += new EventHandler(RemoveClicked);
+			resources.ApplyResources(removeButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7086));
+			removeButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7114);
+			removeButton.UseVisualStyleBackColor = true;
+			removeButton.Click += new EventHandler(RemoveClicked);
 
-			vPEObINf0GtFnaD5ATd(qWmrmTHUHc, GetControlColor());
-			resources.ApplyResources(qWmrmTHUHc, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7142));
-			qWmrmTHUHc.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7174);
-			qWmrmTHUHc.UseVisualStyleBackColor = true;
-			qWmrmTHUHc.Click += new EventHandler(AddFilesClicked);
+			vPEObINf0GtFnaD5ATd(addFilesButton, GetControlColor());
+			resources.ApplyResources(addFilesButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7142));
+			addFilesButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7174);
+			addFilesButton.UseVisualStyleBackColor = true;
+			addFilesButton.Click += new EventHandler(AddFilesClicked);
 
-			resources.ApplyResources(v0ArjKP2n2, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7206));
-			v0ArjKP2n2.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7236);
-			v0ArjKP2n2.UseVisualStyleBackColor = true;
-			v0ArjKP2n2.Click += new EventHandler(ConvertClicked);
+			resources.ApplyResources(convertButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7206));
+			convertButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7236);
+			convertButton.UseVisualStyleBackColor = true;
+			convertButton.Click += new EventHandler(ConvertClicked);
 
-			vPEObINf0GtFnaD5ATd(oRZrS9bffy, GetWindowColor());
-			resources.ApplyResources(oRZrS9bffy, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7266));
-			oRZrS9bffy.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7302);
-			AddKeyUpHandler(oRZrS9bffy, new KeyEventHandler(textBox1_KeyDown));
-			AddLeaveHandler(oRZrS9bffy, new EventHandler(folderTextField_Leave));
+			vPEObINf0GtFnaD5ATd(outputFolderBox, GetWindowColor());
+			resources.ApplyResources(outputFolderBox, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7266));
+			outputFolderBox.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7302);
+			AddKeyUpHandler(outputFolderBox, new KeyEventHandler(textBox1_KeyDown));
+			AddLeaveHandler(outputFolderBox, new EventHandler(folderTextField_Leave));
 
-			resources.ApplyResources(w, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7338));
-			w.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7362);
-			w.UseVisualStyleBackColor = true;
-			w.Click += new EventHandler(btnAdd_Click);
+			resources.ApplyResources(tagsButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7338));
+			tagsButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7362);
+			tagsButton.UseVisualStyleBackColor = true;
+			tagsButton.Click += new EventHandler(btnAdd_Click);
 
-			resources.ApplyResources(WJXrbb3Q8Z, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7386));
-			WJXrbb3Q8Z.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7422);
-			WJXrbb3Q8Z.UseVisualStyleBackColor = true;
-			WJXrbb3Q8Z.Click += new EventHandler(OnHelpSupport);
+			resources.ApplyResources(helpButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7386));
+			helpButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7422);
+			helpButton.UseVisualStyleBackColor = true;
+			helpButton.Click += new EventHandler(OnHelpSupport);
 
-			resources.ApplyResources(TMKgrL69ft, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7458));
-			vPEObINf0GtFnaD5ATd(TMKgrL69ft, GetControlColor());
-			TMKgrL69ft.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7484);
+			resources.ApplyResources(outputFolderLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7458));
+			vPEObINf0GtFnaD5ATd(outputFolderLabel, GetControlColor());
+			outputFolderLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7484);
 
 			this.AutoScaleMode = AutoScaleMode.None;
 			resources.ApplyResources(this, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7510));
-			this.Controls.Add(g66g00JQM6);
-			this.Controls.Add(D5wgq3fcnA);
-			this.Controls.Add(WKtgfGJhLh);
-			this.Controls.Add(hiugOeNZQ8);
-			this.Controls.Add(KfcgLqaM8s);
-			this.Controls.Add(LFfg5fnxZV);
-			this.Controls.Add(aXHgWjbSnk);
-			this.Controls.Add(rjCgxGC2oB);
-			this.Controls.Add(bHnrHcD1LU);
-			this.Controls.Add(NafrKYLxxV);
-			this.Controls.Add(v);
-			this.Controls.Add(qWmrmTHUHc);
-			this.Controls.Add(v0ArjKP2n2);
-			this.Controls.Add(oRZrS9bffy);
-			this.Controls.Add(w);
-			this.Controls.Add(BUcrwxRmRb);
-			this.Controls.Add(tu3gnNs5Oc);
-			this.Controls.Add(WJXrbb3Q8Z);
-			this.Controls.Add(TMKgrL69ft);
+			this.Controls.Add(presetLabel);
+			this.Controls.Add(presetsButton);
+			this.Controls.Add(presetCombo);
+			this.Controls.Add(moveUpButton);
+			this.Controls.Add(moveDownButton);
+			this.Controls.Add(categoryCombo);
+			this.Controls.Add(categoryLabel);
+			this.Controls.Add(sourceFilesLabel);
+			this.Controls.Add(browseOutputButton);
+			this.Controls.Add(fileListView);
+			this.Controls.Add(removeButton);
+			this.Controls.Add(addFilesButton);
+			this.Controls.Add(convertButton);
+			this.Controls.Add(outputFolderBox);
+			this.Controls.Add(tagsButton);
+			this.Controls.Add(nameFormatButton);
+			this.Controls.Add(optionsButton);
+			this.Controls.Add(helpButton);
+			this.Controls.Add(outputFolderLabel);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
 			SetMaximizeBox(this, false);
 			SetControlName(this, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7524));
 			AddActivatedHandler(this, new EventHandler(OpenCommandLineFiles));
 			AddLoadHandler(this, new EventHandler(Main_Shown));
 			AddShownHandler(this, new EventHandler(OnFormShown));
-			kEjggYEmL3.ResumeLayout(false);
+			fileListMenu.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

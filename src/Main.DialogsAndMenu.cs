@@ -28,57 +28,57 @@ namespace FreeVideoToApp
 
 			// Both selections are read before the editor runs, because the lists are cleared and
 			// refilled afterwards and the old positions would be lost.
-			int index = fl7kMV6Wfx0KHSLRUH(LFfg5fnxZV);
-			int presetIndex = fl7kMV6Wfx0KHSLRUH(WKtgfGJhLh);
+			int index = fl7kMV6Wfx0KHSLRUH(categoryCombo);
+			int presetIndex = fl7kMV6Wfx0KHSLRUH(presetCombo);
 
-			NEUr33c9JV.Set((string)qh26A9g0593o4Wr9RHn(editor), (object)AVConverterInstance.GetCapability());
+			presetEditorProvider.Set((string)qh26A9g0593o4Wr9RHn(editor), (object)AVConverterInstance.GetCapability());
 			// The extender is added only when it is not a DummyExtender and only when no entry
 			// under that key exists yet, so an earlier value is never overwritten.
-			if (!(xY6rnowg28 is DummyExtender) && !NEUr33c9JV.ContainsKey((string)FrSOv3gF2wqPHlMTD8T(editor)))
-				NEUr33c9JV.Set((string)FrSOv3gF2wqPHlMTD8T(editor), (object)xY6rnowg28);
+			if (!(appExtender is DummyExtender) && !presetEditorProvider.ContainsKey((string)FrSOv3gF2wqPHlMTD8T(editor)))
+				presetEditorProvider.Set((string)FrSOv3gF2wqPHlMTD8T(editor), (object)appExtender);
 
-			fSmGo8gVxR2G759nshC(editor, B44rOk62VA);
+			fSmGo8gVxR2G759nshC(editor, presetCollection);
 
 			// User can select a preset for edit / view or leave all unchanged
 			Preset current;
 			// With no preset selected, the editor opens on a new empty Preset instead of null.
-			if (UMosXyrGat0fdoR2sdx(WKtgfGJhLh) != null)
-				current = (UMosXyrGat0fdoR2sdx(WKtgfGJhLh) as CustomListItem<CustomListItemRow>).Object as Preset;
+			if (UMosXyrGat0fdoR2sdx(presetCombo) != null)
+				current = (UMosXyrGat0fdoR2sdx(presetCombo) as CustomListItem<CustomListItemRow>).Object as Preset;
 			else
 				current = new Preset();
 
 			Preset selPreset;
-			if (editor.ShowModal(this, NEUr33c9JV, current, out selPreset))
+			if (editor.ShowModal(this, presetEditorProvider, current, out selPreset))
 			{
 				// process selected preset
-				B44rOk62VA = (PresetCollection)VjLIMfgjwA72VRFObdQ(editor);
-				B44rOk62VA.Save();
+				presetCollection = (PresetCollection)VjLIMfgjwA72VRFObdQ(editor);
+				presetCollection.Save();
 
 				// prepare categories
-				FillPresets(fl7kMV6Wfx0KHSLRUH(LFfg5fnxZV));
-				JGV3uyrrsfdw8XxJ3It(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV));
-				foreach (string category in B44rOk62VA.Categories) {
-					cHa1wxrK1YgA7TgrDUf(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV), category);
+				FillPresets(fl7kMV6Wfx0KHSLRUH(categoryCombo));
+				JGV3uyrrsfdw8XxJ3It(wrhDNkrxvJiTCEBTsBR(categoryCombo));
+				foreach (string category in presetCollection.Categories) {
+					cHa1wxrK1YgA7TgrDUf(wrhDNkrxvJiTCEBTsBR(categoryCombo), category);
 				}
 
 				// The category list was rebuilt from the saved collection, so an index taken
 				// before editing can now point past its end; fall back to the first category.
-				if (index >= XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(LFfg5fnxZV)))
+				if (index >= XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(categoryCombo)))
 					index = 0;
 
 				FillCategories();
-				QuGYeyrbqNdFCs2rjr2(LFfg5fnxZV, index);
+				QuGYeyrbqNdFCs2rjr2(categoryCombo, index);
 
 				// Restore the old preset selection only when it still fits the rebuilt list and is
 				// above zero; otherwise fall back to the first preset, or to no selection (-1)
 				// when the list is empty.
-				if (presetIndex < XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(WKtgfGJhLh)) && presetIndex > 0)
-					QuGYeyrbqNdFCs2rjr2(WKtgfGJhLh, presetIndex);
+				if (presetIndex < XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(presetCombo)) && presetIndex > 0)
+					QuGYeyrbqNdFCs2rjr2(presetCombo, presetIndex);
 				else
-					QuGYeyrbqNdFCs2rjr2(WKtgfGJhLh, XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(WKtgfGJhLh)) > 0 ? 0 : -1);
+					QuGYeyrbqNdFCs2rjr2(presetCombo, XC9T0TrW3c4AO4XPd4L(wrhDNkrxvJiTCEBTsBR(presetCombo)) > 0 ? 0 : -1);
 
-				ax(WKtgfGJhLh);
-				ax(LFfg5fnxZV);
+				ax(presetCombo);
+				ax(categoryCombo);
 			}
 
 			// A preset the user picked is applied even when the editor reports no change, so
@@ -93,10 +93,11 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void timer_Tick(object sender, EventArgs e)
 		{
-			gMYrB0ZT4S += dwjKLqg35MkVNugIh4A(sender as System.Windows.Forms.Timer);
+			animationElapsed += dwjKLqg35MkVNugIh4A(sender as System.Windows.Forms.Timer);
 
-			// The timer adds its interval on every tick and acts once the running total exceeds r.
-			if (gMYrB0ZT4S > r)
+			// The timer adds its interval on every tick and closes the form once the running total
+			// exceeds the target.
+			if (animationElapsed > animationTarget)
 				Pk7qLqgMy458lw3yuTJ(this);
 		}
 
@@ -117,15 +118,15 @@ namespace FreeVideoToApp
 			if (!tD4niJrNP3pptciiakx(val) &&
 			    bs(val, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4146)) &&
 			    bs(val, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4160))) {
-				gPgr7qNCJN.Set(OptionsForm.ITunesInstalled_PN, (object)IsEIsMZbu());
+				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, (object)IsEIsMZbu());
 			} else {
-				gPgr7qNCJN.Set(OptionsForm.ITunesInstalled_PN, (object)false);
+				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, (object)false);
 			}
 
-			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.AvailableThemes).ToString(), (object)availableThemes);
-			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme).ToString(), themeLoader != null ? themeLoader.Name : "");
-			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentCulture).ToString(), locMgr.CurrentCulture);
-			gPgr7qNCJN.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.VersionStr).ToString(), versionStr);
+			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.AvailableThemes).ToString(), (object)availableThemes);
+			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme).ToString(), themeLoader != null ? themeLoader.Name : "");
+			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentCulture).ToString(), locMgr.CurrentCulture);
+			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.VersionStr).ToString(), versionStr);
 
 			kTZAAEKms();
 
@@ -135,18 +136,18 @@ namespace FreeVideoToApp
 
 			// BeforeConfigurationChanged is raised before the dialog opens and
 			// ConfigurationChanged after it, whether the user pressed OK or cancelled.
-			xY6rnowg28.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.BeforeConfigurationChanged, this, this.GetProvider(), null);
+			appExtender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.BeforeConfigurationChanged, this, this.GetProvider(), null);
 
 			// Settings are written to the registry only when the dialog returns OK.
-			if (kTZAAEKms().ShowModal(gPgr7qNCJN) == System.Windows.Forms.DialogResult.OK) {
-				((DVDVideoSoft.Utils.IPropsSaveToHelper)gPgr7qNCJN).SaveTo((DVDVideoSoft.Utils.IPropsWriter)new DVDVideoSoft.Utils.RegistryPropsWriter(appRegKey));
+			if (kTZAAEKms().ShowModal(optionsProvider) == System.Windows.Forms.DialogResult.OK) {
+				((DVDVideoSoft.Utils.IPropsSaveToHelper)optionsProvider).SaveTo((DVDVideoSoft.Utils.IPropsWriter)new DVDVideoSoft.Utils.RegistryPropsWriter(appRegKey));
 			}
 
 			if (DvsMain.Log.IsTraceEnabled) {
 				DvsMain.Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4256));
 			}
 
-			xY6rnowg28.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ConfigurationChanged, this, this.GetProvider(), null);
+			appExtender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ConfigurationChanged, this, this.GetProvider(), null);
 
 			if (DvsMain.Log.IsDebugEnabled) {
 				DvsMain.Log.Debug(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4334));
@@ -179,30 +180,30 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void mnuFile_Opening(object sender, CancelEventArgs e)
 		{
-			KoPb4ygtXZRCe7kFhfP(KJdglpId39, Yfm7narJBYWK9RhnawW(vs8bg6PmJCEZ7XTPkv(NafrKYLxxV)) == 1);
-			KoPb4ygtXZRCe7kFhfP(mWfgPHkxHr, OnVuo0g96Sxa5JVCYy9(KJdglpId39) && bb(w));
-			KoPb4ygtXZRCe7kFhfP(Q1LgRKrERZ, (BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(NafrKYLxxV)) > 0));
-			KoPb4ygtXZRCe7kFhfP(NP2gVnV67c, OnVuo0g96Sxa5JVCYy9(Q1LgRKrERZ));
+			KoPb4ygtXZRCe7kFhfP(removeSelectedMenuItem, Yfm7narJBYWK9RhnawW(vs8bg6PmJCEZ7XTPkv(fileListView)) == 1);
+			KoPb4ygtXZRCe7kFhfP(tagsMenuItem, OnVuo0g96Sxa5JVCYy9(removeSelectedMenuItem) && bb(tagsButton));
+			KoPb4ygtXZRCe7kFhfP(selectAllMenuItem, (BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(fileListView)) > 0));
+			KoPb4ygtXZRCe7kFhfP(clearAllMenuItem, OnVuo0g96Sxa5JVCYy9(selectAllMenuItem));
 
-			bool singleSelected = Yfm7narJBYWK9RhnawW(vs8bg6PmJCEZ7XTPkv(NafrKYLxxV)) == 1;
+			bool singleSelected = Yfm7narJBYWK9RhnawW(vs8bg6PmJCEZ7XTPkv(fileListView)) == 1;
 
 			// "Play file" availability
-			KoPb4ygtXZRCe7kFhfP(CtjgcK2Wb9, singleSelected && AudioFormat.IsPlayable((string)D0UEk4r6PblB1wkRA6n(EPGfQtrvSWNaVM0RvvH(vs8bg6PmJCEZ7XTPkv(NafrKYLxxV), 0))));
-			KoPb4ygtXZRCe7kFhfP(lF8ghs0UUQ, OnVuo0g96Sxa5JVCYy9(CtjgcK2Wb9));
+			KoPb4ygtXZRCe7kFhfP(playMenuItem, singleSelected && AudioFormat.IsPlayable((string)D0UEk4r6PblB1wkRA6n(EPGfQtrvSWNaVM0RvvH(vs8bg6PmJCEZ7XTPkv(fileListView), 0))));
+			KoPb4ygtXZRCe7kFhfP(playSeparator, OnVuo0g96Sxa5JVCYy9(playMenuItem));
 
-			TtOxGVg5jSjwfFpnEOE(cFexY5ga2HCFixOVg1C(ab));
+			TtOxGVg5jSjwfFpnEOE(cFexY5ga2HCFixOVg1C(audioTrackMenuItem));
 
 			// Audio track choices are built only for exactly one selected file; the track submenu
 			// is cleared before this check, so it stays empty when several files are selected.
 			if (!singleSelected)
 				return;
 
-			ConversionItem	item		= (ConversionItem)XNGw4Ni5TcO8MpHDKn(EPGfQtrvSWNaVM0RvvH(vs8bg6PmJCEZ7XTPkv(NafrKYLxxV), 0));
+			ConversionItem	item		= (ConversionItem)XNGw4Ni5TcO8MpHDKn(EPGfQtrvSWNaVM0RvvH(vs8bg6PmJCEZ7XTPkv(fileListView), 0));
 			TrackSet		trackSet	= item.TrackSet as TrackSet;
 
 			// render "select audio track" menu
 			foreach (TrackSet.BasicTrackInfo trackInfo in trackSet.Tracks) {
-				ToolStripItem menu = (ToolStripItem)uQBTUdgmZWLrVj23b3Y(cFexY5ga2HCFixOVg1C(ab), trackInfo.Name, null, new EventHandler(TrackMenu_Click));
+				ToolStripItem menu = (ToolStripItem)uQBTUdgmZWLrVj23b3Y(cFexY5ga2HCFixOVg1C(audioTrackMenuItem), trackInfo.Name, null, new EventHandler(TrackMenu_Click));
 				// The track's internal index is stored on the menu item so the click handler can
 				// tell which track was chosen.
 				bu(menu, (object)trackInfo.InternalIndex);
@@ -211,7 +212,7 @@ namespace FreeVideoToApp
 			ConversionInfo info = (ConversionInfo)item.Info;
 			// Only the first selected audio track id is shown as checked.
 			if (RS6R3oNxQ4sinuP1yRf(info.SelectedAudioTrackIds) > 0) {
-				ToolStripMenuItem menuSelectTrack = l3XpwANrh7JDHsZBM8W(cFexY5ga2HCFixOVg1C(ab), info.SelectedAudioTrackIds[0]) as ToolStripMenuItem;
+				ToolStripMenuItem menuSelectTrack = l3XpwANrh7JDHsZBM8W(cFexY5ga2HCFixOVg1C(audioTrackMenuItem), info.SelectedAudioTrackIds[0]) as ToolStripMenuItem;
 				lmCupRgfrIjowAfWWlm(menuSelectTrack, true);
 			}
 		}
@@ -253,7 +254,7 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void mnuCheckAll_Click(object sender, EventArgs e) 
 		{
-			foreach (ListViewItem item in lEU3rAdyBDEcjmVoQo(NafrKYLxxV)) {
+			foreach (ListViewItem item in lEU3rAdyBDEcjmVoQo(fileListView)) {
 				Rxua81RbXdpNe0bp6v(item, true);
 			}
 		}
@@ -263,9 +264,9 @@ namespace FreeVideoToApp
         {
             // When nothing is selected after a mouse-up and the list has items, the last item is
             // selected.
-            if (nMplF5r4T0puR5Nl0kO(JUtnInrUEl56jdtKcpQ(NafrKYLxxV)) == 0 && BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(NafrKYLxxV)) > 0)
+            if (nMplF5r4T0puR5Nl0kO(JUtnInrUEl56jdtKcpQ(fileListView)) == 0 && BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(fileListView)) > 0)
             {
-                fNHwVnNAZAeRji1C6Xx(JUtnInrUEl56jdtKcpQ(NafrKYLxxV), BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(NafrKYLxxV)) - 1);
+                fNHwVnNAZAeRji1C6Xx(JUtnInrUEl56jdtKcpQ(fileListView), BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(fileListView)) - 1);
             }
         }
     }

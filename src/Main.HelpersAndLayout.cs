@@ -719,10 +719,10 @@ namespace FreeVideoToApp
 				owner = form as Main;
 				// Baselines are keyed by control name, and the column by its ToString text, so
 				// these keys must stay unique and unchanged.
-				initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] = GetWidth(((Main)owner).oRZrS9bffy);
-				initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()] = GetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0));
-				initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)] = GetLocation(((Main)owner).oRZrS9bffy);
-				initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] = GetWidth(((Main)owner).WKtgfGJhLh);
+				initialDimensions[(string)GetName(((Main)owner).outputFolderBox)] = GetWidth(((Main)owner).outputFolderBox);
+				initialDimensions[GetColumn(GetColumns(((Main)owner).fileListView), 0).ToString()] = GetColumnWidth(GetColumn(GetColumns(((Main)owner).fileListView), 0));
+				initialLocations[(string)GetName(((Main)owner).outputFolderBox)] = GetLocation(((Main)owner).outputFolderBox);
+				initialDimensions[(string)GetName(((Main)owner).presetCombo)] = GetWidth(((Main)owner).presetCombo);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -732,15 +732,15 @@ namespace FreeVideoToApp
 				{
 					// Material moves the box 5 right and narrows it by 5, keeping its right edge:
 					// X=10 W=200 becomes X=15 W=195.
-					SetLocation(((Main)owner).oRZrS9bffy, new Point(initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].X + 5, initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].Y));
-					SetWidth(((Main)owner).oRZrS9bffy, initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] - 5);
+					SetLocation(((Main)owner).outputFolderBox, new Point(initialLocations[(string)GetName(((Main)owner).outputFolderBox)].X + 5, initialLocations[(string)GetName(((Main)owner).outputFolderBox)].Y));
+					SetWidth(((Main)owner).outputFolderBox, initialDimensions[(string)GetName(((Main)owner).outputFolderBox)] - 5);
 				}
 				else
 				{
 					// The other theme moves it 4 up and widens it by 4, with the left edge
 					// unchanged.
-					SetLocation(((Main)owner).oRZrS9bffy, new Point(initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].X, initialLocations[(string)GetName(((Main)owner).oRZrS9bffy)].Y - 4));
-					SetWidth(((Main)owner).oRZrS9bffy, initialDimensions[(string)GetName(((Main)owner).oRZrS9bffy)] + 4);
+					SetLocation(((Main)owner).outputFolderBox, new Point(initialLocations[(string)GetName(((Main)owner).outputFolderBox)].X, initialLocations[(string)GetName(((Main)owner).outputFolderBox)].Y - 4));
+					SetWidth(((Main)owner).outputFolderBox, initialDimensions[(string)GetName(((Main)owner).outputFolderBox)] + 4);
 				}
 			}
 
@@ -753,16 +753,16 @@ namespace FreeVideoToApp
 				{
 					if (material)
 					{
-						((Main)owner).NafrKYLxxV.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).NafrKYLxxV).X, GetLocation(((Main)owner).NafrKYLxxV).Y, GetWidth(((Main)owner).NafrKYLxxV), GetHeight(((Main)owner).NafrKYLxxV)));
+						((Main)owner).fileListView.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).fileListView).X, GetLocation(((Main)owner).fileListView).Y, GetWidth(((Main)owner).fileListView), GetHeight(((Main)owner).fileListView)));
 					}
 					else
 					{
-						((Main)owner).NafrKYLxxV.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).NafrKYLxxV).X - 2, GetLocation(((Main)owner).NafrKYLxxV).Y, GetWidth(((Main)owner).NafrKYLxxV), GetHeight(((Main)owner).NafrKYLxxV)));
+						((Main)owner).fileListView.SetBackground(GraphicsUtils.GetBitmapClip((Bitmap)GetBackgroundImage(owner), GetLocation(((Main)owner).fileListView).X - 2, GetLocation(((Main)owner).fileListView).Y, GetWidth(((Main)owner).fileListView), GetHeight(((Main)owner).fileListView)));
 						// With no form background image there is nothing to clip, so the list is
 						// repainted directly.
 						if (GetBackgroundImage(owner) == null)
 						{
-							RefreshControl(((Main)owner).NafrKYLxxV);
+							RefreshControl(((Main)owner).fileListView);
 						}
 					}
 				}
@@ -775,11 +775,11 @@ namespace FreeVideoToApp
 				// Only applies above 96 DPI, the 100% scale.
 				if (((LocalizableForm)owner).dpiX > 96f)
 				{
-					// Stretches D5wgq3fcnA to one pixel past the bottom of LFfg5fnxZV: with that
-					// combo at top 100 and height 24, and D5wgq3fcnA at top 90, the height becomes
+					// Stretches presetsButton to one pixel past the bottom of categoryCombo: with that
+					// combo at top 100 and height 24, and presetsButton at top 90, the height becomes
 					// 35.
-					SetHeight(((Main)owner).D5wgq3fcnA, GetTop(((Main)owner).LFfg5fnxZV) + GetHeight(((Main)owner).LFfg5fnxZV) - GetTop(((Main)owner).D5wgq3fcnA) + 1);
-					((Main)owner).WKtgfGJhLh.PreciseHeight = 34;
+					SetHeight(((Main)owner).presetsButton, GetTop(((Main)owner).categoryCombo) + GetHeight(((Main)owner).categoryCombo) - GetTop(((Main)owner).presetsButton) + 1);
+					((Main)owner).presetCombo.PreciseHeight = 34;
 				}
 			}
 
@@ -790,7 +790,7 @@ namespace FreeVideoToApp
 				// updated selector.
 				if (themeChanged)
 				{
-					((Main)owner).WKtgfGJhLh.OnSystemThemeChanged(((DvsMain)owner).visualStylesEnabled);
+					((Main)owner).presetCombo.OnSystemThemeChanged(((DvsMain)owner).visualStylesEnabled);
 					AdjustOnThemeChange(material);
 				}
 				AdjustBoxLayout(material);
@@ -802,22 +802,22 @@ namespace FreeVideoToApp
 			{
 				Rectangle bounds = default(Rectangle);
 				// An empty list keeps the full baseline width and shows the background.
-				if (GetItemCount(GetItems(((Main)owner).NafrKYLxxV)) > 0)
+				if (GetItemCount(GetItems(((Main)owner).fileListView)) > 0)
 				{
-					bounds = GetItemBounds(GetItem(GetItems(((Main)owner).NafrKYLxxV), 0));
+					bounds = GetItemBounds(GetItem(GetItems(((Main)owner).fileListView), 0));
 					// Row height times item count above the list height means the list scrolls: 20
 					// px rows × 10 = 200 > 180.
-					if (bounds.Height * GetItemCount(GetItems(((Main)owner).NafrKYLxxV)) > GetHeight(((Main)owner).NafrKYLxxV))
+					if (bounds.Height * GetItemCount(GetItems(((Main)owner).fileListView)) > GetHeight(((Main)owner).fileListView))
 					{
-						((Main)owner).NafrKYLxxV.DrawBackgroundImage = false;
+						((Main)owner).fileListView.DrawBackgroundImage = false;
 						// Takes 22 px off the first column to make room for the scrollbar and
 						// turns the background off.
-						SetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()] - 22);
+						SetColumnWidth(GetColumn(GetColumns(((Main)owner).fileListView), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).fileListView), 0).ToString()] - 22);
 						return;
 					}
 				}
-				((Main)owner).NafrKYLxxV.DrawBackgroundImage = true;
-				SetColumnWidth(GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).NafrKYLxxV), 0).ToString()]);
+				((Main)owner).fileListView.DrawBackgroundImage = true;
+				SetColumnWidth(GetColumn(GetColumns(((Main)owner).fileListView), 0), initialDimensions[GetColumn(GetColumns(((Main)owner).fileListView), 0).ToString()]);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -826,32 +826,32 @@ namespace FreeVideoToApp
 				// A selector really placed at X=0 would be captured again on every call.
 				if (comboInitialLeft == 0)
 				{
-					comboInitialLeft = GetLocation(((Main)owner).WKtgfGJhLh).X;
+					comboInitialLeft = GetLocation(((Main)owner).presetCombo).X;
 				}
 				// How far the selector has moved left of its baseline. Moving it back and
 				// shrinking it by this amount keeps its right edge: baseline 300, now at 250 with
 				// width 250, gives editWidth 50, so it ends at X=300 with width 200.
-				int editWidth = comboInitialLeft - GetLocation(((Main)owner).WKtgfGJhLh).X;
-				SetLocation(((Main)owner).WKtgfGJhLh, new Point(comboInitialLeft, GetLocation(((Main)owner).WKtgfGJhLh).Y));
-				DoubleCombo doubleCombo = ((Main)owner).WKtgfGJhLh;
-				Size size = GetSize(((Main)owner).WKtgfGJhLh);
-				SetSize(doubleCombo, new Size(size.Width - editWidth, GetSize(((Main)owner).WKtgfGJhLh).Height));
+				int editWidth = comboInitialLeft - GetLocation(((Main)owner).presetCombo).X;
+				SetLocation(((Main)owner).presetCombo, new Point(comboInitialLeft, GetLocation(((Main)owner).presetCombo).Y));
+				DoubleCombo doubleCombo = ((Main)owner).presetCombo;
+				Size size = GetSize(((Main)owner).presetCombo);
+				SetSize(doubleCombo, new Size(size.Width - editWidth, GetSize(((Main)owner).presetCombo).Height));
 				// Fills in the width baseline if Init recorded zero.
-				if (initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] == 0)
+				if (initialDimensions[(string)GetName(((Main)owner).presetCombo)] == 0)
 				{
-					initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] = GetWidth(((Main)owner).WKtgfGJhLh);
+					initialDimensions[(string)GetName(((Main)owner).presetCombo)] = GetWidth(((Main)owner).presetCombo);
 				}
-				// Material hides aXHgWjbSnk and LFfg5fnxZV, and extends WKtgfGJhLh left to the
+				// Material hides categoryLabel and categoryCombo, and extends presetCombo left to the
 				// hidden combo's X, widening it by the gap. The other theme does not show them
 				// again here.
 				if (material)
 				{
-					ComboBox comboBox = ((Main)owner).LFfg5fnxZV;
+					ComboBox comboBox = ((Main)owner).categoryCombo;
 					bool visible;
-					SetVisible(((Main)owner).aXHgWjbSnk, visible = false);
+					SetVisible(((Main)owner).categoryLabel, visible = false);
 					SetVisible(comboBox, visible);
-					SetWidth(((Main)owner).WKtgfGJhLh, initialDimensions[(string)GetName(((Main)owner).WKtgfGJhLh)] + (GetLocation(((Main)owner).WKtgfGJhLh).X - GetLocation(((Main)owner).LFfg5fnxZV).X));
-					SetLocation(((Main)owner).WKtgfGJhLh, new Point(GetLocation(((Main)owner).LFfg5fnxZV).X, GetLocation(((Main)owner).WKtgfGJhLh).Y));
+					SetWidth(((Main)owner).presetCombo, initialDimensions[(string)GetName(((Main)owner).presetCombo)] + (GetLocation(((Main)owner).presetCombo).X - GetLocation(((Main)owner).categoryCombo).X));
+					SetLocation(((Main)owner).presetCombo, new Point(GetLocation(((Main)owner).categoryCombo).X, GetLocation(((Main)owner).presetCombo).Y));
 				}
 			}
 		}

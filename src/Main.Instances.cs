@@ -26,15 +26,15 @@ namespace FreeVideoToApp
 				DvsMain.Log.Trace("Main is closing");
 
 			// State is saved first, while the controls still hold their current values.
-			xY6rnowg28.DoAction(Defs.ACT.SaveState, null, null, null);
+			appExtender.DoAction(Defs.ACT.SaveState, null, null, null);
 
 			// Raised by hand so the file name field's pending text is applied before closing.
-			folderTextField_Leave(oRZrS9bffy, new EventArgs());
+			folderTextField_Leave(outputFolderBox, new EventArgs());
 
 			if (GetProvider() != null)
 			{
-				GetProvider().Set(Defs.PN.LastCategoryIndex, LFfg5fnxZV.SelectedIndex);
-				GetProvider().Set(Defs.PN.LastPresetIndex, WKtgfGJhLh.SelectedIndex);
+				GetProvider().Set(Defs.PN.LastCategoryIndex, categoryCombo.SelectedIndex);
+				GetProvider().Set(Defs.PN.LastPresetIndex, presetCombo.SelectedIndex);
 			}
 
 			showOfferScreen = false;
@@ -46,15 +46,15 @@ namespace FreeVideoToApp
 		{
 			base.OnSystemThemeChanged(visualStylesEnabled);
 
-			WKtgfGJhLh.AdjustTheme();
+			presetCombo.AdjustTheme();
 			// Controls are refreshed both before and after the theme is applied so layout matches
 			// the new style.
 			UpdateThemeLabels(true);
 
-			terrMycqZH = !this.visualStylesEnabled;
+			noVisualStyles = !this.visualStylesEnabled;
 
-			if (Ov4rep36Vp.Initialized)
-				Ov4rep36Vp.Adjust(themeLoader.IsBorderless, true);
+			if (formFrame.Initialized)
+				formFrame.Adjust(themeLoader.IsBorderless, true);
 
 			SetTheme(false);
 			UpdateThemeLabels(true);
@@ -69,7 +69,7 @@ namespace FreeVideoToApp
 			bool b = true;
 
 			// Relocation stays enabled unless the setting is present and false.
-			object obj = xY6rnowg28.Get(Defs.PN.IsRelocatingControlsEnabled);
+			object obj = appExtender.Get(Defs.PN.IsRelocatingControlsEnabled);
 			if (obj != null)
 				b = (bool)obj;
 
@@ -77,23 +77,23 @@ namespace FreeVideoToApp
 				return new List<Control>();
 
 			// The list is built once and cached, so custom controls reported later are not added.
-			if (Lp7rdEq5EK == null)
+			if (relocatedControls == null)
 			{
-				Lp7rdEq5EK = new List<Control>();
-				Lp7rdEq5EK.Add(oRZrS9bffy);
-				Lp7rdEq5EK.Add(TMKgrL69ft);
+				relocatedControls = new List<Control>();
+				relocatedControls.Add(outputFolderBox);
+				relocatedControls.Add(outputFolderLabel);
 
-				if(xY6rnowg28 != null)
+				if(appExtender != null)
 				{
-					IList<Control> customs = xY6rnowg28.Get(Defs.PN.RelocatedControls.ToString())
+					IList<Control> customs = appExtender.Get(Defs.PN.RelocatedControls.ToString())
 						as IList<Control>;
 					if (customs != null)
 						foreach (Control cntr in customs) 
-							Lp7rdEq5EK.Add(cntr);
+							relocatedControls.Add(cntr);
 				}
 			}
 
-			return Lp7rdEq5EK;
+			return relocatedControls;
 		}
 
 		private IAVConverter AVConverterInstance
@@ -102,31 +102,31 @@ namespace FreeVideoToApp
 			{
 				// Fails early when conversion support could not be initialised, before any
 				// converter is created.
-				if (!BUYroxTI0h)
+				if (!conversionSupportInitialized)
 					throw new InitException(Strings.CANTINITAVCONVERTER);
 
-				if (JfQrLkiwCN == null)
+				if (avConverter == null)
 				{
-					JfQrLkiwCN = new AVConverter(DvsMain.Log);
+					avConverter = new AVConverter(DvsMain.Log);
 
 					// The tag writer may be null if it failed to initialise; the activation value
 					// is passed only when the application is activated.
-					JfQrLkiwCN.Init(TagsWriterInstance, isActivated ? sehr88ZOo4 : null, false);
+					avConverter.Init(TagsWriterInstance, isActivated ? sehr88ZOo4 : null, false);
 
-					JfQrLkiwCN.ProgressChanged += new EventHandler<ProgressChangedEventArgs>(UpdateProgress);
-					JfQrLkiwCN.Complete += new EventHandler<RunWorkerCompletedEventArgs>(OnConversionCompleted);
-					JfQrLkiwCN.ItemProcessed += new EventHandler<ItemProcessedEventArgs>(OnItemProcessed);
-					JfQrLkiwCN.ProceedToNextItem += new EventHandler<EventArgs<int>>(OnConversionItemStarted);
+					avConverter.ProgressChanged += new EventHandler<ProgressChangedEventArgs>(UpdateProgress);
+					avConverter.Complete += new EventHandler<RunWorkerCompletedEventArgs>(OnConversionCompleted);
+					avConverter.ItemProcessed += new EventHandler<ItemProcessedEventArgs>(OnItemProcessed);
+					avConverter.ProceedToNextItem += new EventHandler<EventArgs<int>>(OnConversionItemStarted);
 
 					this.AddCallbackNotifier(this.FormProgress,
-						new EventHandler(JfQrLkiwCN.ClientIsReadyToReceiveNotifications));
+						new EventHandler(avConverter.ClientIsReadyToReceiveNotifications));
 				}
 
 				// The temp path is set on every access so a changed temp directory takes effect on
 				// the next conversion.
-				JfQrLkiwCN.SetTempPath(GetTempDirectory());
+				avConverter.SetTempPath(GetTempDirectory());
 
-				return JfQrLkiwCN;
+				return avConverter;
 			}
 		}
 
@@ -134,17 +134,17 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				if (Grsrcjk82h == null)
+				if (progressForm == null)
 				{
-					Grsrcjk82h = new FormProgress(new FormProgress.StopProgressHandler(CancelProcessing), this);
-					soWr6SPKrs = Grsrcjk82h;
+					progressForm = new FormProgress(new FormProgress.StopProgressHandler(CancelProcessing), this);
+					progressDialog = progressForm;
 
-					Grsrcjk82h.ShowProgressInCaption = false;
+					progressForm.ShowProgressInCaption = false;
 
-					Grsrcjk82h.Icon = Icon;
-					locMgr.Add(Grsrcjk82h);
+					progressForm.Icon = Icon;
+					locMgr.Add(progressForm);
 				}
-				return Grsrcjk82h;
+				return progressForm;
 			}
 		}
 
@@ -152,17 +152,17 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				if (Mmkr46kGPH == null)
+				if (tagsWriter == null)
 				{
-					Mmkr46kGPH = new MediaTagsWriter();
-					Mmkr46kGPH.Init(sehr88ZOo4);
+					tagsWriter = new MediaTagsWriter();
+					tagsWriter.Init(sehr88ZOo4);
 				}
 
 				// A writer that failed to initialise is kept but never handed out, so later calls
 				// retry nothing and return null.
-				if (Mmkr46kGPH == null || !Mmkr46kGPH.Initialized)
+				if (tagsWriter == null || !tagsWriter.Initialized)
 					return null;
-				return Mmkr46kGPH;
+				return tagsWriter;
 			}
 		}
 
@@ -172,23 +172,23 @@ namespace FreeVideoToApp
 			{
 				// Fetched on the first access only, so the editor is subscribed to theme changes
 				// once and the provider keeps its entries.
-				if (n0grvFsfJo != null)
-					return n0grvFsfJo;
-				n0grvFsfJo = propman.GetCodeObject(Main.PresetEditor_PN) as IPresetEditor;
+				if (presetEditor != null)
+					return presetEditor;
+				presetEditor = propman.GetCodeObject(Main.PresetEditor_PN) as IPresetEditor;
 
-				if (n0grvFsfJo != null)
+				if (presetEditor != null)
 				{
-					systemThemeChangedEvent += (n0grvFsfJo as ILocalizable).OnSystemThemeChanged;
+					systemThemeChangedEvent += (presetEditor as ILocalizable).OnSystemThemeChanged;
 
-					locMgr.Add((ILocalizable)n0grvFsfJo);
+					locMgr.Add((ILocalizable)presetEditor);
 
-					n0grvFsfJo.Icon = Icon;
+					presetEditor.Icon = Icon;
 				}
 
-				NEUr33c9JV = new PropsProvider(new RegistryPropsReader(appRegKey));
-				q = new ToolTip(W0kruuBtk3);
+				presetEditorProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
+				presetEditorToolTip = new ToolTip(components);
 
-				return n0grvFsfJo;
+				return presetEditor;
 			}
 		}
 
@@ -196,25 +196,25 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				if (eSxrZb8T5a == null)
+				if (optionsForm == null)
 				{
-					eSxrZb8T5a = new OptionsForm(this);
+					optionsForm = new OptionsForm(this);
 
-					eSxrZb8T5a.Icon = Icon;
+					optionsForm.Icon = Icon;
 
-					eSxrZb8T5a.CultureChanged += new VoidStringDelegate(ApplyCulture);
-					eSxrZb8T5a.AppThemeChanged += new VoidStringDelegate(LoadTheme);
-					eSxrZb8T5a.CheckUpdatesClicked +=
+					optionsForm.CultureChanged += new VoidStringDelegate(ApplyCulture);
+					optionsForm.AppThemeChanged += new VoidStringDelegate(LoadTheme);
+					optionsForm.CheckUpdatesClicked +=
 						new EventHandler<EventArgs>(miCheckForUpdates_Click);
 
 					DvsMain.Log.Trace(APP_INF.STRINGS.FRMNOPTIONS);
 
-					xY6rnowg28.DoAction(Defs.ACT.ModifyOptionsForm, eSxrZb8T5a, null, null);
+					appExtender.DoAction(Defs.ACT.ModifyOptionsForm, optionsForm, null, null);
 
-					locMgr.Add(eSxrZb8T5a);
+					locMgr.Add(optionsForm);
 				}
 
-				return eSxrZb8T5a;
+				return optionsForm;
 			}
 		}
 
@@ -222,14 +222,14 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				if (d0NrhcEsDB == null)
+				if (nameFormatForm == null)
 				{
-					d0NrhcEsDB = new NameFormatForm(Defs.REG.LASTAUTONAMINGFORMAT, appRegKey, false);
+					nameFormatForm = new NameFormatForm(Defs.REG.LASTAUTONAMINGFORMAT, appRegKey, false);
 					
-					d0NrhcEsDB.Icon = Icon;
-					locMgr.Add(d0NrhcEsDB);
+					nameFormatForm.Icon = Icon;
+					locMgr.Add(nameFormatForm);
 				}
-				return d0NrhcEsDB;
+				return nameFormatForm;
 			}
 		}
 
@@ -237,16 +237,16 @@ namespace FreeVideoToApp
 		{
 			get
 			{
-				if (n == null)
+				if (tagsForm == null)
 				{
-					n = new TagsForm();
+					tagsForm = new TagsForm();
 
-					n.Icon = Icon;
-					locMgr.Add(n);
+					tagsForm.Icon = Icon;
+					locMgr.Add(tagsForm);
 
-					p = new PropsProvider(new RegistryPropsReader(appRegKey));
+					tagsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
 				}
-				return n;
+				return tagsForm;
 			}
 		}
 
@@ -256,7 +256,7 @@ namespace FreeVideoToApp
 			{
 				bool b = false;
 				
-				foreach(ListViewItem item in NafrKYLxxV.Items)
+				foreach(ListViewItem item in fileListView.Items)
 					b |= VideoDefs.IsTaggableFormat(((ConversionItem)item.Tag).OutFileName);
 
 				// Returns true only when no output file is a taggable format; an empty list also
@@ -277,16 +277,16 @@ namespace FreeVideoToApp
 
 			// The caption progress follows the total, or the only item when the list holds a
 			// single file, so one-file runs still show progress.
-			if (state.IsTotal || NafrKYLxxV.Items.Count == 1)
+			if (state.IsTotal || fileListView.Items.Count == 1)
 				DisplayProgress((float)state.Value);
 
 			if (state.IsTotal)
-				soWr6SPKrs.SetTotalProgress((int)state.Value);
+				progressDialog.SetTotalProgress((int)state.Value);
 			else
-				soWr6SPKrs.SetProgress((int)state.Value);
+				progressDialog.SetProgress((int)state.Value);
 
 			if (e.ProgressPercentage == 100)
-				PlayBeep(y0yrpIPyJZ);
+				PlayBeep(beepAtCompletion);
 		}
 
 		private void OnItemProcessed(object sender, ItemProcessedEventArgs e)
@@ -302,7 +302,7 @@ namespace FreeVideoToApp
 
 			// The item is reported before the error handling, passing whether the item failed as
 			// the last argument.
-			xY6rnowg28.DoAction(Defs.ACT.OnItemComplete, null, aycrk6dSRv[e.Index], (e.State as BasicErrorInfo) != null);
+			appExtender.DoAction(Defs.ACT.OnItemComplete, null, conversionItems[e.Index], (e.State as BasicErrorInfo) != null);
 
 			BasicErrorInfo errorInfo = e.State as BasicErrorInfo;
 			if (errorInfo != null)
@@ -310,17 +310,17 @@ namespace FreeVideoToApp
 				// Two strings are removed because the last item added both its own line and an
 				// in-progress line; both are replaced by the error line and a new in-progress
 				// line.
-				soWr6SPKrs.RemoveLastProcessString();
-				soWr6SPKrs.RemoveLastProcessString();
+				progressDialog.RemoveLastProcessString();
+				progressDialog.RemoveLastProcessString();
 
-				StringBuilder message = new StringBuilder(aycrk6dSRv[e.Index].FileName);
+				StringBuilder message = new StringBuilder(conversionItems[e.Index].FileName);
 
 				MediaConvertionException exc = errorInfo.Exc as MediaConvertionException;
 				if (exc != null && (VideoDefs.DVSConverterError)exc.Code == VideoDefs.DVSConverterError.INVALID_PRESET)
 					message.AppendFormat("", "");
 
-				soWr6SPKrs.AddProcessString(new ProcessingString(message.ToString(), soWr6SPKrs.GetColor(ProgressColorKind.Error)));
-				soWr6SPKrs.AddProcessString(new ProcessingString(ProcessingString.StringKind.InProgress));
+				progressDialog.AddProcessString(new ProcessingString(message.ToString(), progressDialog.GetColor(ProgressColorKind.Error)));
+				progressDialog.AddProcessString(new ProcessingString(ProcessingString.StringKind.InProgress));
 			}
 
 			if (DvsMain.Log.IsTraceEnabled)

@@ -23,20 +23,20 @@ namespace FreeVideoToApp
 		{
 			// Each item's Tag is written on its own line, the same one-path-per-line layout the
 			// load handler reads back. WriteLine adds one more line break after the last entry.
-			if (PXbgTO3gs9.ShowDialog(this) == DialogResult.OK)
+			if (saveListDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				StringBuilder data;
 				StreamWriter sw;
-				int count = NafrKYLxxV.Items.Count;
+				int count = fileListView.Items.Count;
 
 				data = new StringBuilder();
 
 				for (int i = 0; i < count; i++)
 				{
-					data.AppendFormat("{0}\r\n", NafrKYLxxV.Items[i].Tag);
+					data.AppendFormat("{0}\r\n", fileListView.Items[i].Tag);
 				}
 
-				sw = new StreamWriter(PXbgTO3gs9.FileName);
+				sw = new StreamWriter(saveListDialog.FileName);
 
 				sw.WriteLine(data.ToString());
 
@@ -51,13 +51,13 @@ namespace FreeVideoToApp
 			StreamReader sr;
 			string buf;
 
-			if (z.ShowDialog(this) == DialogResult.OK)
+			if (loadListDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				RemoveAllMenuItemClicked(s, e);
 
 				errlog = new StringBuilder();
 
-				sr = new StreamReader(z.FileName);
+				sr = new StreamReader(loadListDialog.FileName);
 
 				// Reads until ReadLine returns null at end of file. Each line is added on its own,
 				// so one bad entry does not stop the rest.
@@ -110,7 +110,7 @@ namespace FreeVideoToApp
 			// Any key except Tab marks the folder text as edited, so the Leave handler only saves
 			// folders the user actually typed.
 			if (e.KeyCode != Keys.Tab)
-				oRZrS9bffy.Tag = true;
+				outputFolderBox.Tag = true;
 		}
 
 		private void folderTextField_Leave(object sender, System.EventArgs e)
@@ -123,46 +123,46 @@ namespace FreeVideoToApp
 			{
 				// The result is discarded. The call is here only to throw ArgumentException for a
 				// path with invalid characters.
-				Path.IsPathRooted(oRZrS9bffy.Text);
+				Path.IsPathRooted(outputFolderBox.Text);
 			}
 			catch (ArgumentException ex)
 			{
 				if (Log.IsErrorEnabled)
 					Log.Error("Invalid destination folder " + ex.Message + "\n\tSetting previous value: ");
 
-				oRZrS9bffy.Text = sPrev;
+				outputFolderBox.Text = sPrev;
 
-				oRZrS9bffy.Tag = false;
+				outputFolderBox.Tag = false;
 				return;
 			}
 
 			// Empty or relative paths are replaced by the last saved folder and marked as
 			// unedited.
-			if (oRZrS9bffy.Text.Equals("") || !Path.IsPathRooted(oRZrS9bffy.Text))
+			if (outputFolderBox.Text.Equals("") || !Path.IsPathRooted(outputFolderBox.Text))
 			{
-				oRZrS9bffy.Text = sPrev;
+				outputFolderBox.Text = sPrev;
 
-				oRZrS9bffy.Tag = false;
+				outputFolderBox.Tag = false;
 			}
 
-			if (oRZrS9bffy.Tag == null || !(bool) oRZrS9bffy.Tag)
+			if (outputFolderBox.Tag == null || !(bool) outputFolderBox.Tag)
 				return;
 
 			// The trailing separator makes file names appended later land inside the folder.
-			if (!oRZrS9bffy.Text.EndsWith("\\"))
+			if (!outputFolderBox.Text.EndsWith("\\"))
 			{
-				oRZrS9bffy.Text = oRZrS9bffy.Text + "\\";
+				outputFolderBox.Text = outputFolderBox.Text + "\\";
 			}
 
 			// On success the edit flag is cleared and the folder is saved both to the registry and
 			// to the provider.
-			if (FileUtils.CreateDirectoryWithAlternate(oRZrS9bffy.Text, appPersonalProfileDir))
+			if (FileUtils.CreateDirectoryWithAlternate(outputFolderBox.Text, appPersonalProfileDir))
 			{
-				oRZrS9bffy.Tag = false;
+				outputFolderBox.Tag = false;
 
-				registry.SetValueSafe(Defs.PN.LastOutputFolder.ToString(), oRZrS9bffy.Text);
+				registry.SetValueSafe(Defs.PN.LastOutputFolder.ToString(), outputFolderBox.Text);
 
-				GetProvider().Set(Defs.PN.LastOutputFolder, oRZrS9bffy.Text);
+				GetProvider().Set(Defs.PN.LastOutputFolder, outputFolderBox.Text);
 				return;
 			}
 
@@ -172,10 +172,10 @@ namespace FreeVideoToApp
 			{
 				GetProvider().Set(Defs.PN.LastOutputFolder, appPersonalProfileDir);
 
-				oRZrS9bffy.Text = appPersonalProfileDir;
+				outputFolderBox.Text = appPersonalProfileDir;
 			}
 
-			oRZrS9bffy.Focus();
+			outputFolderBox.Focus();
 		}
 
 		private void profileBox_SelectedIndexChanged(object s, System.EventArgs e)
@@ -195,7 +195,7 @@ namespace FreeVideoToApp
 
 			UpdateSelectedIndex();
 
-			xY6rnowg28.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
+			appExtender.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
 		}
 
 		private void qualityBox_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -219,7 +219,7 @@ namespace FreeVideoToApp
 			{
 				// Extensions are lowercased before the filter lookup. Dropped files of other types
 				// are skipped without notice.
-				if (!uWKrs8IpWX.Filter.Contains(Path.GetExtension(arFileNames[i]).ToLower()))
+				if (!addFilesDialog.Filter.Contains(Path.GetExtension(arFileNames[i]).ToLower()))
 				{
 					continue;
 				}
@@ -227,9 +227,9 @@ namespace FreeVideoToApp
 				AddItemToList(arFileNames[i]);
 			}
 
-			if (NafrKYLxxV.Items.Count > 0)
+			if (fileListView.Items.Count > 0)
 			{
-				NafrKYLxxV.EnsureVisible(NafrKYLxxV.Items.Count - 1);
+				fileListView.EnsureVisible(fileListView.Items.Count - 1);
 			}
 
 			UpdateButtonsState();
@@ -245,32 +245,32 @@ namespace FreeVideoToApp
 		{
 			ListViewItem lvi;
 
-			NafrKYLxxV.BeginUpdate();
+			fileListView.BeginUpdate();
 
 			// If the first selected item is already at the top, nothing moves.
-			if (NafrKYLxxV.SelectedIndices.Count != 0 && NafrKYLxxV.SelectedIndices[0] < 1)
+			if (fileListView.SelectedIndices.Count != 0 && fileListView.SelectedIndices[0] < 1)
 			{
-				NafrKYLxxV.Focus();
+				fileListView.Focus();
 				return;
 			}
 
-			foreach (int i in NafrKYLxxV.SelectedIndices)
+			foreach (int i in fileListView.SelectedIndices)
 			{
 				// The row above moves below, so each row keeps its own cells (a clone's cells
 				// under Mono stay drawn at the row it was cloned from).
-				lvi = NafrKYLxxV.Items[i - 1];
-				NafrKYLxxV.Items.Remove(lvi);
-				NafrKYLxxV.Items.Insert(i, lvi);
+				lvi = fileListView.Items[i - 1];
+				fileListView.Items.Remove(lvi);
+				fileListView.Items.Insert(i, lvi);
 
-				NafrKYLxxV.Focus();
+				fileListView.Focus();
 
-				NafrKYLxxV.Items[i].Selected = false;
-				NafrKYLxxV.Items[i - 1].Focused = true;
-				NafrKYLxxV.Items[i - 1].Selected = true;
-				NafrKYLxxV.Items[i - 1].EnsureVisible();
+				fileListView.Items[i].Selected = false;
+				fileListView.Items[i - 1].Focused = true;
+				fileListView.Items[i - 1].Selected = true;
+				fileListView.Items[i - 1].EnsureVisible();
 			}
 
-			NafrKYLxxV.EndUpdate();
+			fileListView.EndUpdate();
 			UpdateButtonsState();
 		}
 
@@ -281,15 +281,15 @@ namespace FreeVideoToApp
 			int index;
 			int i;
 
-			NafrKYLxxV.BeginUpdate();
+			fileListView.BeginUpdate();
 
-			count = NafrKYLxxV.SelectedIndices.Count;
+			count = fileListView.SelectedIndices.Count;
 
 			// The last selected index must be at most Count-2 so that index+1 exists. With 5
 			// items, index 3 may move but index 4 cannot.
-			if (count != 0 && NafrKYLxxV.SelectedIndices[count - 1] > NafrKYLxxV.Items.Count - 2)
+			if (count != 0 && fileListView.SelectedIndices[count - 1] > fileListView.Items.Count - 2)
 			{
-				NafrKYLxxV.Focus();
+				fileListView.Focus();
 				return;
 			}
 
@@ -297,21 +297,21 @@ namespace FreeVideoToApp
 			// that has not been handled yet.
 			for (i = count - 1; i >= 0; --i)
 			{
-				index = NafrKYLxxV.SelectedIndices[i];
+				index = fileListView.SelectedIndices[i];
 
-				lvi = NafrKYLxxV.Items[index + 1];
-				NafrKYLxxV.Items.Remove(lvi);
-				NafrKYLxxV.Items.Insert(index, lvi);
+				lvi = fileListView.Items[index + 1];
+				fileListView.Items.Remove(lvi);
+				fileListView.Items.Insert(index, lvi);
 
-				NafrKYLxxV.Focus();
+				fileListView.Focus();
 
-				NafrKYLxxV.Items[index].Selected = false;
-				NafrKYLxxV.Items[index + 1].Focused = true;
-				NafrKYLxxV.Items[index + 1].Selected = true;
-				NafrKYLxxV.Items[index + 1].EnsureVisible();
+				fileListView.Items[index].Selected = false;
+				fileListView.Items[index + 1].Focused = true;
+				fileListView.Items[index + 1].Selected = true;
+				fileListView.Items[index + 1].EnsureVisible();
 			}
 
-			NafrKYLxxV.EndUpdate();
+			fileListView.EndUpdate();
 			UpdateButtonsState();
 		}
 	}

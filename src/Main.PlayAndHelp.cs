@@ -26,34 +26,34 @@ namespace FreeVideoToApp
 
       // Assumes at least one list item is selected; with none, SelectedIndices[0] throws. The
       // item's Name holds the file path.
-      path = (String)NafrKYLxxV.Items[NafrKYLxxV.SelectedIndices[0]].Name;
+      path = (String)fileListView.Items[fileListView.SelectedIndices[0]].Name;
       isAudio = !VideoDefs.IsVideoFormat(path);
       // An open player on an audio entry acts as a toggle: it stops and unchecks instead of
       // reopening.
-      if (isAudio && jLgrag3Pr1.IsOpen)
+      if (isAudio && filePlayer.IsOpen)
       {
-        jLgrag3Pr1.Close();
-        CtjgcK2Wb9.Checked = false;
+        filePlayer.Close();
+        playMenuItem.Checked = false;
         return;
       }
       // Video always restarts, so any open file is closed before reopening.
-      if (jLgrag3Pr1.IsOpen)
+      if (filePlayer.IsOpen)
       {
-        jLgrag3Pr1.Close();
+        filePlayer.Close();
       }
-      jLgrag3Pr1.Open(path);
+      filePlayer.Open(path);
       // Open may fail, leaving the player closed; the check then stays cleared.
-      if (jLgrag3Pr1.IsOpen)
+      if (filePlayer.IsOpen)
       {
-        jLgrag3Pr1.Play(false);
+        filePlayer.Play(false);
         if (isAudio)
         {
-          CtjgcK2Wb9.Checked = true;
+          playMenuItem.Checked = true;
         }
       }
       else
       {
-        CtjgcK2Wb9.Checked = false;
+        playMenuItem.Checked = false;
       }
     }
 
@@ -73,9 +73,9 @@ namespace FreeVideoToApp
       // Only managed resources are released, and only on explicit disposal.
       if (disposing)
       {
-        if (W0kruuBtk3 != null)
+        if (components != null)
         {
-          W0kruuBtk3.Dispose();
+          components.Dispose();
         }
       }
       base.Dispose(disposing);

@@ -15,20 +15,20 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PopulatePresets()
 		{
-			terrMycqZH = NativeMethods.IsThemeActive() == 0;
+			noVisualStyles = NativeMethods.IsThemeActive() == 0;
 
 			// The handler is detached while the items are rebuilt, so clearing and refilling the
 			// list does not raise selection changes against a half-built list.
-			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
-			LFfg5fnxZV.Items.Clear();
-			foreach (string presetCategory in B44rOk62VA.Categories)
+			categoryCombo.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
+			categoryCombo.Items.Clear();
+			foreach (string presetCategory in presetCollection.Categories)
 			{
-				string categoryText = UQnrEP3cnv.GetString(presetCategory);
+				string categoryText = stringResources.GetString(presetCategory);
 				// A category with no localized text shows its raw key, so the entry is never
 				// blank.
-				LFfg5fnxZV.Items.Add(String.IsNullOrEmpty(categoryText) ? presetCategory : categoryText);
+				categoryCombo.Items.Add(String.IsNullOrEmpty(categoryText) ? presetCategory : categoryText);
 			}
-			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
+			categoryCombo.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
 
 			FillCategories();
 		}
@@ -39,7 +39,7 @@ namespace FreeVideoToApp
 			string labelValue;
 
 			if (adjust)
-				Ov4rep36Vp.Adjust(themeLoader.IsBorderless, adjust);
+				formFrame.Adjust(themeLoader.IsBorderless, adjust);
 
 			labelValue = null;
 			if (themeLoader.Loaded)
@@ -47,11 +47,11 @@ namespace FreeVideoToApp
 
 			// Labels stay visible unless the theme explicitly sets LabelVisible to a false value;
 			// a missing or empty property counts as visible.
-			rjCgxGC2oB.Visible = String.IsNullOrEmpty(labelValue) || !FormattingFunctions.IsFalseValue(labelValue);
-			g66g00JQM6.Visible = rjCgxGC2oB.Visible;
+			sourceFilesLabel.Visible = String.IsNullOrEmpty(labelValue) || !FormattingFunctions.IsFalseValue(labelValue);
+			presetLabel.Visible = sourceFilesLabel.Visible;
 
 			if (adjust)
-				ydT69V8D6nCRc9dpsd(Ov4rep36Vp);
+				ydT69V8D6nCRc9dpsd(formFrame);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -63,7 +63,7 @@ namespace FreeVideoToApp
 
 			// A fresh collection on every call, so a retry after a failed load does not keep
 			// partly parsed presets.
-			B44rOk62VA = new PresetCollection();
+			presetCollection = new PresetCollection();
 
 			profileFileName = GetProfileXmlFileName();
 			fileName = appRoamingPath + profileFileName;
@@ -90,16 +90,16 @@ namespace FreeVideoToApp
 
 			try
 			{
-				B44rOk62VA.Load(fileName);
+				presetCollection.Load(fileName);
 			}
 			catch (Exception)
 			{
 				// The flag allows one repair attempt per session: an unreadable file is moved
 				// aside and the shipped copy is seeded again by the recursive call. A second
 				// failure returns false instead of recursing forever.
-				if (!s)
+				if (!presetsRepaired)
 				{
-					s = true;
+					presetsRepaired = true;
 
 					// For example, profiles.xml becomes profiles.bak.xml in the same folder; an
 					// index is appended when that name is taken, so older backups are kept.
@@ -118,41 +118,41 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateButtonsState()
 		{
-			v.Enabled = (NafrKYLxxV.SelectedIndices.Count > 0);
+			removeButton.Enabled = (fileListView.SelectedIndices.Count > 0);
 
 			// With no real extender the second button follows the first; otherwise the extenders
 			// decide its state.
-			if (xY6rnowg28 is DummyExtender)
+			if (appExtender is DummyExtender)
 			{
-				w.Enabled = v.Enabled;
+				tagsButton.Enabled = removeButton.Enabled;
 			}
 			else
 			{
 				if (Log.IsTraceEnabled)
 					Log.Trace("Send CheckButtonsState to extenders");
-				xY6rnowg28.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
+				appExtender.DoAction(Defs.ACT.CheckButtonsState, null, null, null);
 			}
 
-			v0ArjKP2n2.Enabled = (NafrKYLxxV.Items.Count > 0);
+			convertButton.Enabled = (fileListView.Items.Count > 0);
 
-			KfcgLqaM8s.Enabled = NafrKYLxxV.Items.Count > 1 && NafrKYLxxV.SelectedItems.Count == 1;
-			hiugOeNZQ8.Enabled = KfcgLqaM8s.Enabled;
+			moveDownButton.Enabled = fileListView.Items.Count > 1 && fileListView.SelectedItems.Count == 1;
+			moveUpButton.Enabled = moveDownButton.Enabled;
 
 			// The two assignments above are overwritten here and below. The first button is
 			// disabled when any selected item is already last, the second when any is first, so a
 			// selection at the edge cannot move past the end.
-			KfcgLqaM8s.Enabled = NafrKYLxxV.SelectedIndices.Count != 0 && NafrKYLxxV.Items.Count > 1;
-			foreach (int index in NafrKYLxxV.SelectedIndices)
+			moveDownButton.Enabled = fileListView.SelectedIndices.Count != 0 && fileListView.Items.Count > 1;
+			foreach (int index in fileListView.SelectedIndices)
 			{
-				if (index == NafrKYLxxV.Items.Count - 1)
-					KfcgLqaM8s.Enabled = false;
+				if (index == fileListView.Items.Count - 1)
+					moveDownButton.Enabled = false;
 			}
 
-			hiugOeNZQ8.Enabled = NafrKYLxxV.SelectedIndices.Count != 0 && NafrKYLxxV.Items.Count > 1;
-			foreach (int index in NafrKYLxxV.SelectedIndices)
+			moveUpButton.Enabled = fileListView.SelectedIndices.Count != 0 && fileListView.Items.Count > 1;
+			foreach (int index in fileListView.SelectedIndices)
 			{
 				if (index == 0)
-					hiugOeNZQ8.Enabled = false;
+					moveUpButton.Enabled = false;
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace FreeVideoToApp
 			// The separator is added based on the text box contents, not on the stored folder
 			// string.
 			return GetProvider().GetString(Defs.PN.LastOutputFolder) +
-				(oRZrS9bffy.Text.EndsWith("\\") ? "" :"\\");
+				(outputFolderBox.Text.EndsWith("\\") ? "" :"\\");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -181,7 +181,7 @@ namespace FreeVideoToApp
 			if (Log.IsTraceEnabled)
 				Log.Trace("Send OnFinalCultureChanged to extenders");
 
-			xY6rnowg28.DoAction(Defs.ACT.OnFinalCultureChanged, this, null, null);
+			appExtender.DoAction(Defs.ACT.OnFinalCultureChanged, this, null, null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -192,15 +192,15 @@ namespace FreeVideoToApp
 
 			themeLoader.Load(themeFileName);
 
-			if (Ov4rep36Vp.Initialized)
-				Ov4rep36Vp.Adjust(themeLoader.IsBorderless, true);
+			if (formFrame.Initialized)
+				formFrame.Adjust(themeLoader.IsBorderless, true);
 
 			SetTheme(true);
 			UpdateThemeLabels(true);
 
 			if (Log.IsTraceEnabled)
 				Log.Trace("Send OnAppThemeChanged to extenders");
-			xY6rnowg28.DoAction(Defs.ACT.OnAppThemeChanged, this, themeLoader, null);
+			appExtender.DoAction(Defs.ACT.OnAppThemeChanged, this, themeLoader, null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -217,7 +217,7 @@ namespace FreeVideoToApp
 			if (Log.IsTraceEnabled)
 				Log.Trace("Send OnProcessingCancelled to extenders");
 
-			xY6rnowg28.DoAction(Defs.ACT.OnProcessingCancelled, this, null, null);
+			appExtender.DoAction(Defs.ACT.OnProcessingCancelled, this, null, null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -264,30 +264,30 @@ namespace FreeVideoToApp
 
 			Text = GetAppTitleWithVersion();
 
-			if (Ov4rep36Vp.Initialized)
-				AsjIUvrZjIDk1LitwV0(Ov4rep36Vp,
-					B44rOk62VA.Categories.Count == 1 && B44rOk62VA.Categories[0] == "Default");
+			if (formFrame.Initialized)
+				AsjIUvrZjIDk1LitwV0(formFrame,
+					presetCollection.Categories.Count == 1 && presetCollection.Categories[0] == "Default");
 
 			FormProgress.SetCaptionBase((string)l42a50rY32CG8ImQ2q3(), true);
 
-			LFfg5fnxZV.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
+			categoryCombo.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
 			FillCategories();
-			LFfg5fnxZV.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
+			categoryCombo.SelectedIndexChanged += new EventHandler(profileBox_SelectedIndexChanged);
 
-			if (Ov4rep36Vp.Initialized)
+			if (formFrame.Initialized)
 			{
-				THkZgDrlrDiL0fhQe3i(Ov4rep36Vp, themeLoader.IsBorderless);
-				Ov4rep36Vp.AdjustOnDpiChange();
+				THkZgDrlrDiL0fhQe3i(formFrame, themeLoader.IsBorderless);
+				formFrame.AdjustOnDpiChange();
 			}
 
 			if (Log.IsTraceEnabled)
 				Log.Trace("Send OnCultureChanged to extenders");
-			xY6rnowg28.DoAction(Defs.ACT.OnCultureChanged, this, hasShown, null);
+			appExtender.DoAction(Defs.ACT.OnCultureChanged, this, hasShown, null);
 
 			// Rerun with an empty list this would have nothing to refresh, so it runs only when
 			// items exist.
-			if (NafrKYLxxV.Items.Count > 0)
-				onSelectedIndexChanged(NafrKYLxxV, new EventArgs());
+			if (fileListView.Items.Count > 0)
+				onSelectedIndexChanged(fileListView, new EventArgs());
 		}
 	}
 }

@@ -21,38 +21,38 @@ namespace FreeVideoToApp
     public sealed partial class Main : DvsMain
     {
         private bool m_bCancel;
-        private PresetCollection B44rOk62VA;
-        private IAVConverter JfQrLkiwCN;
-        private IMediaTagsWriter Mmkr46kGPH;
-        private IAppExtender xY6rnowg28;
+        private PresetCollection presetCollection;
+        private IAVConverter avConverter;
+        private IMediaTagsWriter tagsWriter;
+        private IAppExtender appExtender;
         private bool m_bMenuOpened;
         private object conversionInProgress;
         private ResourceManager m_AppResources;
-        private ResourceManager UQnrEP3cnv;
+        private ResourceManager stringResources;
 
         public static readonly string iTunesPlaylistEnabled_PN;
 
-        private FormProgress Grsrcjk82h;
-        private OptionsForm eSxrZb8T5a;
+        private FormProgress progressForm;
+        private OptionsForm optionsForm;
 
-        private NameFormatForm d0NrhcEsDB;
-        private TagsForm n;
+        private NameFormatForm nameFormatForm;
+        private TagsForm tagsForm;
 
-        private IPresetEditor n0grvFsfJo;
+        private IPresetEditor presetEditor;
 
-        private AudioFilePlayer jLgrag3Pr1;
-        private IProgressDlg soWr6SPKrs;
-        private PropsProvider gPgr7qNCJN;
-        private PropsProvider NEUr33c9JV;
-        private PropsProvider p;
-        private IList<ConversionItem> aycrk6dSRv;
-        private FormFrame Ov4rep36Vp;
+        private AudioFilePlayer filePlayer;
+        private IProgressDlg progressDialog;
+        private PropsProvider optionsProvider;
+        private PropsProvider presetEditorProvider;
+        private PropsProvider tagsProvider;
+        private IList<ConversionItem> conversionItems;
+        private FormFrame formFrame;
 
         private string m_CommandLine;
 
-        private ToolTip q;
+        private ToolTip presetEditorToolTip;
 
-        private bool BUYroxTI0h;
+        private bool conversionSupportInitialized;
 
         private int conversionErrorsCount;
 
@@ -66,75 +66,75 @@ namespace FreeVideoToApp
 
         private int autoTitleMaxLength;
 
-        private IList<Control> Lp7rdEq5EK;
+        private IList<Control> relocatedControls;
 
         // Close when done, no visual styles, presets repaired once, beep at 100 %.
-        private bool CZCrq5M7ik;
-        private bool terrMycqZH;
-        private bool s;
-        private bool y0yrpIPyJZ;
+        private bool closeWhenDone;
+        private bool noVisualStyles;
+        private bool presetsRepaired;
+        private bool beepAtCompletion;
 
         // Closing animation steps and target, and the single selected row.
-        private int gMYrB0ZT4S;
-        private int r;
-        private int t;
+        private int animationElapsed;
+        private int animationTarget;
+        private int singleSelectedIndex;
 
         // The activation value: stays null, the licence stand-in answers unpaid.
         private string sehr88ZOo4;
 
         private Image playImage;
 
-        private IContainer W0kruuBtk3;
+        private IContainer components;
 
         #region Win controls
 
         #region Win controls
 
-        private System.Windows.Forms.TextBox oRZrS9bffy;
-        private System.Windows.Forms.Button bHnrHcD1LU;
-        private System.Windows.Forms.Button tu3gnNs5Oc;
-        private FolderBrowserDialog plDrYMjrmH;
-        private System.Windows.Forms.Button WJXrbb3Q8Z;
-        private System.Windows.Forms.OpenFileDialog uWKrs8IpWX;
-        private SkinListView NafrKYLxxV;
-        private ColumnHeader u;
-        private ColumnHeader GJnriWUojd;
-        private Button hiugOeNZQ8;
-        private Button v;
-        private Button v0ArjKP2n2;
-        private Button KfcgLqaM8s;
-        private Label rjCgxGC2oB;
-        private Label TMKgrL69ft;
-        private ContextMenuStrip kEjggYEmL3;
-        private ToolStripMenuItem sm6g8iRPxs;
-        private ToolStripMenuItem Q1LgRKrERZ;
-        private ToolStripMenuItem NP2gVnV67c;
-        private ToolStripMenuItem tD0gNNiVIL;
-        private ToolStripSeparator BNZgCxXmHF;
-        private ToolStripSeparator aa;
-        private ToolStripMenuItem y;
-        private SaveFileDialog PXbgTO3gs9;
-        private ToolStripMenuItem CtjgcK2Wb9;
-        private OpenFileDialog z;
-        private ToolStripSeparator x;
-        private ToolStripMenuItem KJdglpId39;
-        private ComboBox LFfg5fnxZV;
-        private DoubleCombo WKtgfGJhLh;
-        private Button D5wgq3fcnA;
-        private Button qWmrmTHUHc;
-        private Button w;
-        private Timer V5mg4HYDVp;
-        private Button BUcrwxRmRb;
-        private Label g66g00JQM6;
-        private Label aXHgWjbSnk;
-        private ToolStripMenuItem mWfgPHkxHr;
-        private ToolTip e4RgF8EaGc;
-        private Timer fwHgEWoNtI;
-        private ToolStripMenuItem ab;
-        private ToolStripSeparator lF8ghs0UUQ;
-        private ToolStripSeparator XqIgZCokq1;
-        private ToolStripMenuItem tEJgGuTECY;
-        private ToolStripMenuItem g4tgvYjq6M;
+        private System.Windows.Forms.TextBox outputFolderBox;
+        private System.Windows.Forms.Button browseOutputButton;
+        private System.Windows.Forms.Button optionsButton;
+        private FolderBrowserDialog outputFolderDialog;
+        private System.Windows.Forms.Button helpButton;
+        private System.Windows.Forms.OpenFileDialog addFilesDialog;
+        private SkinListView fileListView;
+        private ColumnHeader nameColumn;
+        private ColumnHeader durationColumn;
+        private Button moveUpButton;
+        private Button removeButton;
+        private Button convertButton;
+        private Button moveDownButton;
+        private Label sourceFilesLabel;
+        private Label outputFolderLabel;
+        private ContextMenuStrip fileListMenu;
+        private ToolStripMenuItem loadListMenuItem;
+        private ToolStripMenuItem selectAllMenuItem;
+        private ToolStripMenuItem clearAllMenuItem;
+        private ToolStripMenuItem addFilesMenuItem;
+        private ToolStripSeparator tagsSeparator;
+        private ToolStripSeparator selectAllSeparator;
+        private ToolStripMenuItem saveListMenuItem;
+        private SaveFileDialog saveListDialog;
+        private ToolStripMenuItem playMenuItem;
+        private OpenFileDialog loadListDialog;
+        private ToolStripSeparator addFilesSeparator;
+        private ToolStripMenuItem removeSelectedMenuItem;
+        private ComboBox categoryCombo;
+        private DoubleCombo presetCombo;
+        private Button presetsButton;
+        private Button addFilesButton;
+        private Button tagsButton;
+        private Timer animationTimer;
+        private Button nameFormatButton;
+        private Label presetLabel;
+        private Label categoryLabel;
+        private ToolStripMenuItem tagsMenuItem;
+        private ToolTip buttonToolTip;
+        private Timer refreshTimer;
+        private ToolStripMenuItem audioTrackMenuItem;
+        private ToolStripSeparator playSeparator;
+        private ToolStripSeparator audioTrackSeparator;
+        private ToolStripMenuItem otherProgramMenuItem;
+        private ToolStripMenuItem preferencesMenuItem;
         #endregion
 
         #endregion
@@ -143,8 +143,8 @@ namespace FreeVideoToApp
         public Main()
         {
             InitializeComponent();
-            this.Ov4rep36Vp = new LayoutAdjuster();
-            this.jLgrag3Pr1 = new AudioFilePlayer();
+            this.formFrame = new LayoutAdjuster();
+            this.filePlayer = new AudioFilePlayer();
         }
 
         /// <summary>
@@ -155,12 +155,12 @@ namespace FreeVideoToApp
             if (Log.IsTraceEnabled)
                 Log.Trace("Application Started");
             base.Init(configurationRequired);
-            this.UQnrEP3cnv = StrResources;
+            this.stringResources = StrResources;
             Icon = FreeVideoToApp.Properties.Resources.FormIcon;
             this.Text = controller.PropMan[App_Title_PN];
-            // B44rOk62VA must be set after base.Init. Without it startup stops with an
+            // presetCollection must be set after base.Init. Without it startup stops with an
             // InitException.
-            if (B44rOk62VA == null)
+            if (presetCollection == null)
             {
                 throw new InitException("No configuration file found");
             }
@@ -168,7 +168,7 @@ namespace FreeVideoToApp
             {
                 LoadSettings();
             }
-            this.BUYroxTI0h = true;
+            this.conversionSupportInitialized = true;
             // Set once, so the first activation opens the command-line files.
             this.m_bMenuOpened = true;
             if (Log.IsTraceEnabled)
@@ -177,12 +177,12 @@ namespace FreeVideoToApp
 
         void LoadSettings()
         {
-            this.xY6rnowg28 = (propman.GetCodeObject("Main.InputExtDecoder") as IAppExtender);
+            this.appExtender = (propman.GetCodeObject("Main.InputExtDecoder") as IAppExtender);
             GetProvider();
             // Without an extender a DummyExtender is used, so later DoAction and Get calls need no
             // null checks.
-            if (this.xY6rnowg28 == null)
-                this.xY6rnowg28 = new DummyExtender();
+            if (this.appExtender == null)
+                this.appExtender = new DummyExtender();
 
             LoadConfiguration();
 
@@ -190,14 +190,14 @@ namespace FreeVideoToApp
             GetProvider().AddStorableValue(Defs.PN.LastCategoryIndex, 0);
 
             // Only a real extender is initialized.
-            if (!(this.xY6rnowg28 is DummyExtender))
+            if (!(this.appExtender is DummyExtender))
             {
                 if (Log.IsTraceEnabled)
                     Log.Trace("Initializing application extender");
-                this.xY6rnowg28.Init(Log, this, locMgr, GetProvider(), appRegKey);
+                this.appExtender.Init(Log, this, locMgr, GetProvider(), appRegKey);
             }
 
-            this.oRZrS9bffy.ReadOnly = true;
+            this.outputFolderBox.ReadOnly = true;
 
             string outputFolder = registry.GetValue(Defs.PN.LastOutputFolder.ToString(), appPersonalProfileDir);
             // Keeps a trailing backslash on the folder, so "C:\Out" becomes "C:\Out\".
@@ -208,15 +208,15 @@ namespace FreeVideoToApp
             if (!registry.IsValueExists(Defs.PN.LastOutputFolder.ToString()))
                 GetProvider().Set(Defs.PN.LastOutputFolder, appPersonalProfileDir);
 
-            this.oRZrS9bffy.Text = outputFolder;
+            this.outputFolderBox.Text = outputFolder;
             // Runs the change handler before GetSelectedOutputPath is stored as the default below.
-            folderTextField_Leave(this.oRZrS9bffy, new EventArgs());
+            folderTextField_Leave(this.outputFolderBox, new EventArgs());
             GetProvider().AddStorableValue(Defs.PN.LastOutputFolder, GetSelectedOutputPath());
 
-            this.gPgr7qNCJN = new PropsProvider(new RegistryPropsReader(appRegKey));
-            this.gPgr7qNCJN.AddStorableValue(Defs.PN.CreateITunesPlaylist, 1);
-            this.gPgr7qNCJN.AddStorableValue(Defs.PN.ShutDown, 0);
-            this.gPgr7qNCJN.AddStorableValue(Defs.PN.CurrentTheme, DefaultThemeId);
+            this.optionsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
+            this.optionsProvider.AddStorableValue(Defs.PN.CreateITunesPlaylist, 1);
+            this.optionsProvider.AddStorableValue(Defs.PN.ShutDown, 0);
+            this.optionsProvider.AddStorableValue(Defs.PN.CurrentTheme, DefaultThemeId);
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace FreeVideoToApp
             if (Log.IsTraceEnabled)
                 Log.Trace("Form Shown");
 
-            q8vs2TgSKR4aLbAUInh(fwHgEWoNtI);
+            q8vs2TgSKR4aLbAUInh(refreshTimer);
             InitializeControls();
 
             this.currentTheme = registry.GetValue(CurrentTheme_RN, DefaultThemeId);
@@ -239,25 +239,25 @@ namespace FreeVideoToApp
             if (Log.IsTraceEnabled)
                 Log.Trace("Theme loaded");
 
-            this.xY6rnowg28.DoAction(Defs.ACT.ModifyForm, this, null, this.themeLoader);
+            this.appExtender.DoAction(Defs.ACT.ModifyForm, this, null, this.themeLoader);
 
-            this.LFfg5fnxZV.SelectedIndexChanged += this.qualityBox_SelectedIndexChanged;
+            this.categoryCombo.SelectedIndexChanged += this.qualityBox_SelectedIndexChanged;
 
             locMgr.ApplyCultureForAll(null);            
 
             // Sizes the duration column to 1.3 times the width of "00:00:00" in the list font, so
             // a 50 px measurement gives 65 px. The name column gets the rest, less 4 px.
-            using (Graphics listGraphics = this.NafrKYLxxV.CreateGraphics())
-                this.GJnriWUojd.Width = (int)(listGraphics.MeasureString("00:00:00", this.NafrKYLxxV.Font).Width * 1.3);
-            this.u.Width = this.NafrKYLxxV.Width - GJnriWUojd.Width - 4;          
+            using (Graphics listGraphics = this.fileListView.CreateGraphics())
+                this.durationColumn.Width = (int)(listGraphics.MeasureString("00:00:00", this.fileListView.Font).Width * 1.3);
+            this.nameColumn.Width = this.fileListView.Width - durationColumn.Width - 4;          
 
             // Adjust runs only if the frame was initialized, either earlier or by the Init call
             // just above.
-            if (!Ov4rep36Vp.Initialized)
-                Ov4rep36Vp.Init(this);
+            if (!formFrame.Initialized)
+                formFrame.Init(this);
 
-            if (Ov4rep36Vp.Initialized)
-                Ov4rep36Vp.Adjust(themeLoader.IsBorderless, true);
+            if (formFrame.Initialized)
+                formFrame.Adjust(themeLoader.IsBorderless, true);
 
             // The default theme is tried only when the stored theme is unavailable or failed to
             // load. If that fails too, SetTheme is not called.
@@ -280,7 +280,7 @@ namespace FreeVideoToApp
             {
                 if (Log.IsTraceEnabled)
                     Log.Trace("Setting progress form");
-                this.xY6rnowg28.DoAction(Defs.ACT.SetProgressForm, this, FormProgress, null);
+                this.appExtender.DoAction(Defs.ACT.SetProgressForm, this, FormProgress, null);
             }
 
             if (Log.IsTraceEnabled)
@@ -297,9 +297,9 @@ namespace FreeVideoToApp
             if (Log.IsTraceEnabled)
                 Log.Trace("Notifying extender");
 
-            this.xY6rnowg28.DoAction(Defs.ACT.OnShown, this, null, null);
+            this.appExtender.DoAction(Defs.ACT.OnShown, this, null, null);
 
-            object itemsToHide = this.xY6rnowg28.Get(Defs.PN.ItemsToHide);
+            object itemsToHide = this.appExtender.Get(Defs.PN.ItemsToHide);
             if (itemsToHide != null)
             {
                 // ItemsToHide is a '|'-separated list of item names. Names are matched exactly and
@@ -307,7 +307,7 @@ namespace FreeVideoToApp
                 arrayItemNames = ((string)itemsToHide).Split(new char[] { '|' });
                 foreach (string name in arrayItemNames)
                 {
-                    foreach (ToolStripItem item in this.kEjggYEmL3.Items)
+                    foreach (ToolStripItem item in this.fileListMenu.Items)
                     {
                         if (item.Name.Equals(name))
                         {
@@ -365,10 +365,10 @@ namespace FreeVideoToApp
             }
 
             // Selects the last item so the most recently added file is highlighted.
-            if (this.NafrKYLxxV.Items.Count > 0)
-                this.NafrKYLxxV.Items[this.NafrKYLxxV.Items.Count - 1].Selected = true;
+            if (this.fileListView.Items.Count > 0)
+                this.fileListView.Items[this.fileListView.Items.Count - 1].Selected = true;
 
-            this.Ov4rep36Vp.Update();
+            this.formFrame.Update();
 
             if (!this.m_bCancel)
                 return;
@@ -382,7 +382,7 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddItemToList(string path)
         {
-            if (this.NafrKYLxxV.Items.ContainsKey(path))
+            if (this.fileListView.Items.ContainsKey(path))
                 throw new FileAdditionException(FileAdditionException.ErrorTypeEnum.AlreadyExist, path);
 
             TrackSet tracks = TrackSet.Read(path);
@@ -393,7 +393,7 @@ namespace FreeVideoToApp
             item.Name = path;
             item.Tag = new ConversionItem(path, tracks);
             item.SubItems.Add(tracks.Duration.ToString(@"hh\:mm\:ss"));
-            this.NafrKYLxxV.Items.Add(item);
+            this.fileListView.Items.Add(item);
 
             if (Log.IsTraceEnabled)
                 Log.Trace("Added " + path);
@@ -407,7 +407,7 @@ namespace FreeVideoToApp
         private IList<ConversionItem> CreateListOfFiles(bool selectedOnly)
         {
             List<ConversionItem> items = new List<ConversionItem>();
-            foreach (ListViewItem row in selectedOnly ? (IEnumerable)this.NafrKYLxxV.SelectedItems : this.NafrKYLxxV.Items)
+            foreach (ListViewItem row in selectedOnly ? (IEnumerable)this.fileListView.SelectedItems : this.fileListView.Items)
             {
                 ConversionItem item = (ConversionItem)row.Tag;
                 item.Preset = ah();
@@ -429,9 +429,9 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ConversionItem GetSelectedConversionItem()
         {
-            if (this.NafrKYLxxV.SelectedItems.Count != 1)
+            if (this.fileListView.SelectedItems.Count != 1)
                 return null;
-            return this.NafrKYLxxV.SelectedItems[0].Tag as ConversionItem;
+            return this.fileListView.SelectedItems[0].Tag as ConversionItem;
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace FreeVideoToApp
         private void UpdateTrackMenu()
         {
             ConversionItem item = GetSelectedConversionItem();
-            this.ab.Enabled = item != null && ((TrackSet)item.TrackSet).Tracks.Count > 1;
+            this.audioTrackMenuItem.Enabled = item != null && ((TrackSet)item.TrackSet).Tracks.Count > 1;
         }
 
         /// <summary>
@@ -450,9 +450,9 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void StopMenuItemClicked(object sender, EventArgs e)
         {
-            this.jLgrag3Pr1.Close();
-            this.CtjgcK2Wb9.Checked = false;
-            this.CtjgcK2Wb9.Image = GetPlayImage();
+            this.filePlayer.Close();
+            this.playMenuItem.Checked = false;
+            this.playMenuItem.Image = GetPlayImage();
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EnableConversionControls(bool enable)
         {
-            foreach (Control control in new Control[] { this.v0ArjKP2n2, this.LFfg5fnxZV, this.WKtgfGJhLh, this.D5wgq3fcnA, this.oRZrS9bffy, this.bHnrHcD1LU })
+            foreach (Control control in new Control[] { this.convertButton, this.categoryCombo, this.presetCombo, this.presetsButton, this.outputFolderBox, this.browseOutputButton })
                 control.Enabled = enable;
             if (enable)
                 UpdateButtonsState();
@@ -487,13 +487,13 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void rO1rxmm5jb(object sender, EventArgs e)
         {
-            this.plDrYMjrmH.SelectedPath = this.oRZrS9bffy.Text;
-            if (this.plDrYMjrmH.ShowDialog(this) != DialogResult.OK)
+            this.outputFolderDialog.SelectedPath = this.outputFolderBox.Text;
+            if (this.outputFolderDialog.ShowDialog(this) != DialogResult.OK)
                 return;
 
-            this.oRZrS9bffy.Text = this.plDrYMjrmH.SelectedPath;
-            this.oRZrS9bffy.Tag = true;
-            folderTextField_Leave(this.oRZrS9bffy, EventArgs.Empty);
+            this.outputFolderBox.Text = this.outputFolderDialog.SelectedPath;
+            this.outputFolderBox.Tag = true;
+            folderTextField_Leave(this.outputFolderBox, EventArgs.Empty);
         }
 
         /// <summary>
@@ -502,7 +502,7 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Preset ah()
         {
-            CustomListItem<CustomListItemRow> item = this.WKtgfGJhLh.SelectedItem as CustomListItem<CustomListItemRow>;
+            CustomListItem<CustomListItemRow> item = this.presetCombo.SelectedItem as CustomListItem<CustomListItemRow>;
             return item == null ? null : item.Object as Preset;
         }
 
@@ -521,12 +521,12 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void tAjXL3MVB(Preset preset)
         {
-            this.LFfg5fnxZV.SelectedIndex = GetCategoryIndex(preset.Category);
-            for (int i = 0; i < this.WKtgfGJhLh.Items.Count; i++)
+            this.categoryCombo.SelectedIndex = GetCategoryIndex(preset.Category);
+            for (int i = 0; i < this.presetCombo.Items.Count; i++)
             {
-                Preset item = (this.WKtgfGJhLh.Items[i] as CustomListItem<CustomListItemRow>).Object as Preset;
+                Preset item = (this.presetCombo.Items[i] as CustomListItem<CustomListItemRow>).Object as Preset;
                 if (item.Category == preset.Category && item.Title == preset.Title)
-                    this.WKtgfGJhLh.SelectedIndex = i;
+                    this.presetCombo.SelectedIndex = i;
             }
         }
 
@@ -538,8 +538,8 @@ namespace FreeVideoToApp
         {
             foreach (ConversionItem item in items)
             {
-                if (this.NafrKYLxxV.Items.ContainsKey(item.FileName))
-                    this.NafrKYLxxV.Items[item.FileName].Tag = item;
+                if (this.fileListView.Items.ContainsKey(item.FileName))
+                    this.fileListView.Items[item.FileName].Tag = item;
             }
         }
 
@@ -586,7 +586,7 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int RUhE42DHZ7fYJkXk9Z()
         {
-            return this.NafrKYLxxV.Items.Count;
+            return this.fileListView.Items.Count;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -43,7 +43,7 @@ namespace FreeVideoToApp.Tests
                     File.WriteAllText(bad, "broken since it was added");
                     app.Convert();
                     Assert.Equal(new[] { bad, "Error: No file was converted." }, app.ProgressLines);
-                    Assert.Equal(Color.Red, Ui.Find<ListView>(app.Get<Form>("Grsrcjk82h")).Items[0].ForeColor);
+                    Assert.Equal(Color.Red, Ui.Find<ListView>(app.Get<Form>("progressForm")).Items[0].ForeColor);
 
                     app.Call("AddItemToList", C);
                     app.Convert();
@@ -61,10 +61,10 @@ namespace FreeVideoToApp.Tests
                 using (App app = new App())
                 {
                     File.Delete(Path.Combine(App.OutputDir, "long.mp4"));
-                    app.Get<ComboBox>("LFfg5fnxZV").SelectedIndex = 1;
+                    app.Get<ComboBox>("categoryCombo").SelectedIndex = 1;
                     app.Call("AddItemToList", clip);
                     app.Click("ConvertClicked");
-                    FormProgress progress = app.Get<FormProgress>("Grsrcjk82h");
+                    FormProgress progress = app.Get<FormProgress>("progressForm");
                     Ui.WaitFor(() => Ui.Find<ProgressBar>(progress).Value > 0);
                     Ui.Click(progress, "Stop");
                     Ui.WaitFor(() => !progress.Visible);

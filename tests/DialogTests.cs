@@ -28,13 +28,13 @@ namespace FreeVideoToApp.Tests
                         Ui.Click(f, "OK");
                     });
                     app.Click("btnPresets_Click");
-                    Assert.Equal("Web", app.Get<ComboBox>("LFfg5fnxZV").SelectedItem);
+                    Assert.Equal("Web", app.Get<ComboBox>("categoryCombo").SelectedItem);
                     Assert.Equal("Web, AVI 640x360", ((Preset)app.Call("ah")).Title);
                 }
                 using (App app = new App(fresh: false))
                 {
-                    app.Get<ComboBox>("LFfg5fnxZV").SelectedIndex = 0;
-                    Assert.Equal(new[] { "Phone, MP4 480x320" }, app.Get<ComboBox>("WKtgfGJhLh").Items.Cast<object>().Select(i => i.ToString()));
+                    app.Get<ComboBox>("categoryCombo").SelectedIndex = 0;
+                    Assert.Equal(new[] { "Phone, MP4 480x320" }, app.Get<ComboBox>("presetCombo").Items.Cast<object>().Select(i => i.ToString()));
                 }
             });
         }
@@ -54,7 +54,7 @@ namespace FreeVideoToApp.Tests
                     });
                     app.Click("btnOptions_Click");
                     Assert.Null(App.RegistryValue("ShutDown"));
-                    Assert.Equal("Phones", app.Get<ComboBox>("LFfg5fnxZV").Items[0]);
+                    Assert.Equal("Phones", app.Get<ComboBox>("categoryCombo").Items[0]);
 
                     string updates = null;
                     Ui.OnModal(f =>
@@ -73,8 +73,8 @@ namespace FreeVideoToApp.Tests
                     Assert.Equal("Material", App.RegistryValue("CurrentTheme"));
                     Assert.Equal("ru", App.RegistryValue("Culture"));
                     Assert.Equal(FormBorderStyle.None, app.Main.FormBorderStyle);
-                    Assert.False(app.Get<Label>("rjCgxGC2oB").Visible);
-                    Assert.Equal("Телефоны", app.Get<ComboBox>("LFfg5fnxZV").Items[0]);
+                    Assert.False(app.Get<Label>("sourceFilesLabel").Visible);
+                    Assert.Equal("Телефоны", app.Get<ComboBox>("categoryCombo").Items[0]);
                 }
             });
         }

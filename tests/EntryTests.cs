@@ -72,10 +72,10 @@ namespace FreeVideoToApp.Tests
                 string folder = Path.Combine(App.Work, "closing" + Guid.NewGuid().ToString("N"));
                 using (App app = new App())
                 {
-                    TextBox box = app.Get<TextBox>("oRZrS9bffy");
+                    TextBox box = app.Get<TextBox>("outputFolderBox");
                     box.Text = folder;
                     box.Tag = true;
-                    app.Get<ComboBox>("LFfg5fnxZV").SelectedIndex = 2;
+                    app.Get<ComboBox>("categoryCombo").SelectedIndex = 2;
                 }
                 Assert.True(Directory.Exists(folder));
                 Assert.Equal(folder + "\\", App.RegistryValue("LastOutputFolder"));

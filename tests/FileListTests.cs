@@ -52,7 +52,7 @@ namespace FreeVideoToApp.Tests
                     DataObject data = new DataObject(DataFormats.FileDrop, new[] { A, notes, C });
                     app.Call("InputItemsListView_DragDrop", app.List, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                     Assert.Equal(new[] { A, C }, app.Rows);
-                    Assert.True(app.Get<Button>("v0ArjKP2n2").Enabled);
+                    Assert.True(app.Get<Button>("convertButton").Enabled);
                 }
             });
         }
@@ -84,7 +84,7 @@ namespace FreeVideoToApp.Tests
             {
                 using (App app = new App())
                 {
-                    Button remove = app.Get<Button>("v"), convert = app.Get<Button>("v0ArjKP2n2");
+                    Button remove = app.Get<Button>("removeButton"), convert = app.Get<Button>("convertButton");
                     foreach (string file in new[] { A, B, C })
                         app.Call("AddItemToList", file);
                     app.Click("mnuCheckAll_Click");
@@ -119,7 +119,7 @@ namespace FreeVideoToApp.Tests
             {
                 using (App app = new App())
                 {
-                    Button down = app.Get<Button>("KfcgLqaM8s"), up = app.Get<Button>("hiugOeNZQ8");
+                    Button down = app.Get<Button>("moveDownButton"), up = app.Get<Button>("moveUpButton");
                     foreach (string file in new[] { A, B, C })
                         app.Call("AddItemToList", file);
                     app.List.SelectedItems.Clear();
@@ -175,7 +175,7 @@ namespace FreeVideoToApp.Tests
                     app.Click("loadModelButton_Click");
                     Assert.Equal(new[] { B, A }, app.Rows);
                     Assert.Equal(" * [" + A + "] - этот файл находится в списке уже.", text);
-                    Assert.True(app.Get<Button>("v0ArjKP2n2").Enabled);
+                    Assert.True(app.Get<Button>("convertButton").Enabled);
 
                     // A list just saved loads back with no message.
                     File.Delete(list);
@@ -201,7 +201,7 @@ namespace FreeVideoToApp.Tests
                 string folder = Path.Combine(App.Work, "out" + Guid.NewGuid().ToString("N"));
                 using (App app = new App())
                 {
-                    TextBox box = app.Get<TextBox>("oRZrS9bffy");
+                    TextBox box = app.Get<TextBox>("outputFolderBox");
                     string first = box.Text;
                     box.Text = "relative\\folder";
                     box.Tag = true;
@@ -216,7 +216,7 @@ namespace FreeVideoToApp.Tests
                     Assert.Equal(folder + "\\", App.RegistryValue("LastOutputFolder"));
                 }
                 using (App app = new App(fresh: false))
-                    Assert.Equal(folder + "\\", app.Get<TextBox>("oRZrS9bffy").Text);
+                    Assert.Equal(folder + "\\", app.Get<TextBox>("outputFolderBox").Text);
             });
         }
 
@@ -229,7 +229,7 @@ namespace FreeVideoToApp.Tests
                 {
                     app.Call("AddItemToList", B);
                     app.List.Items[0].Selected = true;
-                    ToolStripMenuItem tracks = app.Get<ToolStripMenuItem>("ab");
+                    ToolStripMenuItem tracks = app.Get<ToolStripMenuItem>("audioTrackMenuItem");
                     app.Call("mnuFile_Opening", app.List, new System.ComponentModel.CancelEventArgs());
                     Assert.Equal(2, tracks.DropDownItems.Count);
                     tracks.DropDownItems[1].PerformClick();
@@ -250,8 +250,8 @@ namespace FreeVideoToApp.Tests
                 {
                     app.Call("AddItemToList", A);
                     app.List.Items[0].Selected = true;
-                    app.Get<ToolStripMenuItem>("CtjgcK2Wb9").PerformClick();
-                    DVDVideoSoft.VideoUtils.AudioFilePlayer player = app.Get<DVDVideoSoft.VideoUtils.AudioFilePlayer>("jLgrag3Pr1");
+                    app.Get<ToolStripMenuItem>("playMenuItem").PerformClick();
+                    DVDVideoSoft.VideoUtils.AudioFilePlayer player = app.Get<DVDVideoSoft.VideoUtils.AudioFilePlayer>("filePlayer");
                     Assert.Equal(A, player.FileName);
                     app.Click("StopMenuItemClicked");
                     Assert.False(player.IsOpen);

@@ -193,7 +193,7 @@ namespace FreeVideoToApp.Tests
         public void Convert()
         {
             Click("ConvertClicked");
-            Ui.WaitFor(() => Get<DVDVideoSoft.DialogForms.FormProgress>("Grsrcjk82h").DisplayMode == DVDVideoSoft.DialogForms.ProgressDisplayMode.Completed);
+            Ui.WaitFor(() => Get<DVDVideoSoft.DialogForms.FormProgress>("progressForm").DisplayMode == DVDVideoSoft.DialogForms.ProgressDisplayMode.Completed);
         }
 
         public T Get<T>(string name)
@@ -202,7 +202,7 @@ namespace FreeVideoToApp.Tests
             return (T)(member is FieldInfo ? ((FieldInfo)member).GetValue(Main) : ((PropertyInfo)member).GetValue(Main));
         }
 
-        public ListView List { get { return Get<ListView>("NafrKYLxxV"); } }
+        public ListView List { get { return Get<ListView>("fileListView"); } }
 
         public string[] Rows { get { return List.Items.Cast<ListViewItem>().Select(i => i.Name).ToArray(); } }
 
@@ -225,7 +225,7 @@ namespace FreeVideoToApp.Tests
         /// <summary>The lines of the progress window.</summary>
         public string[] ProgressLines
         {
-            get { return Ui.Find<ListView>(Get<Form>("Grsrcjk82h")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); }
+            get { return Ui.Find<ListView>(Get<Form>("progressForm")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray(); }
         }
 
         public static string OutputDir

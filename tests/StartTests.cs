@@ -16,20 +16,20 @@ namespace FreeVideoToApp.Tests
             {
                 using (App app = new App())
                 {
-                    ComboBox categories = app.Get<ComboBox>("LFfg5fnxZV");
-                    DoubleCombo presets = app.Get<DoubleCombo>("WKtgfGJhLh");
+                    ComboBox categories = app.Get<ComboBox>("categoryCombo");
+                    DoubleCombo presets = app.Get<DoubleCombo>("presetCombo");
                     Assert.Equal(new[] { "Phones", "Tablets", "Web" }, categories.Items.Cast<string>());
                     Assert.Equal("Phones", categories.SelectedItem);
                     Assert.Equal(2, presets.Items.Count);
-                    Assert.EndsWith("FreeVideoToApp\\", app.Get<TextBox>("oRZrS9bffy").Text);
+                    Assert.EndsWith("FreeVideoToApp\\", app.Get<TextBox>("outputFolderBox").Text);
                     Assert.True(File.Exists(Path.Combine(App.RoamingDir, "profiles.xml")));
                     categories.SelectedIndex = 1;
                     presets.SelectedIndex = 1;
                 }
                 using (App app = new App(fresh: false))
                 {
-                    Assert.Equal(1, app.Get<ComboBox>("LFfg5fnxZV").SelectedIndex);
-                    Assert.Equal(1, app.Get<DoubleCombo>("WKtgfGJhLh").SelectedIndex);
+                    Assert.Equal(1, app.Get<ComboBox>("categoryCombo").SelectedIndex);
+                    Assert.Equal(1, app.Get<DoubleCombo>("presetCombo").SelectedIndex);
                     Assert.Equal("Tablet, MKV 800x600", app.Call("ah").GetType().GetProperty("Title").GetValue(app.Call("ah")));
                 }
             });
@@ -49,7 +49,7 @@ namespace FreeVideoToApp.Tests
                 {
                     Assert.True(File.Exists(Path.Combine(App.RoamingDir, "profiles.bak.xml")));
                     Assert.Equal(File.ReadAllText(shipped), File.ReadAllText(copy));
-                    Assert.Equal(3, app.Get<ComboBox>("LFfg5fnxZV").Items.Count);
+                    Assert.Equal(3, app.Get<ComboBox>("categoryCombo").Items.Count);
                 }
 
                 string good = File.ReadAllText(shipped);
