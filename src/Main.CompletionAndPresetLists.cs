@@ -75,7 +75,7 @@ namespace FreeVideoToApp
             if (errorCount > 0)
             {
                 sound = Functions.FinishSound.Stopped;
-                QKYyl6ta8A9bGWLF2m(message, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1104), errorCount.ToString(), RUhE42DHZ7fYJkXk9Z());
+                AppendFormatTwo(message, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1104), errorCount.ToString(), GetFileCount());
                 if (Log.IsErrorEnabled)
                 {
                     Log.Error(message.ToString());
@@ -84,7 +84,7 @@ namespace FreeVideoToApp
             else
             {
                 sound = Functions.FinishSound.Success;
-                Il4bT3aCAFAoU4nYj9(message, qrvgc29QCG6aBttqXf());
+                AppendValue(message, GetConversionSucceededText());
                 if (Log.IsInfoEnabled)
                 {
                     Log.Info(message.ToString());
@@ -98,7 +98,7 @@ namespace FreeVideoToApp
                 Log.Trace(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1196));
             }
 
-            appExtender.DoAction(Defs.ACT.OnAllItemsComplete, null, new Point(ah().VideoWidth, ah().VideoHeight), null);
+            appExtender.DoAction(Defs.ACT.OnAllItemsComplete, null, new Point(GetSelectedPreset().VideoWidth, GetSelectedPreset().VideoHeight), null);
 
             if (Log.IsTraceEnabled)
             {
@@ -134,13 +134,13 @@ namespace FreeVideoToApp
             {
                 FormProgress.AddProcessString(new ProcessingString(ProcessingString.StringKind.Success));
             }
-            else if (errorCount >= BpxjOekAbThhbm1eDb(lEU3rAdyBDEcjmVoQo(fileListView)))
+            else if (errorCount >= GetListItemCount(GetListItems(fileListView)))
             {
-                FormProgress.AddProcessString((string)uRFJlumXqqsmWjQVaA(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
+                FormProgress.AddProcessString((string)GetAllFilesFailedText(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
             }
             else
             {
-                FormProgress.AddProcessString((string)cfU0NW58cCquBVCBRo(), FormProgress.CommonIcons.Info, FormProgress.GetColor(ProgressColorKind.Current));
+                FormProgress.AddProcessString((string)GetSomeFilesFailedText(), FormProgress.CommonIcons.Info, FormProgress.GetColor(ProgressColorKind.Current));
             }
 
             FormProgress.DisplayMode = ProgressDisplayMode.Completed;
@@ -262,7 +262,7 @@ namespace FreeVideoToApp
                 presetCombo.SelectedIndex = selectedIndex;
             }
 
-            ax(presetCombo);
+            RefreshComboBox(presetCombo);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -286,10 +286,10 @@ namespace FreeVideoToApp
             // images.
             try
             {
-                ay(moveUpButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1486))));
-                ay(moveDownButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1552))));
-                ay(presetsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1622))));
-                ay(optionsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1720))));
+                SetButtonImage(moveUpButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1486))));
+                SetButtonImage(moveDownButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1552))));
+                SetButtonImage(presetsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1622))));
+                SetButtonImage(optionsButton, new Bitmap(typeof(Main).Assembly.GetManifestResourceStream(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1720))));
             }
             catch
             {
@@ -297,7 +297,7 @@ namespace FreeVideoToApp
 
             if (!FormattingFunctions.IsTrueValue(propman[DvsMain.App_TagsEditingEnabled_EN]))
             {
-                J2Q0sHrE2ksK6Oq5PnS(tagsButton, false);
+                SetControlVisible(tagsButton, false);
             }
 
             addFilesDialog.Filter = GetInputFileFilter();

@@ -73,7 +73,7 @@ namespace FreeVideoToApp
 			fileListMenu.SuspendLayout();
 			this.SuspendLayout();
 
-			FVyV5ggrtLw91x67fPu(addFilesDialog, true);
+			SetMultiselect(addFilesDialog, true);
 
 			fileListMenu.Items.AddRange(new ToolStripItem[] {
 				addFilesMenuItem,
@@ -155,7 +155,7 @@ namespace FreeVideoToApp
 			resources.ApplyResources(preferencesMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5920));
 			preferencesMenuItem.Click += new EventHandler(OnPreferences);
 
-			jXk2CyNwqQ7fuRMi0fR(saveListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5984));
+			SetDefaultExt(saveListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5984));
 			resources.ApplyResources(saveListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5996));
 
 			resources.ApplyResources(loadListDialog, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6036));
@@ -194,7 +194,7 @@ namespace FreeVideoToApp
 
 			refreshTimer.Tick += new EventHandler(RefreshTimerTick);
 
-			vPEObINf0GtFnaD5ATd(presetLabel, GetControlColor());
+			SetBackColor(presetLabel, GetControlColor());
 			resources.ApplyResources(presetLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6624));
 			presetLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6654);
 
@@ -205,7 +205,7 @@ namespace FreeVideoToApp
 			presetCombo.FormattingEnabled = true;
 			presetCombo.Line1Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6710), 8.1f);
 			presetCombo.Line2Font = new Font(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6726), 7.9f);
-			bx(presetCombo, new Size(560, 0));
+			SetMaximumSize(presetCombo, new Size(560, 0));
 			presetCombo.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6742);
 			presetCombo.PreciseHeight = 30;
 
@@ -213,36 +213,36 @@ namespace FreeVideoToApp
 			resources.ApplyResources(categoryCombo, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6768));
 			categoryCombo.FormattingEnabled = true;
 			categoryCombo.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6798);
-			NIhfSYEqcYCBe13vGL(categoryCombo, "");
-			UrrSwXNnXEdpmCqxMxI(categoryCombo, new EventHandler(profileBox_SelectedIndexChanged));
+			SetText(categoryCombo, "");
+			AddComboSelectionHandler(categoryCombo, new EventHandler(profileBox_SelectedIndexChanged));
 
 			resources.ApplyResources(categoryLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6828));
-			vPEObINf0GtFnaD5ATd(categoryLabel, GetControlColor());
+			SetBackColor(categoryLabel, GetControlColor());
 			categoryLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6858);
 
-			vPEObINf0GtFnaD5ATd(sourceFilesLabel, GetControlColor());
+			SetBackColor(sourceFilesLabel, GetControlColor());
 			resources.ApplyResources(sourceFilesLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6888));
 			sourceFilesLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6918);
 
 			resources.ApplyResources(browseOutputButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6948));
 			browseOutputButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6978);
 			browseOutputButton.UseVisualStyleBackColor = true;
-			browseOutputButton.Click += new EventHandler(rO1rxmm5jb);
+			browseOutputButton.Click += new EventHandler(BrowseOutputFolderClicked);
 
-			tmMlCONYnEdoNWuZaTm(fileListView, true);
+			SetAllowDrop(fileListView, true);
 			fileListView.Columns.AddRange(new ColumnHeader[] {
 				nameColumn,
 				durationColumn});
 			fileListView.ContextMenuStrip = fileListMenu;
 			fileListView.DrawBackgroundImage = true;
-			nuwVZRNkd6o6tUWRkAi(fileListView, true);
+			SetFullRowSelect(fileListView, true);
 			fileListView.HeaderStyle = ColumnHeaderStyle.None;
-			bz(fileListView, false);
+			SetHideSelection(fileListView, false);
 			resources.ApplyResources(fileListView, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7008));
 			fileListView.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7032);
-			kjC3x1N8fKjNj1bphwE(fileListView, false);
+			SetCompatibleStateImageBehavior(fileListView, false);
 			fileListView.View = View.Details;
-			E93BdiN2NYJ8u8RFGkC(fileListView, new EventHandler(onSelectedIndexChanged));
+			AddListSelectionHandler(fileListView, new EventHandler(onSelectedIndexChanged));
 			AddDragDropHandler(fileListView, new DragEventHandler(InputItemsListView_DragDrop));
 			AddDragEnterHandler(fileListView, new DragEventHandler(InputItemsListView_DragEnter));
 			AddMouseUpHandler(fileListView, new MouseEventHandler(lvFiles_MouseUp));
@@ -254,7 +254,7 @@ namespace FreeVideoToApp
 			removeButton.UseVisualStyleBackColor = true;
 			removeButton.Click += new EventHandler(RemoveClicked);
 
-			vPEObINf0GtFnaD5ATd(addFilesButton, GetControlColor());
+			SetBackColor(addFilesButton, GetControlColor());
 			resources.ApplyResources(addFilesButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7142));
 			addFilesButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7174);
 			addFilesButton.UseVisualStyleBackColor = true;
@@ -265,7 +265,7 @@ namespace FreeVideoToApp
 			convertButton.UseVisualStyleBackColor = true;
 			convertButton.Click += new EventHandler(ConvertClicked);
 
-			vPEObINf0GtFnaD5ATd(outputFolderBox, GetWindowColor());
+			SetBackColor(outputFolderBox, GetWindowColor());
 			resources.ApplyResources(outputFolderBox, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7266));
 			outputFolderBox.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7302);
 			AddKeyUpHandler(outputFolderBox, new KeyEventHandler(textBox1_KeyDown));
@@ -282,7 +282,7 @@ namespace FreeVideoToApp
 			helpButton.Click += new EventHandler(OnHelpSupport);
 
 			resources.ApplyResources(outputFolderLabel, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7458));
-			vPEObINf0GtFnaD5ATd(outputFolderLabel, GetControlColor());
+			SetBackColor(outputFolderLabel, GetControlColor());
 			outputFolderLabel.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7484);
 
 			this.AutoScaleMode = AutoScaleMode.None;

@@ -136,421 +136,421 @@ namespace FreeVideoToApp
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void vPEObINf0GtFnaD5ATd(object e, Color o)
+		internal static void SetBackColor(object e, Color o)
 		{
 			((Control)e).BackColor = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void FVyV5ggrtLw91x67fPu(object e, bool o)
+		internal static void SetMultiselect(object e, bool o)
 		{
 			((OpenFileDialog)e).Multiselect = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void jXk2CyNwqQ7fuRMi0fR(object e, object o)
+		internal static void SetDefaultExt(object e, object o)
 		{
 			((FileDialog)e).DefaultExt = (string)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void bx(object e, Size o)
+		internal static void SetMaximumSize(object e, Size o)
 		{
 			((Control)e).MaximumSize = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void NIhfSYEqcYCBe13vGL(object e, object o)
+		internal static void SetText(object e, object o)
 		{
 			((Control)e).Text = (string)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void UrrSwXNnXEdpmCqxMxI(object e, object o)
+		internal static void AddComboSelectionHandler(object e, object o)
 		{
 			((ComboBox)e).SelectedIndexChanged += (EventHandler)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void tmMlCONYnEdoNWuZaTm(object e, bool o)
+		internal static void SetAllowDrop(object e, bool o)
 		{
 			((Control)e).AllowDrop = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void nuwVZRNkd6o6tUWRkAi(object e, bool o)
+		internal static void SetFullRowSelect(object e, bool o)
 		{
 			((ListView)e).FullRowSelect = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void bz(object e, bool o)
+		internal static void SetHideSelection(object e, bool o)
 		{
 			((ListView)e).HideSelection = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void kjC3x1N8fKjNj1bphwE(object e, bool o)
+		internal static void SetCompatibleStateImageBehavior(object e, bool o)
 		{
 			((ListView)e).UseCompatibleStateImageBehavior = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void E93BdiN2NYJ8u8RFGkC(object e, object o)
+		internal static void AddListSelectionHandler(object e, object o)
 		{
 			((ListView)e).SelectedIndexChanged += (EventHandler)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void ay(object e, object o)
+		internal static void SetButtonImage(object e, object o)
 		{
 			((ButtonBase)e).Image = (Image)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void J2Q0sHrE2ksK6Oq5PnS(object e, bool o)
+		internal static void SetControlVisible(object e, bool o)
 		{
 			((Control)e).Visible = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void ax(object e)
+		internal static void RefreshComboBox(object e)
 		{
 			((Control)e).Refresh();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void PkWOmYrc1bURmYYUguo(object e)
+		internal static void SuspendControlLayout(object e)
 		{
 			((Control)e).SuspendLayout();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void C2a6oUrnX1DN6OYJNcH(object e)
+		internal static void ResumeSuspendedLayout(object e)
 		{
 			((Control)e).ResumeLayout();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AsjIUvrZjIDk1LitwV0(object e, bool o)
+		internal static void ArrangeFrameCombos(object e, bool o)
 		{
 			((LayoutAdjuster)e).ArrangeCombos(o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void THkZgDrlrDiL0fhQe3i(object e, bool o)
+		internal static void AdjustFrameBoxLayout(object e, bool o)
 		{
 			((LayoutAdjuster)e).AdjustBoxLayout(o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void ydT69V8D6nCRc9dpsd(object e)
+		internal static void UpdateFrameColumnWidth(object e)
 		{
 			((LayoutAdjuster)e).UpdateColumnWidth();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void QKYyl6ta8A9bGWLF2m(object e, object o, object a, object b)
+		internal static void AppendFormatTwo(object e, object o, object a, object b)
 		{
 			((StringBuilder)e).AppendFormat((string)o, a, b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void aw(object e, object o, object a)
+		internal static void AppendFormatOne(object e, object o, object a)
 		{
 			((StringBuilder)e).AppendFormat((string)o, a);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void Il4bT3aCAFAoU4nYj9(object e, object o)
+		internal static void AppendValue(object e, object o)
 		{
 			((StringBuilder)e).Append(o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int fl7kMV6Wfx0KHSLRUH(object e)
+		internal static int GetComboSelectedIndex(object e)
 		{
 			return ((ComboBox)e).SelectedIndex;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void QuGYeyrbqNdFCs2rjr2(object e, int o)
+		internal static void SetComboSelectedIndex(object e, int o)
 		{
 			((ComboBox)e).SelectedIndex = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object UMosXyrGat0fdoR2sdx(object e)
+		internal static object GetComboSelectedItem(object e)
 		{
 			return ((ComboBox)e).SelectedItem;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object wrhDNkrxvJiTCEBTsBR(object e)
+		internal static object GetComboItems(object e)
 		{
 			return ((ComboBox)e).Items;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void JGV3uyrrsfdw8XxJ3It(object e)
+		internal static void ClearComboItems(object e)
 		{
 			((ComboBox.ObjectCollection)e).Clear();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void cHa1wxrK1YgA7TgrDUf(object e, object o)
+		internal static void AddComboItem(object e, object o)
 		{
 			((ComboBox.ObjectCollection)e).Add(o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int XC9T0TrW3c4AO4XPd4L(object e)
+		internal static int GetComboItemCount(object e)
 		{
 			return ((ComboBox.ObjectCollection)e).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int dwjKLqg35MkVNugIh4A(object e)
+		internal static int GetTimerInterval(object e)
 		{
 			return ((System.Windows.Forms.Timer)e).Interval;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void q8vs2TgSKR4aLbAUInh(object e)
+		internal static void StartTimer(object e)
 		{
 			((System.Windows.Forms.Timer)e).Start();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void Pk7qLqgMy458lw3yuTJ(object e)
+		internal static void CloseForm(object e)
 		{
 			((Form)e).Close();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool tD4niJrNP3pptciiakx(object e)
+		internal static bool IsNullOrEmptyText(object e)
 		{
 			return string.IsNullOrEmpty((string)e);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool bs(object e, object o)
+		internal static bool DiffersIgnoringCase(object e, object o)
 		{
 			return !string.Equals((string)e, (string)o, StringComparison.OrdinalIgnoreCase);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static DialogResult bt(object e, object o)
+		internal static DialogResult ShowFormDialog(object e, object o)
 		{
 			return ((Form)e).ShowDialog((IWin32Window)o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void KoPb4ygtXZRCe7kFhfP(object e, bool o)
+		internal static void SetItemEnabled(object e, bool o)
 		{
 			((ToolStripItem)e).Enabled = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool OnVuo0g96Sxa5JVCYy9(object e)
+		internal static bool IsItemEnabled(object e)
 		{
 			return ((ToolStripItem)e).Enabled;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool bb(object e)
+		internal static bool IsControlEnabled(object e)
 		{
 			return ((Control)e).Enabled;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object vs8bg6PmJCEZ7XTPkv(object e)
+		internal static object GetSelectedItems(object e)
 		{
 			return ((ListView)e).SelectedItems;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int Yfm7narJBYWK9RhnawW(object e)
+		internal static int GetSelectedItemCount(object e)
 		{
 			return ((ListView.SelectedListViewItemCollection)e).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object EPGfQtrvSWNaVM0RvvH(object e, int o)
+		internal static object GetSelectedItemAt(object e, int o)
 		{
 			return ((ListView.SelectedListViewItemCollection)e)[o];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object D0UEk4r6PblB1wkRA6n(object e)
+		internal static object GetItemName(object e)
 		{
 			return ((ListViewItem)e).Name;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object XNGw4Ni5TcO8MpHDKn(object e)
+		internal static object GetItemTag(object e)
 		{
 			return ((ListViewItem)e).Tag;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static ListView.ListViewItemCollection lEU3rAdyBDEcjmVoQo(object e)
+		internal static ListView.ListViewItemCollection GetListItems(object e)
 		{
 			return ((ListView)e).Items;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int BpxjOekAbThhbm1eDb(object e)
+		internal static int GetListItemCount(object e)
 		{
 			return ((ListView.ListViewItemCollection)e).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object JUtnInrUEl56jdtKcpQ(object e)
+		internal static object GetSelectedIndices(object e)
 		{
 			return ((ListView)e).SelectedIndices;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int nMplF5r4T0puR5Nl0kO(object e)
+		internal static int GetSelectedIndexCount(object e)
 		{
 			return ((ListView.SelectedIndexCollection)e).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void fNHwVnNAZAeRji1C6Xx(object e, int o)
+		internal static void AddSelectedIndex(object e, int o)
 		{
 			((ListView.SelectedIndexCollection)e).Add(o);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void Rxua81RbXdpNe0bp6v(object e, bool o)
+		internal static void SetItemSelected(object e, bool o)
 		{
 			((ListViewItem)e).Selected = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object cFexY5ga2HCFixOVg1C(object e)
+		internal static object GetDropDownItems(object e)
 		{
 			return ((ToolStripDropDownItem)e).DropDownItems;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void TtOxGVg5jSjwfFpnEOE(object e)
+		internal static void ClearMenuItems(object e)
 		{
 			((ToolStripItemCollection)e).Clear();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object uQBTUdgmZWLrVj23b3Y(object e, object o, object image, object handler)
+		internal static object AddMenuItem(object e, object o, object image, object handler)
 		{
 			return ((ToolStripItemCollection)e).Add((string)o, (Image)image, (EventHandler)handler);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object l3XpwANrh7JDHsZBM8W(object e, int o)
+		internal static object GetMenuItemAt(object e, int o)
 		{
 			return ((ToolStripItemCollection)e)[o];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void bu(object e, object o)
+		internal static void SetItemTag(object e, object o)
 		{
 			((ToolStripItem)e).Tag = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void lmCupRgfrIjowAfWWlm(object e, bool o)
+		internal static void SetItemChecked(object e, bool o)
 		{
 			((ToolStripMenuItem)e).Checked = o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static int RS6R3oNxQ4sinuP1yRf(object e)
+		internal static int GetCollectionCount(object e)
 		{
 			return ((ICollection)e).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object HgqBGoNg91otX6ZPks4(object e)
+		internal static object GetStartInfo(object e)
 		{
 			return ((Process)e).StartInfo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void Qr2PJ4NNdWjvxm9GvJS(object e, object o)
+		internal static void SetStartFileName(object e, object o)
 		{
 			((ProcessStartInfo)e).FileName = (string)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object rYi7hxNKySB7vTfkPTh(object e)
+		internal static object GetStartFileName(object e)
 		{
 			return ((ProcessStartInfo)e).FileName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void nAqaVsN1var8Y9rHPfZ(object e, object o)
+		internal static void SetStartArguments(object e, object o)
 		{
 			((ProcessStartInfo)e).Arguments = (string)o;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool InnuYXliLKmFG5xCoT(object e)
+		internal static bool FileExists(object e)
 		{
 			return File.Exists((string)e);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool w4rhS6Now3luUCQg3wt(object e)
+		internal static bool StartProcess(object e)
 		{
 			return ((Process)e).Start();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ogy17ANWpiYy9xAKKkd()
+		internal static object GetCurrentThread()
 		{
 			return Thread.CurrentThread;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object BjaP7WNb0GrQbDMfM7U(object e)
+		internal static object GetCurrentUICulture(object e)
 		{
 			return ((Thread)e).CurrentUICulture;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object y7QnLTNyh0G3D7l1Afn(object e)
+		internal static object GetCultureName(object e)
 		{
 			return ((CultureInfo)e).Name;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void KXnxJWNeb1xdGI0kddn(object e)
+		internal static void OpenUrl(object e)
 		{
 			UrlOpener.Open((string)e);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object qh26A9g0593o4Wr9RHn(object e)
+		internal static object GetCapabilityEntryName(object e)
 		{
 			return ((IPresetEditor)e).CapabilityEntryName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object FrSOv3gF2wqPHlMTD8T(object e)
+		internal static object GetExtenderEntryName(object e)
 		{
 			return ((IPresetEditor)e).ExtenderEntryName;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object VjLIMfgjwA72VRFObdQ(object e)
+		internal static object GetEditorPresets(object e)
 		{
 			return ((IPresetEditor)e).Presets;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void fSmGo8gVxR2G759nshC(object e, object o)
+		internal static void SetEditorPresets(object e, object o)
 		{
 			((IPresetEditor)e).Presets = o;
 		}

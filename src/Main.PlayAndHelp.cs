@@ -65,7 +65,7 @@ namespace FreeVideoToApp
     // OnHelpSupport
     private void OnHelpSupport(object sender, EventArgs e)
     {
-      KXnxJWNeb1xdGI0kddn(Programs.CompanyRootUrl);
+      OpenUrl(Programs.CompanyRootUrl);
     }
     
     protected override void Dispose(bool disposing)

@@ -51,7 +51,7 @@ namespace FreeVideoToApp
 			presetLabel.Visible = sourceFilesLabel.Visible;
 
 			if (adjust)
-				ydT69V8D6nCRc9dpsd(formFrame);
+				UpdateFrameColumnWidth(formFrame);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -235,7 +235,7 @@ namespace FreeVideoToApp
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void BeforeSetCulture()
 		{
-			PkWOmYrc1bURmYYUguo(this);
+			SuspendControlLayout(this);
 
 			// Controls are hidden while texts change and are shown again in AfterSetCulture, so
 			// these two calls must stay paired.
@@ -253,7 +253,7 @@ namespace FreeVideoToApp
 				control.Visible = true;
 			}
 
-			C2a6oUrnX1DN6OYJNcH(this);
+			ResumeSuspendedLayout(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -265,10 +265,10 @@ namespace FreeVideoToApp
 			Text = GetAppTitleWithVersion();
 
 			if (formFrame.Initialized)
-				AsjIUvrZjIDk1LitwV0(formFrame,
+				ArrangeFrameCombos(formFrame,
 					presetCollection.Categories.Count == 1 && presetCollection.Categories[0] == "Default");
 
-			FormProgress.SetCaptionBase((string)l42a50rY32CG8ImQ2q3(), true);
+			FormProgress.SetCaptionBase((string)GetProgressCaption(), true);
 
 			categoryCombo.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
 			FillCategories();
@@ -276,7 +276,7 @@ namespace FreeVideoToApp
 
 			if (formFrame.Initialized)
 			{
-				THkZgDrlrDiL0fhQe3i(formFrame, themeLoader.IsBorderless);
+				AdjustFrameBoxLayout(formFrame, themeLoader.IsBorderless);
 				formFrame.AdjustOnDpiChange();
 			}
 

@@ -228,7 +228,7 @@ namespace FreeVideoToApp
             if (Log.IsTraceEnabled)
                 Log.Trace("Form Shown");
 
-            q8vs2TgSKR4aLbAUInh(refreshTimer);
+            StartTimer(refreshTimer);
             InitializeControls();
 
             this.currentTheme = registry.GetValue(CurrentTheme_RN, DefaultThemeId);
@@ -410,8 +410,8 @@ namespace FreeVideoToApp
             foreach (ListViewItem row in selectedOnly ? (IEnumerable)this.fileListView.SelectedItems : this.fileListView.Items)
             {
                 ConversionItem item = (ConversionItem)row.Tag;
-                item.Preset = ah();
-                item.OutFileName = GetSelectedOutputPath() + NameFormatForm.MakeFileName(item.FileName) + NlHkuLHyY();
+                item.Preset = GetSelectedPreset();
+                item.OutFileName = GetSelectedOutputPath() + NameFormatForm.MakeFileName(item.FileName) + GetSelectedExtension();
                 items.Add(item);
             }
             return items;
@@ -485,7 +485,7 @@ namespace FreeVideoToApp
         /// folderTextField_Leave checks and stores.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void rO1rxmm5jb(object sender, EventArgs e)
+        private void BrowseOutputFolderClicked(object sender, EventArgs e)
         {
             this.outputFolderDialog.SelectedPath = this.outputFolderBox.Text;
             if (this.outputFolderDialog.ShowDialog(this) != DialogResult.OK)
@@ -500,7 +500,7 @@ namespace FreeVideoToApp
         /// The selected preset, or null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private Preset ah()
+        private Preset GetSelectedPreset()
         {
             CustomListItem<CustomListItemRow> item = this.presetCombo.SelectedItem as CustomListItem<CustomListItemRow>;
             return item == null ? null : item.Object as Preset;
@@ -510,16 +510,16 @@ namespace FreeVideoToApp
         /// The output extension of the selected preset.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string NlHkuLHyY()
+        private string GetSelectedExtension()
         {
-            return ah() == null ? "" : ah().Extension;
+            return GetSelectedPreset() == null ? "" : GetSelectedPreset().Extension;
         }
 
         /// <summary>
         /// Selects the preset's category, then the preset with its title.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void tAjXL3MVB(Preset preset)
+        private void SelectPreset(Preset preset)
         {
             this.categoryCombo.SelectedIndex = GetCategoryIndex(preset.Category);
             for (int i = 0; i < this.presetCombo.Items.Count; i++)
@@ -534,7 +534,7 @@ namespace FreeVideoToApp
         /// Keeps the items with their edited tags on their rows.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Do47RY19d(IList<ConversionItem> items)
+        private void KeepEditedItems(IList<ConversionItem> items)
         {
             foreach (ConversionItem item in items)
             {
@@ -547,7 +547,7 @@ namespace FreeVideoToApp
         /// Whether iTunes is installed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool IsEIsMZbu()
+        private bool IsITunesInstalled()
         {
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Apple Computer, Inc.\\iTunes"))
                 return key != null;
@@ -557,25 +557,25 @@ namespace FreeVideoToApp
         /// The progress window's caption: the program's title.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string l42a50rY32CG8ImQ2q3()
+        private string GetProgressCaption()
         {
             return propman[App_Title_PN];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string uRFJlumXqqsmWjQVaA()
+        private string GetAllFilesFailedText()
         {
             return StrResources.GetString("strAllFilesFailed");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string cfU0NW58cCquBVCBRo()
+        private string GetSomeFilesFailedText()
         {
             return StrResources.GetString("strSomeFilesFailed");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string qrvgc29QCG6aBttqXf()
+        private string GetConversionSucceededText()
         {
             return StrResources.GetString("strConversionSucceeded");
         }
@@ -584,13 +584,13 @@ namespace FreeVideoToApp
         /// The number of files, for the error summary.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private int RUhE42DHZ7fYJkXk9Z()
+        private int GetFileCount()
         {
             return this.fileListView.Items.Count;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private OptionsForm kTZAAEKms()
+        private OptionsForm GetOptionsForm()
         {
             return OptionsForm;
         }

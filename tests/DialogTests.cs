@@ -29,7 +29,7 @@ namespace FreeVideoToApp.Tests
                     });
                     app.Click("btnPresets_Click");
                     Assert.Equal("Web", app.Get<ComboBox>("categoryCombo").SelectedItem);
-                    Assert.Equal("Web, AVI 640x360", ((Preset)app.Call("ah")).Title);
+                    Assert.Equal("Web, AVI 640x360", ((Preset)app.Call("GetSelectedPreset")).Title);
                 }
                 using (App app = new App(fresh: false))
                 {

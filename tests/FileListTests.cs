@@ -211,7 +211,7 @@ namespace FreeVideoToApp.Tests
                     Directory.CreateDirectory(folder);
                     box.Text = folder;
                     Ui.OnModal(f => Ui.Click(f, "OK"));
-                    app.Click("rO1rxmm5jb");
+                    app.Click("BrowseOutputFolderClicked");
                     Assert.Equal(folder + "\\", box.Text);
                     Assert.Equal(folder + "\\", App.RegistryValue("LastOutputFolder"));
                 }

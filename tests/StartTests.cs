@@ -30,7 +30,7 @@ namespace FreeVideoToApp.Tests
                 {
                     Assert.Equal(1, app.Get<ComboBox>("categoryCombo").SelectedIndex);
                     Assert.Equal(1, app.Get<DoubleCombo>("presetCombo").SelectedIndex);
-                    Assert.Equal("Tablet, MKV 800x600", app.Call("ah").GetType().GetProperty("Title").GetValue(app.Call("ah")));
+                    Assert.Equal("Tablet, MKV 800x600", app.Call("GetSelectedPreset").GetType().GetProperty("Title").GetValue(app.Call("GetSelectedPreset")));
                 }
             });
         }
