@@ -94,7 +94,7 @@ namespace FreeVideoToApp
 				preferencesMenuItem});
 			fileListMenu.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4392);
 			resources.ApplyResources(fileListMenu, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4428));
-			fileListMenu.Opening += new CancelEventHandler(mnuFile_Opening);
+			fileListMenu.Opening += new CancelEventHandler(fileListMenu_Opening);
 
 			addFilesMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4464);
 			resources.ApplyResources(addFilesMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4500));
@@ -105,7 +105,7 @@ namespace FreeVideoToApp
 
 			loadListMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4620);
 			resources.ApplyResources(loadListMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4658));
-			loadListMenuItem.Click += new EventHandler(loadModelButton_Click);
+			loadListMenuItem.Click += new EventHandler(loadListMenuItem_Click);
 
 			removeSelectedMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4696);
 			resources.ApplyResources(removeSelectedMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4728));
@@ -120,25 +120,25 @@ namespace FreeVideoToApp
 
 			tagsMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4920);
 			resources.ApplyResources(tagsMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4966));
-			tagsMenuItem.Click += new EventHandler(btnAdd_Click);
+			tagsMenuItem.Click += new EventHandler(btnTags_Click);
 
 			selectAllSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5012);
 			resources.ApplyResources(selectAllSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5054));
 
 			selectAllMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5096);
 			resources.ApplyResources(selectAllMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5132));
-			selectAllMenuItem.Click += new EventHandler(mnuCheckAll_Click);
+			selectAllMenuItem.Click += new EventHandler(mnuSelectAll_Click);
 
 			saveListMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5168);
 			resources.ApplyResources(saveListMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5222));
-			saveListMenuItem.Click += new EventHandler(saveModelButton_Click);
+			saveListMenuItem.Click += new EventHandler(saveListMenuItem_Click);
 
 			playSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5276);
 			resources.ApplyResources(playSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5318));
 
 			playMenuItem.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5360);
 			resources.ApplyResources(playMenuItem, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5406));
-			playMenuItem.Click += new EventHandler(OnViewMenuPopup);
+			playMenuItem.Click += new EventHandler(PlayMenuItemClicked);
 
 			audioTrackSeparator.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5452);
 			resources.ApplyResources(audioTrackSeparator, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(5528));
@@ -184,7 +184,7 @@ namespace FreeVideoToApp
 			nameFormatButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6452);
 			buttonToolTip.SetToolTip(nameFormatButton, resources.GetString(anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6480)));
 			nameFormatButton.UseVisualStyleBackColor = true;
-			nameFormatButton.Click += new EventHandler(btnBrowse_Click);
+			nameFormatButton.Click += new EventHandler(btnNameFormat_Click);
 
 			resources.ApplyResources(optionsButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6524));
 			optionsButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(6552);
@@ -268,13 +268,13 @@ namespace FreeVideoToApp
 			SetBackColor(outputFolderBox, GetWindowColor());
 			resources.ApplyResources(outputFolderBox, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7266));
 			outputFolderBox.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7302);
-			AddKeyUpHandler(outputFolderBox, new KeyEventHandler(textBox1_KeyDown));
+			AddKeyUpHandler(outputFolderBox, new KeyEventHandler(folderTextField_KeyUp));
 			AddLeaveHandler(outputFolderBox, new EventHandler(folderTextField_Leave));
 
 			resources.ApplyResources(tagsButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7338));
 			tagsButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7362);
 			tagsButton.UseVisualStyleBackColor = true;
-			tagsButton.Click += new EventHandler(btnAdd_Click);
+			tagsButton.Click += new EventHandler(btnTags_Click);
 
 			resources.ApplyResources(helpButton, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7386));
 			helpButton.Name = anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7422);
@@ -310,7 +310,7 @@ namespace FreeVideoToApp
 			SetMaximizeBox(this, false);
 			SetControlName(this, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(7524));
 			AddActivatedHandler(this, new EventHandler(OpenCommandLineFiles));
-			AddLoadHandler(this, new EventHandler(Main_Shown));
+			AddLoadHandler(this, new EventHandler(Main_Load));
 			AddShownHandler(this, new EventHandler(OnFormShown));
 			fileListMenu.ResumeLayout(false);
 			this.ResumeLayout(false);

@@ -155,7 +155,7 @@ namespace FreeVideoToApp
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void btnBrowse_Click(object sender, EventArgs e)
+		private void btnNameFormat_Click(object sender, EventArgs e)
 		{
 			NameFormatForm.Extension = GetSelectedExtension();
 			ShowFormDialog(NameFormatForm, this);
@@ -163,10 +163,10 @@ namespace FreeVideoToApp
 
 
 		/// <summary>
-		/// Handles "Add" button Click event
+		/// Handles "Tags" button Click event
 		/// </summary>		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void btnAdd_Click(object sender, EventArgs e)
+		private void btnTags_Click(object sender, EventArgs e)
 		{
 			IList<ConversionItem> files = CreateListOfFiles(true);
 
@@ -178,7 +178,7 @@ namespace FreeVideoToApp
 		/// Handles ContextMenuStrip Opening event
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void mnuFile_Opening(object sender, CancelEventArgs e)
+		private void fileListMenu_Opening(object sender, CancelEventArgs e)
 		{
 			SetItemEnabled(removeSelectedMenuItem, GetSelectedItemCount(GetSelectedItems(fileListView)) == 1);
 			SetItemEnabled(tagsMenuItem, IsItemEnabled(removeSelectedMenuItem) && IsControlEnabled(tagsButton));
@@ -249,10 +249,10 @@ namespace FreeVideoToApp
 		}
 
 		/// <summary>
-		/// Checks all items of the file list
+		/// Selects all items of the file list
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void mnuCheckAll_Click(object sender, EventArgs e) 
+		private void mnuSelectAll_Click(object sender, EventArgs e) 
 		{
 			foreach (ListViewItem item in GetListItems(fileListView)) {
 				SetItemSelected(item, true);

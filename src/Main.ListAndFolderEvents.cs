@@ -19,7 +19,7 @@ namespace FreeVideoToApp
 	{
 // ReSharper disable InconsistentNaming
 
-		private void saveModelButton_Click(object sender, System.EventArgs e)
+		private void saveListMenuItem_Click(object sender, System.EventArgs e)
 		{
 			// Each item's Tag is written on its own line, the same one-path-per-line layout the
 			// load handler reads back. WriteLine adds one more line break after the last entry.
@@ -44,7 +44,7 @@ namespace FreeVideoToApp
 			}
 		}
 
-		private void loadModelButton_Click(object s, System.EventArgs e)
+		private void loadListMenuItem_Click(object s, System.EventArgs e)
 		{
 			StringBuilder errlog;
 
@@ -105,7 +105,7 @@ namespace FreeVideoToApp
 			}
 		}
 
-		private void textBox1_KeyDown(object sender, KeyEventArgs e)
+		private void folderTextField_KeyUp(object sender, KeyEventArgs e)
 		{
 			// Any key except Tab marks the folder text as edited, so the Leave handler only saves
 			// folders the user actually typed.

@@ -19,7 +19,7 @@ namespace FreeVideoToApp
     // ---------------------------------------------------------------
     #region constructor and destructor
 
-    private void OnViewMenuPopup(object sender, EventArgs e)
+    private void PlayMenuItemClicked(object sender, EventArgs e)
     {
       String path;
       bool isAudio;

@@ -20,12 +20,12 @@ namespace FreeVideoToApp
 {
     public sealed partial class Main : DvsMain
     {
-        private bool m_bCancel;
+        private bool commandLineFilesGiven;
         private PresetCollection presetCollection;
         private IAVConverter avConverter;
         private IMediaTagsWriter tagsWriter;
         private IAppExtender appExtender;
-        private bool m_bMenuOpened;
+        private bool commandLinePending;
         private object conversionInProgress;
         private ResourceManager m_AppResources;
         private ResourceManager stringResources;
@@ -170,7 +170,7 @@ namespace FreeVideoToApp
             }
             this.conversionSupportInitialized = true;
             // Set once, so the first activation opens the command-line files.
-            this.m_bMenuOpened = true;
+            this.commandLinePending = true;
             if (Log.IsTraceEnabled)
                 Log.Trace("Application initialized");
         }        
@@ -223,7 +223,7 @@ namespace FreeVideoToApp
         /// Applies the theme, culture, column widths and frame, then enables controls, loads
         /// presets and hands the progress form to the extender.
         /// </summary>
-        private void Main_Shown(object sender, EventArgs e)
+        private void Main_Load(object sender, EventArgs e)
         {
             if (Log.IsTraceEnabled)
                 Log.Trace("Form Shown");
@@ -336,19 +336,19 @@ namespace FreeVideoToApp
 
         private void OpenCommandLineFiles(object sender, EventArgs e)
         {
-            // Runs only while m_bMenuOpened is set and clears it first, so each time the flag is
-            // set the command line is handled once.
-            if (!this.m_bMenuOpened)
+            // Runs only while the flag is set and clears it first, so each time it is set the
+            // command line is handled once.
+            if (!this.commandLinePending)
                 return;
 
-            this.m_bMenuOpened = false;
+            this.commandLinePending = false;
 
             List<String> files = new List<String>();
             CollectFiles(files);
 
-            // Here m_bCancel means arguments were given; it alone decides whether conversion
-            // starts at the end, even if no path turned out to exist.
-            this.m_bCancel = files.Count > 0;
+            // Whether arguments were given alone decides whether conversion starts at the end, even
+            // if no path turned out to exist.
+            this.commandLineFilesGiven = files.Count > 0;
 
             try
             {
@@ -370,7 +370,7 @@ namespace FreeVideoToApp
 
             this.formFrame.Update();
 
-            if (!this.m_bCancel)
+            if (!this.commandLineFilesGiven)
                 return;
 
             ConvertClicked(null, null);

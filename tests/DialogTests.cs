@@ -93,7 +93,7 @@ namespace FreeVideoToApp.Tests
                         example = string.Join("|", Ui.All<Label>(f).Select(l => l.Text));
                         Ui.Click(f, "OK");
                     });
-                    app.Click("btnBrowse_Click");
+                    app.Click("btnNameFormat_Click");
                     Assert.Contains("video-small.mp4", example);
                     Assert.Equal("%name%-small", App.RegistryValue("LastAutoNamingFormat"));
                     app.Call("AddItemToList", A);
@@ -118,7 +118,7 @@ namespace FreeVideoToApp.Tests
                         Ui.All<TextBox>(f)[1].Text = "Crew";
                         Ui.Click(f, "OK");
                     });
-                    app.Click("btnAdd_Click");
+                    app.Click("btnTags_Click");
                     Assert.Equal("Sea", ((ConversionItem)app.List.Items[0].Tag).Tags["title"]);
                     app.Convert();
                     string tags = App.Probe(Path.Combine(App.OutputDir, "a.mp4"));

@@ -87,7 +87,7 @@ namespace FreeVideoToApp.Tests
                     Button remove = app.Get<Button>("removeButton"), convert = app.Get<Button>("convertButton");
                     foreach (string file in new[] { A, B, C })
                         app.Call("AddItemToList", file);
-                    app.Click("mnuCheckAll_Click");
+                    app.Click("mnuSelectAll_Click");
                     Assert.Equal(3, app.List.SelectedItems.Count);
                     Assert.True(remove.Enabled);
 
@@ -165,14 +165,14 @@ namespace FreeVideoToApp.Tests
                     app.Call("AddItemToList", B);
                     app.Call("AddItemToList", A);
                     Ui.AnswerFileDialog(list);
-                    app.Click("saveModelButton_Click");
+                    app.Click("saveListMenuItem_Click");
                     File.AppendAllText(list, A + "\n" + missing + "\n");
 
                     app.Click("RemoveAllMenuItemClicked");
                     string text = null;
                     Ui.AnswerFileDialog(list);
                     Ui.OnModal(box => { text = Ui.MessageText(box); box.Close(); });
-                    app.Click("loadModelButton_Click");
+                    app.Click("loadListMenuItem_Click");
                     Assert.Equal(new[] { B, A }, app.Rows);
                     Assert.Equal(" * [" + A + "] - этот файл находится в списке уже.", text);
                     Assert.True(app.Get<Button>("convertButton").Enabled);
@@ -180,12 +180,12 @@ namespace FreeVideoToApp.Tests
                     // A list just saved loads back with no message.
                     File.Delete(list);
                     Ui.AnswerFileDialog(list);
-                    app.Click("saveModelButton_Click");
+                    app.Click("saveListMenuItem_Click");
                     app.Click("RemoveAllMenuItemClicked");
                     text = null;
                     Ui.AnswerFileDialog(list);
                     Ui.OnModal(box => { text = Ui.MessageText(box); box.Close(); });
-                    app.Click("loadModelButton_Click");
+                    app.Click("loadListMenuItem_Click");
                     Assert.Equal(new[] { B, A }, app.Rows);
                     Assert.Null(text);
                 }
@@ -230,12 +230,12 @@ namespace FreeVideoToApp.Tests
                     app.Call("AddItemToList", B);
                     app.List.Items[0].Selected = true;
                     ToolStripMenuItem tracks = app.Get<ToolStripMenuItem>("audioTrackMenuItem");
-                    app.Call("mnuFile_Opening", app.List, new System.ComponentModel.CancelEventArgs());
+                    app.Call("fileListMenu_Opening", app.List, new System.ComponentModel.CancelEventArgs());
                     Assert.Equal(2, tracks.DropDownItems.Count);
                     tracks.DropDownItems[1].PerformClick();
                     ConversionItem item = (ConversionItem)app.List.Items[0].Tag;
                     Assert.Equal(1, ((ConversionInfo)item.Info).SelectedAudioTrackIds[0]);
-                    app.Call("mnuFile_Opening", app.List, new System.ComponentModel.CancelEventArgs());
+                    app.Call("fileListMenu_Opening", app.List, new System.ComponentModel.CancelEventArgs());
                     Assert.True(((ToolStripMenuItem)tracks.DropDownItems[1]).Checked);
                 }
             });

@@ -148,7 +148,7 @@ namespace FreeVideoToApp.Tests
             Main = new Main();
             Main.Init(configurationRequired);
             // The test runner's own arguments are no files to convert.
-            typeof(Main).GetField("m_bMenuOpened", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Main, false);
+            typeof(Main).GetField("commandLinePending", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Main, false);
             Main.Show();
             Ui.WaitFor(() => Main.Visible);
             Ui.Pump();
