@@ -22,9 +22,7 @@ namespace FreeVideoToApp
             // touching controls.
             if (InvokeRequired)
             {
-                EventHandler<DVDVideoSoft.Utils.EventArgs<int>> handler = new EventHandler<DVDVideoSoft.Utils.EventArgs<int>>(OnConversionItemStarted);
-                object[] args = new object[] { sender, e };
-                Invoke(handler, args);
+                Invoke(new EventHandler<DVDVideoSoft.Utils.EventArgs<int>>(OnConversionItemStarted), new object[] { sender, e });
                 return;
             }
 
@@ -136,11 +134,11 @@ namespace FreeVideoToApp
             }
             else if (errorCount >= GetListItemCount(GetListItems(fileListView)))
             {
-                FormProgress.AddProcessString((string)GetAllFilesFailedText(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
+                FormProgress.AddProcessString(GetAllFilesFailedText(), FormProgress.CommonIcons.Error, FormProgress.GetColor(ProgressColorKind.Error));
             }
             else
             {
-                FormProgress.AddProcessString((string)GetSomeFilesFailedText(), FormProgress.CommonIcons.Info, FormProgress.GetColor(ProgressColorKind.Current));
+                FormProgress.AddProcessString(GetSomeFilesFailedText(), FormProgress.CommonIcons.Info, FormProgress.GetColor(ProgressColorKind.Current));
             }
 
             FormProgress.DisplayMode = ProgressDisplayMode.Completed;
@@ -167,8 +165,7 @@ namespace FreeVideoToApp
         {
             if (InvokeRequired)
             {
-                VoidIntDelegate handler = new VoidIntDelegate(StartProgressAnimation);
-                Invoke(handler, new object[] { value });
+                Invoke(new VoidIntDelegate(StartProgressAnimation), new object[] { value });
                 return;
             }
 

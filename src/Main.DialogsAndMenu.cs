@@ -31,11 +31,11 @@ namespace FreeVideoToApp
 			int index = GetComboSelectedIndex(categoryCombo);
 			int presetIndex = GetComboSelectedIndex(presetCombo);
 
-			presetEditorProvider.Set((string)GetCapabilityEntryName(editor), (object)AVConverterInstance.GetCapability());
+			presetEditorProvider.Set((string)GetCapabilityEntryName(editor), AVConverterInstance.GetCapability());
 			// The extender is added only when it is not a DummyExtender and only when no entry
 			// under that key exists yet, so an earlier value is never overwritten.
 			if (!(appExtender is DummyExtender) && !presetEditorProvider.ContainsKey((string)GetExtenderEntryName(editor)))
-				presetEditorProvider.Set((string)GetExtenderEntryName(editor), (object)appExtender);
+				presetEditorProvider.Set((string)GetExtenderEntryName(editor), appExtender);
 
 			SetEditorPresets(editor, presetCollection);
 
@@ -118,15 +118,15 @@ namespace FreeVideoToApp
 			if (!IsNullOrEmptyText(val) &&
 			    DiffersIgnoringCase(val, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4146)) &&
 			    DiffersIgnoringCase(val, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4160))) {
-				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, (object)IsITunesInstalled());
+				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, IsITunesInstalled());
 			} else {
-				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, (object)false);
+				optionsProvider.Set(OptionsForm.ITunesInstalled_PN, false);
 			}
 
-			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.AvailableThemes).ToString(), (object)availableThemes);
-			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme).ToString(), themeLoader != null ? themeLoader.Name : "");
-			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.CurrentCulture).ToString(), locMgr.CurrentCulture);
-			optionsProvider.Set(((object)DVDVideoSoft.AppFxApi.Defs.PN.VersionStr).ToString(), versionStr);
+			optionsProvider.Set(DVDVideoSoft.AppFxApi.Defs.PN.AvailableThemes.ToString(), availableThemes);
+			optionsProvider.Set(DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme.ToString(), themeLoader != null ? themeLoader.Name : "");
+			optionsProvider.Set(DVDVideoSoft.AppFxApi.Defs.PN.CurrentCulture.ToString(), locMgr.CurrentCulture);
+			optionsProvider.Set(DVDVideoSoft.AppFxApi.Defs.PN.VersionStr.ToString(), versionStr);
 
 			GetOptionsForm();
 
@@ -140,7 +140,7 @@ namespace FreeVideoToApp
 
 			// Settings are written to the registry only when the dialog returns OK.
 			if (GetOptionsForm().ShowModal(optionsProvider) == System.Windows.Forms.DialogResult.OK) {
-				((DVDVideoSoft.Utils.IPropsSaveToHelper)optionsProvider).SaveTo((DVDVideoSoft.Utils.IPropsWriter)new DVDVideoSoft.Utils.RegistryPropsWriter(appRegKey));
+				((DVDVideoSoft.Utils.IPropsSaveToHelper)optionsProvider).SaveTo(new DVDVideoSoft.Utils.RegistryPropsWriter(appRegKey));
 			}
 
 			if (DvsMain.Log.IsTraceEnabled) {
@@ -206,7 +206,7 @@ namespace FreeVideoToApp
 				ToolStripItem menu = (ToolStripItem)AddMenuItem(GetDropDownItems(audioTrackMenuItem), trackInfo.Name, null, new EventHandler(TrackMenu_Click));
 				// The track's internal index is stored on the menu item so the click handler can
 				// tell which track was chosen.
-				SetItemTag(menu, (object)trackInfo.InternalIndex);
+				SetItemTag(menu, trackInfo.InternalIndex);
 			}
 
 			ConversionInfo info = (ConversionInfo)item.Info;

@@ -833,9 +833,7 @@ namespace FreeVideoToApp
 				// width 250, gives editWidth 50, so it ends at X=300 with width 200.
 				int editWidth = comboInitialLeft - GetLocation(((Main)owner).presetCombo).X;
 				SetLocation(((Main)owner).presetCombo, new Point(comboInitialLeft, GetLocation(((Main)owner).presetCombo).Y));
-				DoubleCombo doubleCombo = ((Main)owner).presetCombo;
-				Size size = GetSize(((Main)owner).presetCombo);
-				SetSize(doubleCombo, new Size(size.Width - editWidth, GetSize(((Main)owner).presetCombo).Height));
+				SetSize(((Main)owner).presetCombo, new Size(GetSize(((Main)owner).presetCombo).Width - editWidth, GetSize(((Main)owner).presetCombo).Height));
 				// Fills in the width baseline if Init recorded zero.
 				if (initialDimensions[(string)GetName(((Main)owner).presetCombo)] == 0)
 				{
@@ -846,10 +844,8 @@ namespace FreeVideoToApp
 				// again here.
 				if (material)
 				{
-					ComboBox comboBox = ((Main)owner).categoryCombo;
-					bool visible;
-					SetVisible(((Main)owner).categoryLabel, visible = false);
-					SetVisible(comboBox, visible);
+					SetVisible(((Main)owner).categoryLabel, false);
+					SetVisible(((Main)owner).categoryCombo, false);
 					SetWidth(((Main)owner).presetCombo, initialDimensions[(string)GetName(((Main)owner).presetCombo)] + (GetLocation(((Main)owner).presetCombo).X - GetLocation(((Main)owner).categoryCombo).X));
 					SetLocation(((Main)owner).presetCombo, new Point(GetLocation(((Main)owner).categoryCombo).X, GetLocation(((Main)owner).presetCombo).Y));
 				}

@@ -26,7 +26,7 @@ namespace FreeVideoToApp
 
       // Assumes at least one list item is selected; with none, SelectedIndices[0] throws. The
       // item's Name holds the file path.
-      path = (String)fileListView.Items[fileListView.SelectedIndices[0]].Name;
+      path = fileListView.Items[fileListView.SelectedIndices[0]].Name;
       isAudio = !VideoDefs.IsVideoFormat(path);
       // An open player on an audio entry acts as a toggle: it stops and unchecks instead of
       // reopening.

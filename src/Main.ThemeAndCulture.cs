@@ -268,7 +268,7 @@ namespace FreeVideoToApp
 				ArrangeFrameCombos(formFrame,
 					presetCollection.Categories.Count == 1 && presetCollection.Categories[0] == "Default");
 
-			FormProgress.SetCaptionBase((string)GetProgressCaption(), true);
+			FormProgress.SetCaptionBase(GetProgressCaption(), true);
 
 			categoryCombo.SelectedIndexChanged -= new EventHandler(profileBox_SelectedIndexChanged);
 			FillCategories();
