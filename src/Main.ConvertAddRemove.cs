@@ -20,7 +20,7 @@ namespace FreeVideoToApp
     {
         #region Events
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ConvertClicked(Object S, EventArgs o)
+        private void ConvertClicked(Object sender, EventArgs e)
         {
             if (Log.IsTraceEnabled)
             {
@@ -105,7 +105,7 @@ namespace FreeVideoToApp
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddFilesClicked(Object S, EventArgs o)
+        private void AddFilesClicked(Object sender, EventArgs e)
         {
             addFilesDialog.CheckFileExists = true;
             addFilesDialog.Multiselect = true;
@@ -122,7 +122,7 @@ namespace FreeVideoToApp
                 Cursor.Current = Cursors.WaitCursor;
 
                 // When the list would hold more than 10 items, it is disabled during the
-                // additions. Line 163 enables it again whether or not the dialog was confirmed.
+                // additions. It is enabled again below whether or not the dialog was confirmed.
                 if (addFilesDialog.FileNames.Length > 10 ||
                     addFilesDialog.FileNames.Length + fileListView.Items.Count > 10)
                 {
@@ -226,14 +226,14 @@ namespace FreeVideoToApp
         /// <summary>
         /// The Remove clicked.
         /// </summary>
-        /// <param name="S">
-        /// The s.
+        /// <param name="sender">
+        /// The sender.
         /// </param>
-        /// <param name="o">
-        /// The o.
+        /// <param name="e">
+        /// The e.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RemoveClicked(Object S, EventArgs o)
+        private void RemoveClicked(Object sender, EventArgs e)
         {
             // Pause listView repainting
             fileListView.BeginUpdate();
@@ -304,14 +304,14 @@ namespace FreeVideoToApp
         /// <summary>
         /// The refresh timer tick.
         /// </summary>
-        /// <param name="Sender">
+        /// <param name="sender">
         /// The sender.
         /// </param>
         /// <param name="e">
         /// The e.
         /// </param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RefreshTimerTick(Object Sender, EventArgs e)
+        private void RefreshTimerTick(Object sender, EventArgs e)
         {
             // Stopping and starting the timer restarts its interval from this tick.
             refreshTimer.Stop();
@@ -357,7 +357,7 @@ namespace FreeVideoToApp
         /// The File->Remove all menu item was clicked by user
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RemoveAllMenuItemClicked(Object S, EventArgs o)
+        private void RemoveAllMenuItemClicked(Object sender, EventArgs e)
         {
             // Clearing the items also clears the selection, so the selected index recalculated
             // below becomes -1.

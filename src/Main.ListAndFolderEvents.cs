@@ -44,7 +44,7 @@ namespace FreeVideoToApp
 			}
 		}
 
-		private void loadListMenuItem_Click(object s, System.EventArgs e)
+		private void loadListMenuItem_Click(object sender, System.EventArgs e)
 		{
 			StringBuilder errlog;
 
@@ -53,7 +53,7 @@ namespace FreeVideoToApp
 
 			if (loadListDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				RemoveAllMenuItemClicked(s, e);
+				RemoveAllMenuItemClicked(sender, e);
 
 				errlog = new StringBuilder();
 
@@ -178,9 +178,9 @@ namespace FreeVideoToApp
 			outputFolderBox.Focus();
 		}
 
-		private void profileBox_SelectedIndexChanged(object s, System.EventArgs e)
+		private void profileBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			ComboBox box = s as ComboBox;
+			ComboBox box = sender as ComboBox;
 
 			FillPresets(box.SelectedIndex);
 
@@ -241,7 +241,7 @@ namespace FreeVideoToApp
 		}
 
 // ReSharper restore InconsistentNaming
-		private void upButton_Click(object s, System.EventArgs e)
+		private void upButton_Click(object sender, System.EventArgs e)
 		{
 			ListViewItem lvi;
 
@@ -274,7 +274,7 @@ namespace FreeVideoToApp
 			UpdateButtonsState();
 		}
 
-		private void downButton_Click(object s, System.EventArgs e)
+		private void downButton_Click(object sender, System.EventArgs e)
 		{
 			ListViewItem lvi;
 			int count;
