@@ -73,7 +73,7 @@ namespace FreeVideoToApp
             if (errorCount > 0)
             {
                 sound = Functions.FinishSound.Stopped;
-                AppendFormatTwo(message, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1104), errorCount.ToString(), GetFileCount());
+                AppendFormatted(message, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(1104), errorCount.ToString(), GetFileCount());
                 if (Log.IsErrorEnabled)
                 {
                     Log.Error(message.ToString());

@@ -241,7 +241,7 @@ namespace FreeVideoToApp
 			// The locale part goes into the URL only when a locale id is found for the current
 			// culture.
 			if (!IsNullOrEmptyText(localeID))
-				AppendFormatOne(sb, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4382), localeID);
+				AppendFormatted(sb, anK6gdQT3P1rt1GhgZ.ekku4eSNqaMYWALAtW.dLJrLbn7q(4382), localeID);
 
 			AppendValue(sb, DVDVideoSoft.Utils.Programs.GetProgramPageUrlSubstring(DVDVideoSoft.Utils.Programs.ID.FreeDVDVideoConverter));
 

@@ -250,13 +250,13 @@ namespace FreeVideoToApp
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AppendFormatTwo(object e, object o, object a, object b)
+		internal static void AppendFormatted(object e, object o, object a, object b)
 		{
 			((StringBuilder)e).AppendFormat((string)o, a, b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AppendFormatOne(object e, object o, object a)
+		internal static void AppendFormatted(object e, object o, object a)
 		{
 			((StringBuilder)e).AppendFormat((string)o, a);
 		}
